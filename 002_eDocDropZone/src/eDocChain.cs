@@ -547,9 +547,7 @@ namespace eDocDropZone
             result.Name = this.name;
             // The list is new, but the plugin objects are shared with the original chain.
             result.Plugins = new List<eDocPlugin>(this.Plugins);
-            // The printer is cloned, so a copy's Printer.Chains is the clone's collection, not the
-            // original's.
-            result.Printer = (eDocPrinter)this.Printer.Clone();
+            result.Printer = this.Printer;
             // The raw field is passed so that empty still means default, and an explicit path is
             // kept unless it equals the clone's default.
             result.ProcessingFolder = this.processingFolder;
