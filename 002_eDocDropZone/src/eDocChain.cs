@@ -536,7 +536,7 @@ namespace eDocDropZone
         {
             eDocChain result = new eDocChain();
             result.ActionFile = this.ActionFile;
-            result.ArchiveFolder = this.ArchiveFolder;
+            result.ArchiveFolder = this.archiveFolder;
             result.AskFolder = this.AskFolder;
             result.DelProc = DelProc;
             result.Description = this.Description;
