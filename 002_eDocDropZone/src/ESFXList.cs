@@ -176,7 +176,7 @@ namespace eDocDropZone
             {
                if (esf.FileName.ToLower() == newCurrentFile.FileName.ToLower())
                {
-                  this.currentEsfx = newCurrentEsfx;
+                  this.currentEsfx = esf.FileName;
                }
             }
          }
