@@ -427,7 +427,7 @@ namespace eDocDropZone {
             if(MyUtils.currentPrinter == null) return;
             if(cbChains.SelectedIndex < 0) return;
             if(MyUtils.currentPrinter.CurrentChain == null) {
-                MyUtils.currentPrinter.CurrentChain = cbChains.SelectedItem as eDocChain;
+                return;
             }
 
 
