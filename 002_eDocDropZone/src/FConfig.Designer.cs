@@ -671,6 +671,7 @@ namespace eDocDropZone {
                 tbArchiveFolder.Text = chain.ArchiveFolder;
                 tbArchiveFolder.Enabled = true;
                 bOutputPath.Enabled = true;
+                cbMonitorizeFolder.Enabled = true;
                 cbMonitorizeFolder.Checked = chain.MonitorFolder;
                 tbMonitorizedPath.Text = chain.MonitoredPath;
                 tbMonitorizedPath.Enabled = chain.MonitorFolder;
