@@ -503,6 +503,8 @@ namespace eDocDropZone {
                 ShowEsfx(crtPrinter);
                 LoadActionSettings(crtPrinter);
                 LoadSaveFileTab(crtPrinter);
+                cbAskChain.Checked = crtPrinter.AskChain;
+                chkEnablePlugins.Checked = crtPrinter.EnablePlugin;
             }
             isDirty = false;
         }
