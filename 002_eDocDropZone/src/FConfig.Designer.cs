@@ -444,7 +444,6 @@ namespace eDocDropZone {
             tbName.Text = "";
             tbDescription.Text = "";
             while(dgvAvailablePlugins.Rows.Count > 0) dgvAvailablePlugins.Rows.RemoveAt(0);
-            cbAskOptions.Checked = false;
             chkEnableAction.Checked = false;
             cmbEsfx.Items.Clear();
             chkEnableAction.Checked = false;
