@@ -248,15 +248,15 @@ namespace eDocDropZone
             Port port = null;
             try
             {
-                port = (Port)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("34023581-E0C5-4605-B27E-7DDD5602342B")));
+                port = new Port();
             }
             catch { }
             try
             {
-                port = (Port)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("34023581-E0C5-4605-B27E-7DDD5602342B")));
+                port = new Port();
                 if (port != null)
                 {
-                    LayoutPage lp = (LayoutPage)port.GetLayoutPage(this.Name);
+                    LayoutPage lp = (LayoutPage)port.GetLayoutPage(MyUtils.currentPrinter.Name);
 
                     if (lp != null)
                     {
@@ -438,7 +438,7 @@ namespace eDocDropZone
         {
             if (!File.Exists(esfxPath)) return;
 
-            Port port = (Port)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("34023581-E0C5-4605-B27E-7DDD5602342B")));
+            Port port = new Port();
             string esfxData = port.ReadXmlFromFile(esfxPath);
 
             XmlDocument doc = new XmlDocument();
@@ -560,7 +560,7 @@ namespace eDocDropZone
                     try
                     {
                         string sEsfxChainPath = Path.Combine(GetEsfxFolder(), sEsfx + ".esfx");
-                        Port port = (Port)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("34023581-E0C5-4605-B27E-7DDD5602342B")));
+                        Port port = new Port();
 
                         if (File.Exists(sEsfxChainPath))
                         {

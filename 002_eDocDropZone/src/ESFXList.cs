@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using eDocDropZone.Interop.eDocPort;
+using Interop.eDocPort;
 using Microsoft.Win32;
 using System.IO;
 

@@ -27,7 +27,8 @@ namespace eDocDropZone
         /// Takes the value just after actionViewer, so it stays distinct from the two interop
         /// action types only while no interop value sits at actionViewer + 1.
         /// </summary>
-        actionSaveFile = actionViewer + 1
+        actionSaveFile = actionViewer + 1,
+        actionInfo
     }
     public enum saveAsIfDestinatioExistsTypeEx
     {

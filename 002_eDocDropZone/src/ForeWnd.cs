@@ -20,7 +20,9 @@ namespace eDocDropZone
 		{
 			get
 			{
-				return GetForegroundWindow();
+				try { return GetForegroundWindow(); }
+				// Where user32 is missing, a message box can only be owned by one of the program's own windows.
+				catch (Exception) { return (Form.ActiveForm ?? new Form()).Handle; }
 			}
 		}
     }

@@ -4,14 +4,11 @@ using System.Windows.Forms;
 using System.IO;
 
 using Microsoft.Win32;
-using NETCommonTools;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using Interop.eDocPort;
 using NETCommon.UI;
-using eDocFileManager;
-using NETCommon.CommonLibrary;
 using eDocDropZone.Properties;
 using System.Runtime.InteropServices;
 
@@ -201,28 +198,26 @@ namespace eDocDropZone
             string folder = "";
 
             // WARNING: Port could be invalido if it's not exists the Virtual Printer called in that GUID (and MSI not installed yet).
-            Type type1 = System.Runtime.InteropServices.Marshal.GetTypeFromCLSID(new Guid("34023581-E0C5-4605-B27E-7DDD5602342B"));
             // This first instance is created and never used. Creation failures are ignored.
             Port port1 = null;
             try
             {
-                port1 = (Port)Activator.CreateInstance(type1);
+                port1 = new Port();
             }
             catch
             {
             }
 
             // WARNING: Port could be invalido if it's not exists the Virtual Printer called in that GUID.
-            Type type = System.Runtime.InteropServices.Marshal.GetTypeFromCLSID(new Guid("34023581-E0C5-4605-B27E-7DDD5602342B"));
             Port port = null;
             try
             {
-                port = (Port)Activator.CreateInstance(type);
+                port = new Port();
                 if (port != null)
                 {
-                    // This lookup uses this form's Name ("MainForm") as the page key. An empty
-                    // string is returned when the COM class or page is unavailable.
-                    LayoutPage page1 = port.GetLayoutPage(this.Name);
+                    // The current printer's layout page holds the template folder. An empty
+                    // string is returned when the port or page is unavailable.
+                    LayoutPage page1 = port.GetLayoutPage(MyUtils.currentPrinter.Name);
                     if (page1 != null)
                     {
                         page1.ReadSettings();
@@ -384,10 +379,9 @@ namespace eDocDropZone
         /// </summary>
         public void ExitApplication()
         {
-            // The queue form and drop zone are closed before the main form. Both must have been
-            // created, or this throws.
+            // The queue form and drop zone (when shown) are closed before the main form.
             MyUtils.queueForm.Close();
-            MyUtils.dropZoneForm.Close();
+            MyUtils.dropZoneForm?.Close();
 
             this.Close();
             try
@@ -570,8 +564,7 @@ namespace eDocDropZone
                         // GetEsfxFolder can return an empty string, which makes this a relative
                         // path and usually fails the File.Exists check.
                         string esfxFile = Path.Combine(GetEsfxFolder(), esfx + ".esfx");
-                        Type type1 = System.Runtime.InteropServices.Marshal.GetTypeFromCLSID(new Guid("34023581-E0C5-4605-B27E-7DDD5602342B"));
-                        Port port = (Port)Activator.CreateInstance(type1);
+                        Port port = new Port();
                         if (File.Exists(esfxFile))
                         {
                             string data = port.ReadXmlFromFile(esfxFile);

@@ -9,7 +9,7 @@ using System.Drawing.Printing;
 using System.Globalization;
 using Microsoft.Win32;
 using NETCommon.Shell;
-using NETCommon.DataAccess;
+using NETCommon.DataAccessLayer;
 using eDocDropZone.Properties;
 
 using Interop.eDocPort;
@@ -914,10 +914,10 @@ namespace eDocDropZone
                         {
                             String KeyPrinterconfig = regPathEDoc + "\\" + currentPrinter.Name + "\\Action";
 
-                            // The port object is created from its COM class id; if creation fails
+                            // The port object is created here; if creation fails
                             // the exception is swallowed below and only the save, view or run
                             // action is skipped for this file.
-                            epc = (Interop.eDocPort.Port)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("34023581-E0C5-4605-B27E-7DDD5602342B")));
+                            epc = new Interop.eDocPort.Port();
 
 
                             epp = null;
@@ -978,7 +978,7 @@ namespace eDocDropZone
                                                 // the ask mode together with an existing target can
                                                 // change this or skip the file.
                                                 saveAsIfDestinatioExistsTypeEx ifDestExists = saveAsIfDestinatioExistsTypeEx.replaceExistingFile;
-                                                if (currentPrinter.saveAsSettings.actionIfFileExists == fileSaveAsActionUsed.fileSaveAsAskActionIfFileExists)
+                                                if (currentPrinter.saveAsSettings.actionIfFileExists == saveAsIfDestinatioExistsTypeEx.askForAction)
                                                 {
                                                     if (File.Exists(destFilePathDialog))
                                                     {
@@ -1220,7 +1220,7 @@ namespace eDocDropZone
 
             try
             {
-                 epc = (Interop.eDocPort.Port)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("34023581-E0C5-4605-B27E-7DDD5602342B")));
+                 epc = new Interop.eDocPort.Port();
             }
             catch 
             {

@@ -9,7 +9,7 @@ using System.Data.SqlClient;
 using System.Data.Common;
 using System.Drawing.Drawing2D;
 using System.Drawing.Printing;
-using NETCommon.DataAccess;
+using NETCommon.DataAccessLayer;
 
 namespace eDocDropZone
 {

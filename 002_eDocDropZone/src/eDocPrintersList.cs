@@ -42,7 +42,7 @@ namespace eDocDropZone
                 ActionPage actPage;
 
                 //Get interface
-                Port eDocPort = (Port)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("{34023581-E0C5-4605-B27E-7DDD5602342B}")));
+                Port eDocPort = new Port();
                 if (eDocPort != null)
                 {
                     actPage = eDocPort.GetActionPage(string.IsNullOrEmpty(printerName) ? MyUtils.currentPrinter.Name : printerName);
@@ -182,7 +182,7 @@ namespace eDocDropZone
                 ActionPage actPage;
 
                 //Get interface
-                Port eDocPort = (Port)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("{34023581-E0C5-4605-B27E-7DDD5602342B}")));
+                Port eDocPort = new Port();
                 if (eDocPort == null) return;
                 actPage = eDocPort.GetActionPage(sPrinterName);
                 if (actPage == null) return;
