@@ -1,0 +1,140 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using eDocDropZone;
+using Microsoft.Win32;
+using Xunit;
+
+namespace Tests.DropZone
+{
+    public class StartTests
+    {
+        [Fact]
+        public void StartsOnTheStoredPrinterWithDropZoneAndTrayIconAndSavesSettingsOnExit()
+        {
+            using (var host = new DropZoneHost())
+            {
+                host.AddPrinter("First Printer");
+                host.AddReadyPrinter("PDF Printer");
+                bool shown = false;
+                string current = null;
+                object icon = null;
+                host.Run(() =>
+                {
+                    shown = MyUtils.dropZoneForm.Visible;
+                    current = MyUtils.currentPrinter.Name;
+                    var tray = (NETCommon.UI.TrayIcon)typeof(MainForm).GetField("trayIcon", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(MyUtils.mainForm);
+                    icon = tray.Icon;
+                    // A menu toggle: changed now, saved on exit.
+                    ContextMenuStrip menu = DropZoneHost.OpenMenu();
+                    DropZoneHost.MenuItem(menu, "mnuAskOptions").PerformClick();
+                    menu.Close();
+                    return true;
+                });
+
+                Assert.Empty(host.Seen);
+                Assert.True(shown);
+                Assert.Equal("PDF Printer", current);
+                Assert.NotNull(icon);
+                using (RegistryKey key = DropZoneHost.SettingsKey())
+                {
+                    Assert.Equal(1, key.GetValue("ask-options"));
+                    Assert.Equal("PDF Printer", key.GetValue("current-printer"));
+                }
+            }
+        }
+
+        [Theory]
+        [InlineData(DropZoneHost.Driver, "AvailablePuginsError")]
+        [InlineData("Another Driver", "CannotDetect")]
+        public void StartWithAHarmlessMistakeShowsItsMessageAndGoesOn(string driver, string message)
+        {
+            using (var host = new DropZoneHost())
+            {
+                host.AddPrinter("PDF Printer", driver);
+                using (RegistryKey key = DropZoneHost.SettingsKey()) key.SetValue("current-printer", "PDF Printer");
+                bool running = false;
+                host.Run(() => running = MyUtils.dropZoneForm.Visible);
+
+                Assert.Contains(host.Seen, s => s.Contains(DropZoneHost.Text(message)));
+                Assert.True(running);
+            }
+        }
+
+        [Fact]
+        public void DropZoneMenuListsPrintersTemplatesAndChainsWithTheCurrentOnesAndTheToggles()
+        {
+            using (var host = new DropZoneHost())
+            {
+                host.AddPrinter("Another Printer");
+                host.AddReadyPrinter("PDF Printer", chain: "Stamping", template: "Default");
+                host.AddTemplate("PDF Printer", "Letter");
+                host.AddChain("PDF Printer", "Archive", "Stamp");
+                using (RegistryKey key = DropZoneHost.PrinterKey("PDF Printer", "Plugins"))
+                {
+                    key.SetValue("Current chain", "Chain2");
+                    key.SetValue("Ask Chain", 1);
+                }
+                using (RegistryKey key = DropZoneHost.PrinterKey("PDF Printer", "Standard")) key.SetValue("Esf", "Letter");
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(MyUtils.regPath + @"\PDF Printer\Archive"))
+                {
+                    key.SetValue("monitor-folder", 1);
+                    key.SetValue("monitored-folder-path", Path.Combine(host.Root, "monitored"));
+                }
+                using (RegistryKey key = DropZoneHost.SettingsKey())
+                {
+                    key.SetValue("ask-options", 0);
+                    key.SetValue("enable-file-queue", 1);
+                }
+                string[] printers = null, templates = null, chains = null;
+                bool[] toggles = null;
+                host.Run(() =>
+                {
+                    ContextMenuStrip menu = DropZoneHost.OpenMenu();
+                    printers = Items(DropZoneHost.MenuItem(menu, "mnuPrinters"));
+                    templates = Items(DropZoneHost.MenuItem(menu, "mnuEsfx")).OrderBy(t => t).ToArray();
+                    chains = Items(DropZoneHost.MenuItem(menu, "mnuChains"));
+                    toggles = new[] { "mnuAskChain", "mnuAskOptions", "mnuMonitorizeFolder", "mnuEnableFileQueue", "mnuShowDropZone" }
+                        .Select(n => DropZoneHost.MenuItem(menu, n).Checked).ToArray();
+                    menu.Close();
+                    return true;
+                });
+
+                Assert.Equal(new[] { "Another Printer", "PDF Printer *" }, printers);
+                Assert.Equal(new[] { "Default", "Letter *" }, templates);
+                Assert.Equal(new[] { "Stamping", "Archive *" }, chains);
+                Assert.Equal(new[] { true, false, true, true, true }, toggles);
+                Assert.Empty(host.Seen);
+            }
+        }
+
+        /// <summary>A submenu's items, the checked ones marked with " *".</summary>
+        private static string[] Items(ToolStripMenuItem menu)
+        {
+            return menu.DropDownItems.Cast<ToolStripMenuItem>().Select(i => i.Text + (i.Checked ? " *" : "")).ToArray();
+        }
+
+        [Fact]
+        public void DroppedPdfRunsThroughTheCurrentChainsPlugin()
+        {
+            using (var host = new DropZoneHost())
+            {
+                string log = host.AddReadyPrinter();
+                string pdf = Path.Combine(host.Root, "doc.pdf");
+                string text = Path.Combine(host.Root, "notes.txt");
+                File.WriteAllText(pdf, "%PDF-1.4");
+                File.WriteAllText(text, "notes");
+                host.Run(
+                    () => { DropZoneHost.Drop(pdf, text); return true; },
+                    () => host.Seen.Any(s => s.StartsWith("StatusForm")));
+
+                string[] runs = File.ReadAllLines(log);
+                Assert.Single(runs);
+                Assert.Contains("/CHAIN=Chain1 /PRINTER=PDF Printer", runs[0]);
+                Assert.EndsWith("/FILES=doc.pdf", runs[0]);
+                Assert.Contains(host.Seen, s => s.StartsWith("StatusForm") && s.Contains("doc.pdf Done"));
+            }
+        }
+    }
+}
