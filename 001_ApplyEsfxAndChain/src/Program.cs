@@ -105,12 +105,11 @@ namespace ApplyEsfxAndChain
         /// is swallowed without reporting.
         /// </summary>
         private static void ApplyEsfxToPrinter(string printerName, string esfxName) {
-            Type portType = Type.GetTypeFromCLSID(new Guid("34023581-E0C5-4605-B27E-7DDD5602342B"));
             Interop.eDocPort.Port port = null;
 
             try
             {
-                port = (Interop.eDocPort.Port)Activator.CreateInstance(portType);
+                port = new Interop.eDocPort.Port();
             }
             catch (Exception ex)
             {
@@ -153,12 +152,11 @@ namespace ApplyEsfxAndChain
         /// </summary>
         private static void ApplyChainToPrinter(string printerName, string chainName)
         {
-            Type portType = Type.GetTypeFromCLSID(new Guid("34023581-E0C5-4605-B27E-7DDD5602342B"));
             Interop.eDocPort.Port port = null;
 
             try
             {
-                port = (Interop.eDocPort.Port)Activator.CreateInstance(portType);
+                port = new Interop.eDocPort.Port();
             }
             catch (Exception ex)
             {
