@@ -16,6 +16,7 @@ namespace NETCommon.DataAccessLayer
         Numeric,
         DateTime,
         YesNo,
-        Image
+        Image,
+        Hidden
     };
 }

@@ -26,8 +26,8 @@ namespace NETCommon.DataAccessLayer {
         /// a '*' is also present.
         /// </summary>
         public static bool CheckString(string str, string value) {
-            if (value == "*" && str != "") {
-                return true;
+            if (value == "*") {
+                return str != "";
             }
 
             if (value == "^*" && str == "") {
