@@ -420,9 +420,8 @@ namespace eDocDropZone
 
             try
             {
-               // Reads "Ask chain" with a lower-case c, while the writers store "Ask Chain";
-               // registry value names are case-insensitive, so both refer to the same value.
-               curChain = (int)key.GetValue("Ask chain", 0);
+               // Read under the name the writers store it with.
+               curChain = (int)key.GetValue("Ask Chain", 0);
                this.AskChain = (curChain == 0) ? false : true;
             }
             catch { }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -154,6 +155,8 @@ namespace Tests.DropZone
             Exception error = null;
             var thread = new Thread(() =>
             {
+                // The system's language (with LANG=C Mono's is the invariant culture, which has no name).
+                Thread.CurrentThread.CurrentUICulture = Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
                 var timer = new System.Windows.Forms.Timer { Interval = 100 };
                 DateTime deadline = DateTime.Now.AddSeconds(60);
                 int step = 0;
