@@ -81,7 +81,8 @@ namespace NETCommon.DataAccessLayer
 
                 default:
 
-                    col = new DataGridViewColumn();
+                    col = new DataGridViewTextBoxColumn();
+                    col.Visible = false;
                     break;
                 }
 

@@ -62,13 +62,8 @@ namespace NETCommon.DataAccessLayer {
 
         #region IList members
 
-        /// <summary>
-        /// Add already raises ItemAdded, so binding clients get a second ItemAdded for the same
-        /// item.
-        /// </summary>
         int IList.Add(object value) {
             Add(value as T);
-            FireAdd();
             return Count - 1;
         }
 
@@ -88,7 +83,6 @@ namespace NETCommon.DataAccessLayer {
 
         void IList.Insert(int index, object value) {
             Insert(index, value as T);
-            FireInsert(index);          
         }
 
         bool IList.IsFixedSize {
@@ -99,19 +93,12 @@ namespace NETCommon.DataAccessLayer {
             get { return readOnly; }
         }
 
-        /// <summary>
-        /// The index is taken before removal because it no longer exists afterwards; it is -1 when
-        /// the item is absent.
-        /// </summary>
         void IList.Remove(object value) {
-            int index = dataObjects.IndexOf(value as T);
             Remove(value as T);
-            FireRemove(index);
         }
 
         void IList.RemoveAt(int index) {
             RemoveAt(index);
-            FireRemove(index);
         }
 
         object IList.this[int index] {
