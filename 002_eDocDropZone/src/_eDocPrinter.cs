@@ -420,6 +420,7 @@ namespace eDocDropZone
 
             try
             {
+               // Read under the name the writers store it with.
                curChain = (int)key.GetValue("Ask Chain", 0);
                this.AskChain = (curChain == 0) ? false : true;
             }
