@@ -472,6 +472,7 @@ namespace eDocDropZone {
         private void cbEDocPrinters_SelectedIndexChanged(object sender , EventArgs e) {
             SaveDirty();
             SaveValues(false);
+            fromLoad = true;
             ClearAllControls();
             if(cbEDocPrinters.SelectedIndex >= 0) {
                 eDocPrinter crtPrinter = cbEDocPrinters.Items[cbEDocPrinters.SelectedIndex] as eDocPrinter;
@@ -505,6 +506,7 @@ namespace eDocDropZone {
                 cbAskChain.Checked = crtPrinter.AskChain;
                 chkEnablePlugins.Checked = crtPrinter.EnablePlugin;
             }
+            fromLoad = false;
             isDirty = false;
         }
 
