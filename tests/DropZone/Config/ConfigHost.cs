@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using eDocDropZone;
+
+namespace Tests.DropZone
+{
+    /// <summary>
+    /// Drives the configuration dialog (FConfig) as the user does: opened from the drop zone's
+    /// menu item Configuration, its controls set and its buttons clicked while it is open.
+    /// </summary>
+    public static class ConfigHost
+    {
+        /// <summary>
+        /// A step for DropZoneHost.Run that opens the dialog; drive runs on it while it is open,
+        /// and the dialogs that drive opens are answered by nested (recorded in host.Seen).
+        /// The dialog is cancelled afterwards unless drive closed it.
+        /// </summary>
+        public static Func<bool> Configure(DropZoneHost host, Action<FConfig> drive, Func<Form, DialogResult> nested = null)
+        {
+            nested = nested ?? (f => DialogResult.OK);
+            host.Answer = f =>
+            {
+                var config = f as FConfig;
+                if (config == null) return nested(f);
+                // The host's timer is busy while drive runs: a second one answers nested dialogs.
+                var answered = new HashSet<Form> { config };
+                var timer = new Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form d in Application.OpenForms.Cast<Form>().Where(d => d.Modal && d.Visible && answered.Add(d)).ToList())
+                    {
+                        FieldInfo message = d.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                        host.Seen.Add(d.GetType().Name + ": " + d.Text + (message != null ? " | " + message.GetValue(d) : ""));
+                        d.DialogResult = nested(d);
+                    }
+                };
+                timer.Start();
+                try { drive(config); }
+                finally { timer.Dispose(); }
+                return config.DialogResult == DialogResult.None ? DialogResult.Cancel : config.DialogResult;
+            };
+            return () =>
+            {
+                ToolStripItem item = DropZoneHost.MenuItem(DropZoneHost.OpenMenu(), "mnuConfig");
+                MyUtils.dropZoneForm.BeginInvoke((Action)item.PerformClick);
+                return true;
+            };
+        }
+
+        /// <summary>A control of the dialog by its name.</summary>
+        public static T Get<T>(this Form form, string name)
+        {
+            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        /// <summary>Clicks a button, on its tab page as the user must.</summary>
+        public static void Press(this Form form, string button)
+        {
+            Button b = form.Get<Button>(button);
+            for (Control c = b.Parent; c != null; c = c.Parent)
+                if (c is TabPage) ((TabControl)c.Parent).SelectedTab = (TabPage)c;
+            if (!b.Enabled) throw new InvalidOperationException(button + " is disabled");
+            b.PerformClick();
+        }
+
+        /// <summary>Clicks a row of a grid.</summary>
+        public static void ClickRow(this Form form, string grid, string name)
+        {
+            DataGridView g = form.Get<DataGridView>(grid);
+            int row = g.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[0].Value == name).Index;
+            g.CurrentCell = g.Rows[row].Cells[0];
+            g.Rows[row].Selected = true;
+            typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(g, new object[] { new DataGridViewCellEventArgs(0, row) });
+        }
+
+        public static string[] Rows(this Form form, string grid)
+        {
+            return form.Get<DataGridView>(grid).Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value).ToArray();
+        }
+
+        public static string[] Items(this Form form, string combo)
+        {
+            return form.Get<ComboBox>(combo).Items.Cast<object>().Select(i => i.ToString()).ToArray();
+        }
+
+        /// <summary>Answers a file dialog: the path typed in its file name box, then accepted.</summary>
+        public static DialogResult PickFile(Form dialog, string path)
+        {
+            ComboBox name = All(dialog).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+            name.Text = path;
+            ((Button)dialog.AcceptButton).PerformClick();
+            return DialogResult.OK;
+        }
+
+        private static IEnumerable<Control> All(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        }
+
+        /// <summary>Picks a variable from the menu that the button opens.</summary>
+        public static void Variable(this Form form, string button, string menu, string variable)
+        {
+            form.Press(button);
+            ContextMenuStrip strip = form.Get<ContextMenuStrip>(menu);
+            ToolStripItem item = strip.Items.Cast<ToolStripItem>().First(i => i.Text == variable);
+            typeof(ToolStrip).GetMethod("OnItemClicked", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(strip, new object[] { new ToolStripItemClickedEventArgs(item) });
+            strip.Close();
+        }
+    }
+}
