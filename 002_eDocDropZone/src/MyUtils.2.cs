@@ -315,13 +315,13 @@ namespace eDocDropZone
                     {
                         if (!process.HasExited)
                         {
-                            // Each pass waits up to 10 ms and subtracts one from waitMS, so a
-                            // PluginTimeout of 30 allows up to 30000 passes; DoEvents keeps the
+                            // Each pass waits up to 10 ms and subtracts those 10 ms from waitMS,
+                            // so a PluginTimeout of 30 allows up to 3000 passes; DoEvents keeps the
                             // window responsive while the plugin runs.
                             while (!process.WaitForExit(10))
                             {
                                 Application.DoEvents();
-                                waitMS--;
+                                waitMS -= 10;
                                 if (waitMS == 0)
                                 {
                                     break;
