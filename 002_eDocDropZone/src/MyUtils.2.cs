@@ -974,10 +974,10 @@ namespace eDocDropZone
 
 
                                                 bool skipFile = false;
-                                                // Replacing the existing file is the default; only
-                                                // the ask mode together with an existing target can
-                                                // change this or skip the file.
-                                                saveAsIfDestinatioExistsTypeEx ifDestExists = saveAsIfDestinatioExistsTypeEx.replaceExistingFile;
+                                                // The printer's setting is the default; the ask mode
+                                                // together with an existing target can change this or
+                                                // skip the file.
+                                                saveAsIfDestinatioExistsTypeEx ifDestExists = currentPrinter.saveAsSettings.actionIfFileExists;
                                                 if (currentPrinter.saveAsSettings.actionIfFileExists == fileSaveAsActionUsed.fileSaveAsAskActionIfFileExists)
                                                 {
                                                     if (File.Exists(destFilePathDialog))
