@@ -840,6 +840,7 @@ namespace eDocDropZone
                     {
                         bImpactTime = false;
                     }
+                    chain = currentPrinter.CurrentChain;
                 }
                 else
                 {
