@@ -376,8 +376,7 @@ namespace eDocDropZone
                 tbPrinter.Text = chain.Printer.Name;
                 tbChain.Text = chain.Name;
 
-                // cbAskChain is loaded from the chain's AskFolder value here.
-                this.cbAskChain.Checked = chain.AskFolder;
+                this.cbAskChain.Checked = MyUtils.currentPrinter.AskChain;
                 this.tbOutputPath.Text = chain.ArchiveFolder;
                 if (chain.ActionFile == ProccessedFileAction.move) this.rbActionMove.Checked = true; else
                     if (chain.ActionFile == ProccessedFileAction.delete) this.rbActionDelete.Checked = true; else
