@@ -98,7 +98,7 @@ namespace eDocDropZone
             String sCompName = System.Environment.MachineName;
             String sUserName = System.Environment.UserName;
 
-            tmp = tmp.Replace("%USER_PROFILE%", Environment.GetEnvironmentVariable("USERPROFILE"));
+            tmp = tmp.Replace("%USER_PROFILE%", Environment.GetFolderPath(Environment.SpecialFolder.UserProfile));
             tmp = tmp.Replace("%USER_DOCUMENTS%", Environment.GetFolderPath(Environment.SpecialFolder.Personal));
             tmp = tmp.Replace("%TEMP%", Path.GetTempPath());
             
