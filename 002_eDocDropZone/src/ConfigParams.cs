@@ -68,11 +68,11 @@ namespace eDocDropZone
         /// </summary>
         public string GetLanguageID()
         {
-            string lngId = System.Threading.Thread.CurrentThread.CurrentUICulture.Name.Substring(0, 2).ToUpper();
+            string lngId = System.Threading.Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName.ToUpper();
             //En,De,Sp,Fr,It + Nl, Ro
             if (MyUtils.configParams.language == 0) // Use operating systems language
             {
-                lngId = System.Threading.Thread.CurrentThread.CurrentUICulture.Name.Substring(0, 2).ToUpper();
+                lngId = System.Threading.Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName.ToUpper();
             }
             else if (MyUtils.configParams.language == 1) // En
             {
@@ -113,7 +113,7 @@ namespace eDocDropZone
                 // Codes outside the listed languages fall back to the two letters of the current
                 // UI culture.
                 default:
-                    lngId = System.Threading.Thread.CurrentThread.CurrentUICulture.Name.Substring(0, 2).ToUpper();
+                    lngId = System.Threading.Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName.ToUpper();
                     break;
             }
 
