@@ -73,7 +73,7 @@ namespace eDocDropZone
             {
                 systemFileName = systemFileName.Replace('/', '\\');
 
-                char[] invalidChars = Path.GetInvalidFileNameChars();
+                char[] invalidChars = (new string(Path.GetInvalidFileNameChars()) + "\\:*?\"<>|").ToCharArray();
                 foreach (char invalidChar in invalidChars)
                 {
                     if (!isFolder || (isFolder && invalidChar != '\\' && invalidChar != ':'))
