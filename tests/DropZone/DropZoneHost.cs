@@ -90,10 +90,11 @@ namespace Tests.DropZone
             return log;
         }
 
-        public void AddTemplate(string printer, string name)
+        /// <summary>Adds Esf/&lt;name&gt;.esfx with the given sections, e.g. "&lt;Standard Resolution=\"600\" /&gt;".</summary>
+        public void AddTemplate(string printer, string name, string sections = "<Standard />")
         {
             File.WriteAllText(Path.Combine(Root, printer, "Esf", name + ".esfx"),
-                "<eDocPrintPro Printer=\"" + printer + "\"><Standard /></eDocPrintPro>");
+                "<eDocPrintPro Printer=\"" + printer + "\">" + sections + "</eDocPrintPro>");
         }
 
         /// <summary>Adds a chain of plugins to the printer's settings; the first one added is current.</summary>

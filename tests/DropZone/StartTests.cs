@@ -109,6 +109,29 @@ namespace Tests.DropZone
             }
         }
 
+        [Fact]
+        public void ATemplateChosenFromTheMenuIsAppliedToThePrinter()
+        {
+            using (var host = new DropZoneHost())
+            {
+                host.AddReadyPrinter("PDF Printer", template: "Default");
+                host.AddTemplate("PDF Printer", "Letter", "<Standard Resolution=\"600\" />");
+                host.Run(() =>
+                {
+                    ContextMenuStrip menu = DropZoneHost.OpenMenu();
+                    DropZoneHost.MenuItem(menu, "mnuEsfx").DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Letter").PerformClick();
+                    menu.Close();
+                    return true;
+                });
+
+                using (RegistryKey key = DropZoneHost.PrinterKey("PDF Printer", "Standard"))
+                {
+                    Assert.Equal("Letter", key.GetValue("Esf"));
+                    Assert.Equal("600", key.GetValue("Resolution"));
+                }
+            }
+        }
+
         /// <summary>A submenu's items, the checked ones marked with " *".</summary>
         private static string[] Items(ToolStripMenuItem menu)
         {
@@ -134,6 +157,26 @@ namespace Tests.DropZone
                 Assert.Contains("/CHAIN=Chain1 /PRINTER=PDF Printer", runs[0]);
                 Assert.EndsWith("/FILES=doc.pdf", runs[0]);
                 Assert.Contains(host.Seen, s => s.StartsWith("StatusForm") && s.Contains("doc.pdf Done"));
+            }
+        }
+
+        [Theory]
+        [InlineData("2", saveAsIfDestinatioExistsTypeEx.replaceExistingFile)]
+        [InlineData("x", saveAsIfDestinatioExistsTypeEx.askForAction)]
+        [InlineData("7", saveAsIfDestinatioExistsTypeEx.askForAction)]
+        [InlineData(null, saveAsIfDestinatioExistsTypeEx.askForAction)]
+        public void PrinterSettingsReadTheStoredActionIfTheFileExists(string stored, saveAsIfDestinatioExistsTypeEx expected)
+        {
+            using (new DropZoneHost())
+            {
+                using (RegistryKey key = DropZoneHost.PrinterKey("PDF Printer", "Plugins"))
+                {
+                    if (stored != null) key.SetValue("IfFileExistsAction", stored);
+                }
+                var settings = new SaveAsSettings { actionIfFileExists = saveAsIfDestinatioExistsTypeEx.autoNumber };
+                settings.ReadInfoReg("PDF Printer");
+
+                Assert.Equal(expected, settings.actionIfFileExists);
             }
         }
     }
