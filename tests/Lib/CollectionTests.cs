@@ -22,10 +22,11 @@ namespace Tests.Lib
             people.ListChanged += (s, e) => events.Add(e.ListChangedType + " " + e.NewIndex);
             IBindingList list = people;
 
-            people.Add(People.P(5, "Cy"));
-            people.Insert(1, People.P(6, "Dee"));
+            // Through IList, as a BindingSource calls it: one event a change.
+            list.Add(People.P(5, "Cy"));
+            list.Insert(1, People.P(6, "Dee"));
             list.Remove(people[2]);
-            people.RemoveAt(0);
+            list.RemoveAt(0);
             people.Remove(People.P(9, "none"));
             Assert.Equal(new[] { "ItemAdded 4", "ItemAdded 1", "ItemDeleted 2", "ItemDeleted 0", "ItemDeleted -1" }, events);
             Assert.Equal(new[] { 6, 3, 4, 5 }, people.Select(p => p.Id));
