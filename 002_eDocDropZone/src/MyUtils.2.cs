@@ -633,7 +633,7 @@ namespace eDocDropZone
 
             tmp = tmp.Replace("%NAME%", "\"" + Path.GetFileName(filePath) + "\"");
             tmp = tmp.Replace("%FOLDER%", "\"" + Path.GetDirectoryName(filePath) + "\"");
-            tmp = tmp.Replace("%PATH%", "\"" + filePath + "\"");
+            tmp = tmp.Replace("%PATH%", "\"" + Path.Combine(Path.GetDirectoryName(filePath), Path.GetFileName(filePath)) + "\"");
             tmp = tmp.Replace("%PRINTER%", "\"" + currentPrinter.Name + "\""); 
 
             }catch{}
