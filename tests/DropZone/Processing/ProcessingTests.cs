@@ -1,0 +1,140 @@
+using System;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using eDocDropZone;
+using Xunit;
+
+namespace Tests.DropZone
+{
+    /// <summary>F1 to F3: a drop runs the chain's plugins, then the output action, then handles the copy.</summary>
+    public class ProcessingTests
+    {
+        [Fact]
+        public void DropCopiesToAFreeNameAndRunsTheChainsPluginsInOrderWithTheirArguments()
+        {
+            using (var h = new DropZoneHost())
+            {
+                Proc.Plugin(h, "Skipped", extensions: "txt");
+                Proc.Setup(h, "First", "Skipped", "Second");
+                string proc = Path.Combine(h.Root, "proc");
+                File.WriteAllText(Path.Combine(proc, "doc.pdf"), "older");
+                string doc = Proc.Pdf(h, "doc");
+                h.Run(() => { DropZoneHost.Drop(doc); return true; }, Proc.Status(h));
+
+                string[] runs = Proc.Runs(h);
+                Assert.Equal(2, runs.Length);
+                foreach (string name in new[] { "First", "Second" })
+                {
+                    string args = " /LANG=EN /NAME=" + name + " /CHAIN=Chain1 /PRINTER=PDF Printer /FOLDER=" + proc + " /FILES=doc(0).pdf";
+                    Assert.Matches("^" + name + " /PARENTHWND=\\d+" + Regex.Escape(args) + "$", runs[name == "First" ? 0 : 1]);
+                }
+                Assert.Contains(h.Seen, s => s.StartsWith("StatusForm") && s.EndsWith("| doc(0).pdf Done"));
+                Assert.Equal("older", File.ReadAllText(Path.Combine(proc, "doc.pdf")));
+                Assert.True(File.Exists(Path.Combine(proc, "doc(0).pdf")));
+            }
+        }
+
+        [Theory]
+        [InlineData(0, 0, "Done", true)]
+        [InlineData(1, 0, "Error", false)]
+        [InlineData(2, 0, "Processing stopped", false)]
+        [InlineData(3, 0, "Processing stopped", false)]
+        [InlineData(9, 0, "Unknown result", false)]
+        [InlineData(0, 30, "Timed out", false)]
+        public void APluginsExitCodeOrTimeoutDecidesWhetherTheChainAndTheOutputGoOn(int exit, int sleep, string status, bool goesOn)
+        {
+            using (var h = new DropZoneHost())
+            {
+                Proc.Plugin(h, "Check", exit, timeout: 2, sleep: sleep);
+                Proc.Setup(h, "Check", "After");
+                Proc.Action(actionTypeEx.actionSaveFile);
+                Proc.Set(DropZoneHost.PrinterKey(Proc.Printer, "Plugins"), "DestinationFolder", Proc.Dir(h, "out"), "Filename", "%DOCNAME%", "IfFileExistsAction", "2");
+                string doc = Proc.Pdf(h, "doc");
+                var watch = Stopwatch.StartNew();
+                h.Run(() => { DropZoneHost.Drop(doc); return true; }, Proc.Status(h));
+
+                Assert.True(watch.Elapsed.TotalSeconds < 15);
+                string[] runs = Proc.Runs(h).Select(r => r.Split(' ')[0]).ToArray();
+                Assert.Equal((sleep == 0 ? new[] { "Check" } : new string[0]).Concat(goesOn ? new[] { "After" } : new string[0]), runs);
+                Assert.Contains(h.Seen, s => s.StartsWith("StatusForm") && s.EndsWith("| doc.pdf " + status));
+                Assert.Equal(goesOn, File.Exists(Path.Combine(h.Root, "out", "doc.pdf")));
+            }
+        }
+
+        [Theory]
+        [InlineData("1", null, "-1")]
+        [InlineData("2", null, "")]
+        [InlineData("0", "rdbAutonumber", "-1")]
+        [InlineData("0", "rdbReplaceExisting", "")]
+        [InlineData("0", null, null)]
+        public void SaveFileNamesTheCopyFromVariablesAndHandlesAnExistingTarget(string ifExists, string choice, string suffix)
+        {
+            using (var h = new DropZoneHost())
+            {
+                Proc.Setup(h, "Stamp");
+                Proc.Action(actionTypeEx.actionSaveFile);
+                Proc.Set(DropZoneHost.PrinterKey(Proc.Printer, "Plugins"), "DestinationFolder", Path.Combine(h.Root, "out") + "\\%PRINTER%\\%NTUSER%",
+                    "Filename", "%DOCNAME%-%COUNTER%-%DATE%-%USER_INPUT%", "Counter", "5", "IfFileExistsAction", ifExists);
+                h.Answer = f =>
+                {
+                    if (f is UserInput) Proc.Field<TextBox>(f, "txtInput").Text = "typed";
+                    if (!(f is AskAction)) return DialogResult.OK;
+                    if (choice == null) return DialogResult.Cancel;
+                    Proc.Field<RadioButton>(f, choice).Checked = true;
+                    Proc.Click(f, "btnOK");
+                    return f.DialogResult;
+                };
+                string folder = Path.Combine(h.Root, "out", Proc.Printer, Environment.UserName);
+                string name = Path.Combine(folder, "doc-5-" + DateTime.Now.ToString("d", new CultureInfo("en-US")).Replace('/', '_') + "-typed");
+                Directory.CreateDirectory(folder);
+                File.WriteAllText(name + ".pdf", "older");
+                string doc = Proc.Pdf(h, "doc");
+                h.Run(() => { DropZoneHost.Drop(doc); return true; }, Proc.Status(h));
+
+                Assert.Equal(ifExists == "0", h.Seen.Exists(s => s.StartsWith("AskAction")));
+                Assert.Equal(suffix == "-1" ? 2 : 1, Directory.GetFiles(folder).Length);
+                Assert.Equal(suffix == null ? "older" : File.ReadAllText(doc), File.ReadAllText(name + (suffix ?? "") + ".pdf"));
+            }
+        }
+
+        [Fact]
+        public void RunProcessGetsTheProcessedCopyAndThePrinterInItsCommandLine()
+        {
+            using (var h = new DropZoneHost())
+            {
+                Proc.Setup(h, "Stamp");
+                string proc = Path.Combine(h.Root, "proc");
+                Proc.Action(actionTypeEx.actionProcess, Proc.Script(h, "run.exe", "Run"), "%NAME% %FOLDER% %PATH% %PRINTER%");
+                string doc = Proc.Pdf(h, "doc");
+                h.Run(() => { DropZoneHost.Drop(doc); return true; }, Proc.Status(h));
+
+                Assert.Contains("Run doc.pdf " + proc + " " + Path.Combine(proc, "doc.pdf") + " PDF Printer", Proc.Runs(h));
+            }
+        }
+
+        [Theory]
+        [InlineData(0, false, null)]
+        [InlineData(1, false, "doc2.pdf")]
+        [InlineData(2, true, null)]
+        public void TheProcessedCopyIsDeletedKeptOrArchivedUnderAFreeNumberedName(int action, bool kept, string archived)
+        {
+            using (var h = new DropZoneHost())
+            {
+                Proc.Setup(h, "Stamp");
+                Proc.Chain("Stamping", "action-proccessed-file", action);
+                File.WriteAllText(Path.Combine(h.Root, "archive", "doc.pdf"), "older");
+                string doc = Proc.Pdf(h, "doc");
+                h.Run(() => { DropZoneHost.Drop(doc); return true; }, Proc.Status(h));
+
+                Assert.Equal(kept, File.Exists(Path.Combine(h.Root, "proc", "doc.pdf")));
+                Assert.Equal(new[] { "doc.pdf", archived }.Where(n => n != null), Directory.GetFiles(Path.Combine(h.Root, "archive")).Select(Path.GetFileName).OrderBy(n => n));
+                Assert.Equal("older", File.ReadAllText(Path.Combine(h.Root, "archive", "doc.pdf")));
+                Assert.True(File.Exists(doc));
+            }
+        }
+    }
+}
