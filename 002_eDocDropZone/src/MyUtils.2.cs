@@ -73,7 +73,7 @@ namespace eDocDropZone
             {
                 systemFileName = systemFileName.Replace('/', '\\');
 
-                char[] invalidChars = Path.GetInvalidFileNameChars();
+                char[] invalidChars = (new string(Path.GetInvalidFileNameChars()) + "\\:*?\"<>|").ToCharArray();
                 foreach (char invalidChar in invalidChars)
                 {
                     if (!isFolder || (isFolder && invalidChar != '\\' && invalidChar != ':'))
@@ -98,7 +98,7 @@ namespace eDocDropZone
             String sCompName = System.Environment.MachineName;
             String sUserName = System.Environment.UserName;
 
-            tmp = tmp.Replace("%USER_PROFILE%", Environment.GetEnvironmentVariable("USERPROFILE"));
+            tmp = tmp.Replace("%USER_PROFILE%", Environment.GetFolderPath(Environment.SpecialFolder.UserProfile));
             tmp = tmp.Replace("%USER_DOCUMENTS%", Environment.GetFolderPath(Environment.SpecialFolder.Personal));
             tmp = tmp.Replace("%TEMP%", Path.GetTempPath());
             
@@ -315,13 +315,13 @@ namespace eDocDropZone
                     {
                         if (!process.HasExited)
                         {
-                            // Each pass waits up to 10 ms and subtracts one from waitMS, so a
-                            // PluginTimeout of 30 allows up to 30000 passes; DoEvents keeps the
+                            // Each pass waits up to 10 ms and subtracts those 10 ms from waitMS,
+                            // so a PluginTimeout of 30 allows up to 3000 passes; DoEvents keeps the
                             // window responsive while the plugin runs.
                             while (!process.WaitForExit(10))
                             {
                                 Application.DoEvents();
-                                waitMS--;
+                                waitMS -= 10;
                                 if (waitMS == 0)
                                 {
                                     break;
@@ -633,7 +633,7 @@ namespace eDocDropZone
 
             tmp = tmp.Replace("%NAME%", "\"" + Path.GetFileName(filePath) + "\"");
             tmp = tmp.Replace("%FOLDER%", "\"" + Path.GetDirectoryName(filePath) + "\"");
-            tmp = tmp.Replace("%PATH%", "\"" + filePath + "\"");
+            tmp = tmp.Replace("%PATH%", "\"" + Path.Combine(Path.GetDirectoryName(filePath), Path.GetFileName(filePath)) + "\"");
             tmp = tmp.Replace("%PRINTER%", "\"" + currentPrinter.Name + "\""); 
 
             }catch{}
@@ -840,6 +840,7 @@ namespace eDocDropZone
                     {
                         bImpactTime = false;
                     }
+                    chain = currentPrinter.CurrentChain;
                 }
                 else
                 {
@@ -974,10 +975,10 @@ namespace eDocDropZone
 
 
                                                 bool skipFile = false;
-                                                // Replacing the existing file is the default; only
-                                                // the ask mode together with an existing target can
-                                                // change this or skip the file.
-                                                saveAsIfDestinatioExistsTypeEx ifDestExists = saveAsIfDestinatioExistsTypeEx.replaceExistingFile;
+                                                // The printer's setting is the default; the ask mode
+                                                // together with an existing target can change this or
+                                                // skip the file.
+                                                saveAsIfDestinatioExistsTypeEx ifDestExists = currentPrinter.saveAsSettings.actionIfFileExists;
                                                 if (currentPrinter.saveAsSettings.actionIfFileExists == saveAsIfDestinatioExistsTypeEx.askForAction)
                                                 {
                                                     if (File.Exists(destFilePathDialog))
