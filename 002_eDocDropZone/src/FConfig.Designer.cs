@@ -440,6 +440,7 @@ namespace eDocDropZone {
 
         private void ClearAllControls() {
             cbChains.Items.Clear();
+            ShowChainPlugins(null);
             ClearPlugins();
             tbName.Text = "";
             tbDescription.Text = "";
