@@ -45,10 +45,13 @@ namespace Tests.DropZone
                     key.SetValue("Ask Chain", 1);
                     key.SetValue("EnablePlugin", 0);
                 }
+                host.AddPrinter("Plain Printer");
                 using (RegistryKey key = DropZoneHost.SettingsKey()) key.SetValue("ask-options", 1);
-                string shown = null, current = null;
+                string plain = null, shown = null, current = null;
                 host.Run(ConfigHost.Configure(host, f =>
                 {
+                    Select(f.Get<ComboBox>("cbEDocPrinters"), "Plain Printer");
+                    plain = J(f.Items("cbChains").Concat(f.Rows("dgvChainPlugins")));
                     Select(f.Get<ComboBox>("cbEDocPrinters"), "Office Printer");
                     shown = J(new[] { J(f.Items("cbChains")), J(f.Rows("dgvChainPlugins")), J(f.Rows("dgvAvailablePlugins")), J(f.Items("cmbEsfx")),
                         f.Get<CheckBox>("cbAskChain").Checked + "", f.Get<CheckBox>("chkEnablePlugins").Checked + "", f.Get<CheckBox>("cbAskOptions").Checked + "" });
@@ -56,6 +59,7 @@ namespace Tests.DropZone
                 }));
                 host.Run(() => (current = MyUtils.currentPrinter.Name) != null);
 
+                Assert.Equal("", plain);
                 Assert.Equal("Mailing,Mail,Mail,Letter,True,False,True", shown);
                 Assert.Equal("Office Printer", current);
                 using (RegistryKey key = DropZoneHost.SettingsKey())
