@@ -1382,7 +1382,7 @@ namespace eDocDropZone {
                 if(sfd.ShowDialog() == DialogResult.OK) {
                     try {
                         if(File.Exists(currentEsfx.FilePath)) {
-                            File.Copy(currentEsfx.FilePath , sfd.FileName);
+                            File.Copy(currentEsfx.FilePath , sfd.FileName , true);
                         }
                         System.Windows.Forms.MessageBox.Show(Properties.Resources.esfxExported);
                     }
