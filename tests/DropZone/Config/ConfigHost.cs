@@ -92,8 +92,9 @@ namespace Tests.DropZone
         {
             ComboBox name = All(dialog).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown);
             name.Text = path;
-            ((Button)dialog.AcceptButton).PerformClick();
-            return DialogResult.OK;
+            // Accepted once this tick has ended, so that the dialog's own questions get answered.
+            dialog.BeginInvoke((Action)((Button)dialog.AcceptButton).PerformClick);
+            return DialogResult.None;
         }
 
         private static IEnumerable<Control> All(Control parent)

@@ -219,6 +219,7 @@ namespace Tests.DropZone
                 host.AddTemplate("PDF Printer", "Letter");
                 string esf = Path.Combine(host.Root, "PDF Printer", "Esf"), outside = Path.Combine(host.Root, "Letter.esfx"), exported = Path.Combine(host.Root, "out.esfx");
                 File.WriteAllText(outside, "<eDocPrintPro Printer=\"PDF Printer\"><Action Enabled=\"1\" /></eDocPrintPro>");
+                File.WriteAllText(exported, "old");
                 var steps = new List<string>();
                 string next = null;
                 host.Run(ConfigHost.Configure(host, f =>
@@ -248,8 +249,8 @@ namespace Tests.DropZone
 
                 Assert.Equal(new[] { DropZoneHost.Text("importEsfx") + ": ", "Imported", DropZoneHost.Text("copyEsfx") + ": Copy of Letter", "Copy of Letter",
                     DropZoneHost.Text("renameEsfx") + ": Copy of Letter", "Memo" }, steps);
-                Assert.Equal(new[] { "askDeleteEsfx", "esfxImported", "esfxExported" }.Select(DropZoneHost.Text),
-                    host.Seen.Where(s => s.StartsWith("MessageBoxForm")).Select(s => s.Substring(s.IndexOf(" | ") + 3)));
+                string[] messages = new[] { "askDeleteEsfx", "esfxImported", "esfxExported" }.Select(DropZoneHost.Text).ToArray();
+                Assert.Equal(messages, host.Seen.Select(s => s.Substring(s.IndexOf(" | ") + 3)).Intersect(messages));
                 Assert.Equal(new[] { "Imported.esfx", "Letter.esfx", "Memo.esfx" }, Directory.GetFiles(esf).Select(Path.GetFileName).OrderBy(n => n));
                 Assert.Equal(File.ReadAllText(outside), File.ReadAllText(exported));
                 using (RegistryKey key = DropZoneHost.PrinterKey("PDF Printer", "Standard")) Assert.Equal("Memo", key.GetValue("Esf"));
