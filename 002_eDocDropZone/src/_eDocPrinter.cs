@@ -296,9 +296,9 @@ namespace eDocDropZone
                curChainID = "Chain1";
             }
          }
-         if (CurrentChain != null)
+         foreach (eDocChain chain in Chains)
          {
-            CurrentChain.SaveRegChain();
+            chain.SaveRegChain();
          }
          using (RegistryKey key = Registry.CurrentUser.CreateSubKey(regPath))
          {
