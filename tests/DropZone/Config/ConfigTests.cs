@@ -351,5 +351,34 @@ namespace Tests.DropZone
                 Assert.Equal(MyUtils.languages[1] + ",True,True", next);
             }
         }
+
+        [Fact]
+        public void ChainsCopiedOrRenamedKeepTheirFolderSettingsWhenAnotherChainIsCurrentOnOk()
+        {
+            using (var host = new DropZoneHost())
+            {
+                host.AddReadyPrinter();
+                host.AddChain("PDF Printer", "Archive", "Stamp");
+                using (RegistryKey key = ChainKey("Stamping"))
+                {
+                    key.SetValue("ask-folder", 1);
+                    key.SetValue("action-proccessed-file", (int)ProccessedFileAction.delete);
+                }
+                host.Run(ConfigHost.Configure(host, f =>
+                {
+                    ComboBox chains = f.Get<ComboBox>("cbChains");
+                    f.Press("bChainCopy");
+                    Select(chains, "Stamping");
+                    f.Get<TextBox>("tbName").Text = "Stamps";
+                    f.Press("bRenameChain");
+                    Select(chains, "Archive");
+                    f.Press("bOk");
+                }));
+
+                foreach (string chain in new[] { "Copy of Stamping", "Stamps" })
+                    using (RegistryKey key = ChainKey(chain))
+                        Assert.Equal(new object[] { 1, 0 }, new[] { key.GetValue("ask-folder"), key.GetValue("action-proccessed-file") });
+            }
+        }
     }
 }
