@@ -7,7 +7,7 @@ namespace NETCommon.UI.Controls
 {
     /// <summary>
     /// The about box's body: the logo, the product's name and version, its web site and support
-    /// mail as links, and an activation button that leads to the web site.
+    /// mail as links, and an activation button that the caller shows or hides.
     /// </summary>
     public class CommonAboutControl : UserControl
     {
@@ -28,7 +28,6 @@ namespace NETCommon.UI.Controls
             btnActivate.Text = "Activate";
             lnkUrl.LinkClicked += (s, e) => Open(lnkUrl.Text);
             lnkMail.LinkClicked += (s, e) => Open("mailto:" + lnkMail.Text);
-            btnActivate.Click += (s, e) => Open(lnkUrl.Text);
             Controls.AddRange(new Control[] { picLogo, lblProduct, lnkUrl, lnkMail, btnActivate });
             Size = new Size(350, 124);
         }
