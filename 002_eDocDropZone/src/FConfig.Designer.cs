@@ -608,7 +608,6 @@ namespace eDocDropZone {
             gbAction.Enabled = false;
             tbArchiveFolder.Enabled = false;
             tbArchiveFolder.Text = "";
-            bOutputPath.Text = "";
             bOutputPath.Enabled = false;
             cbMonitorizeFolder.Enabled = false;
             cbMonitorizeFolder.Checked = false;
