@@ -101,7 +101,7 @@ namespace Tests.DropZone
                     }
                     Select(chains, "Stamping");
                     f.Press("bChainDelete");
-                    afterDelete = chains.Text + "," + J(f.Rows("dgvChainPlugins")) + "," + f.Get<CheckBox>("cbMonitorizeFolder").Enabled;
+                    afterDelete = chains.Text + "," + J(f.Rows("dgvChainPlugins")) + "," + f.Get<CheckBox>("cbMonitorizeFolder").Enabled + "," + f.Get<Button>("bOutputPath").Text;
                     Select(chains, "New chain(1)");
                     f.Press("bChainDelete");
                     Select(chains, "Copied");
@@ -117,7 +117,7 @@ namespace Tests.DropZone
                 Assert.Equal("Copy of Stamping,Chain5,Stamp", copy);
                 Assert.Equal(new[] { DropZoneHost.Text("ChainErrEmpty"), DropZoneHost.Text("ChainErrExists") },
                     host.Seen.Where(s => s.StartsWith("MessageBoxForm")).Select(s => s.Substring(s.IndexOf(" | ") + 3)));
-                Assert.Equal("Archive,Stamp,True", afterDelete);
+                Assert.Equal("Archive,Stamp,True,Browse...", afterDelete);
                 using (RegistryKey key = DropZoneHost.PrinterKey("PDF Printer", "Plugins"))
                 {
                     Assert.Equal(new object[] { 3, "Archive\t\tStamp\t", "New chain\t\t", "Copied\tcopy\tStamp\t", "Chain3", "000", 0, 1 },
