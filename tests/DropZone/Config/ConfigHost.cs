@@ -16,11 +16,12 @@ namespace Tests.DropZone
         /// <summary>
         /// A step for DropZoneHost.Run that opens the dialog; drive runs on it while it is open,
         /// and the dialogs that drive opens are answered by nested (recorded in host.Seen).
-        /// The dialog is cancelled afterwards unless drive closed it.
+        /// The dialog is cancelled afterwards unless drive closed it; the step ends once it is closed.
         /// </summary>
         public static Func<bool> Configure(DropZoneHost host, Action<FConfig> drive, Func<Form, DialogResult> nested = null)
         {
             nested = nested ?? (f => DialogResult.OK);
+            bool opened = false, driven = false;
             host.Answer = f =>
             {
                 var config = f as FConfig;
@@ -39,14 +40,19 @@ namespace Tests.DropZone
                 };
                 timer.Start();
                 try { drive(config); }
-                finally { timer.Dispose(); }
+                finally { timer.Dispose(); driven = true; }
                 return config.DialogResult == DialogResult.None ? DialogResult.Cancel : config.DialogResult;
             };
             return () =>
             {
-                ToolStripItem item = DropZoneHost.MenuItem(DropZoneHost.OpenMenu(), "mnuConfig");
-                MyUtils.dropZoneForm.BeginInvoke((Action)item.PerformClick);
-                return true;
+                if (!opened)
+                {
+                    // Clicked after this step: the dialog's loop must leave the host's timer free.
+                    ToolStripItem item = DropZoneHost.MenuItem(DropZoneHost.OpenMenu(), "mnuConfig");
+                    MyUtils.dropZoneForm.BeginInvoke((Action)item.PerformClick);
+                    opened = true;
+                }
+                return driven && !MyUtils.configDisplayed;
             };
         }
 
