@@ -89,7 +89,7 @@ namespace Tests.DropZone
                     TextBox name = f.Get<TextBox>("tbName");
                     f.Press("bChainNew");
                     f.Press("bChainNew");
-                    made = J(f.Items("cbChains"));
+                    made = J(f.Items("cbChains")) + "," + ((eDocChain)chains.SelectedItem).ID;
                     Select(chains, "Stamping");
                     f.Press("bChainCopy");
                     var copied = (eDocChain)chains.SelectedItem;
@@ -113,7 +113,7 @@ namespace Tests.DropZone
                     next = J(f.Items("cbChains")) + "," + f.Get<ComboBox>("cbChains").Text + "," + f.Get<TextBox>("tbDescription").Text + "," + J(f.Rows("dgvChainPlugins"));
                 }));
 
-                Assert.Equal("Stamping,Archive,New chain,New chain(1)", made);
+                Assert.Equal("Stamping,Archive,New chain,New chain(1),Chain4", made);
                 Assert.Equal("Copy of Stamping,Chain5,Stamp", copy);
                 Assert.Equal(new[] { DropZoneHost.Text("ChainErrEmpty"), DropZoneHost.Text("ChainErrExists") },
                     host.Seen.Where(s => s.StartsWith("MessageBoxForm")).Select(s => s.Substring(s.IndexOf(" | ") + 3)));
