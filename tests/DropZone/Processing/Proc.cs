@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -114,14 +115,18 @@ namespace Tests.DropZone
             Field<Button>(f, button).PerformClick();
         }
 
-        /// <summary>Clicks an item of the drop zone's menu, or of one of its submenus.</summary>
-        public static void Menu(string item, string sub = null)
+        /// <summary>
+        /// Clicks an item of the drop zone's menu, or of one of its submenus, once the menu has
+        /// been opened (which fills it) and closed again; later, from the message loop, when later.
+        /// </summary>
+        public static void Menu(string item, string sub = null, bool later = false)
         {
             ContextMenuStrip menu = DropZoneHost.OpenMenu();
             ToolStripMenuItem i = DropZoneHost.MenuItem(menu, item);
-            if (sub == null) i.PerformClick();
-            else foreach (ToolStripItem s in i.DropDownItems) if (s.Text == sub) s.PerformClick();
             menu.Close();
+            ToolStripItem click = sub == null ? i : i.DropDownItems.Cast<ToolStripItem>().Single(s => s.Text == sub);
+            if (later) MyUtils.dropZoneForm.BeginInvoke((Action)click.PerformClick);
+            else click.PerformClick();
         }
 
         public static bool Monitoring()

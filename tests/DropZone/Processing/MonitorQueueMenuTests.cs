@@ -1,0 +1,176 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using eDocDropZone;
+using Microsoft.Win32;
+using Xunit;
+
+namespace Tests.DropZone
+{
+    /// <summary>F4 to F7: the monitored folder, the file queue, the questions before processing, the menus.</summary>
+    public class MonitorQueueMenuTests
+    {
+        [Fact]
+        public void MonitoredFolderIsProcessedEverySecondWhileOnAndNotWhileTheConfigurationIsOpen()
+        {
+            using (var h = new DropZoneHost())
+            {
+                Proc.Setup(h, "Stamp");
+                string mon = Proc.Dir(h, "mon");
+                Proc.Chain("Stamping", "monitor-folder", 1, "monitored-folder-path", mon, "show-confirmation", 0);
+                string doc = Proc.Pdf(h, "doc");
+                bool waitedWhileOff = false, waitedWhileConfig = false;
+                h.Answer = f =>
+                {
+                    if (!(f is FConfig)) return DialogResult.OK;
+                    File.Copy(doc, Path.Combine(mon, "c.pdf"));
+                    Proc.Pump(2.5);
+                    waitedWhileConfig = File.Exists(Path.Combine(mon, "c.pdf"));
+                    return DialogResult.Cancel;
+                };
+                DateTime t = DateTime.MaxValue;
+                h.Run(
+                    () => { File.Copy(doc, Path.Combine(mon, "a.pdf")); return true; },
+                    () => !File.Exists(Path.Combine(mon, "a.pdf")),
+                    () => { Proc.Menu("mnuMonitorizeFolder"); File.Copy(doc, Path.Combine(mon, "b.pdf")); t = DateTime.Now; return true; },
+                    () => DateTime.Now > t.AddSeconds(2.5),
+                    () => { waitedWhileOff = File.Exists(Path.Combine(mon, "b.pdf")); Proc.Menu("mnuMonitorizeFolder"); return true; },
+                    () => !File.Exists(Path.Combine(mon, "b.pdf")),
+                    () => { Proc.Menu("mnuConfig", later: true); return true; },
+                    () => !File.Exists(Path.Combine(mon, "c.pdf")));
+
+                Assert.True(waitedWhileOff);
+                Assert.True(waitedWhileConfig);
+                Assert.Equal(new[] { "a.pdf", "b.pdf", "c.pdf" }, Proc.Runs(h).Select(r => r.Substring(r.LastIndexOf('=') + 1)));
+            }
+        }
+
+        [Fact]
+        public void QueuedFilesAreArrangedThenMergedIntoOneDocumentThatRunsThroughTheChain()
+        {
+            using (var h = new DropZoneHost())
+            {
+                Proc.Setup(h, "Stamp");
+                using (RegistryKey key = DropZoneHost.SettingsKey()) key.SetValue("enable-file-queue", 1);
+                foreach (string f in Directory.Exists(QueueForm.QueueFolder) ? Directory.GetFiles(QueueForm.QueueFolder) : new string[0]) File.Delete(f);
+                string a = Proc.Pdf(h, "a", "Title A"), b = Proc.Pdf(h, "b", "Title B"), c = Proc.Pdf(h, "c", "Title C");
+                string[] rows = null, files = null;
+                Action<QueueForm> drive = q =>
+                {
+                    var grid = Proc.Field<DataGridView>(q, "gridFiles");
+                    q.AddPaths(new[] { c, a }, false, 0);
+                    Action<int, string> click = (i, item) =>
+                    {
+                        grid.ClearSelection();
+                        grid.CurrentCell = grid.Rows[i].Cells[0];
+                        grid.Rows[i].Selected = true;
+                        Proc.Field<ToolStripItem>(q, item).PerformClick();
+                    };
+                    click(2, "btnMoveUp");
+                    click(0, "btnMoveDown");
+                    click(3, "btnDelete");
+                    click(0, "mnuRename");
+                    grid.EditingControl.Text = "first";
+                    grid.EndEdit();
+                    rows = grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value).ToArray();
+                    files = Directory.GetFiles(QueueForm.QueueFolder).Select(Path.GetFileName).OrderBy(n => n).ToArray();
+                    Proc.Field<ToolStripItem>(q, "btnProcess").PerformClick();
+                };
+                // The queue is driven from its own message loop, so that the host answers the dialogs it opens.
+                h.Answer = f =>
+                {
+                    if (f is QueueForm) f.BeginInvoke(drive, f);
+                    return f is QueueForm ? DialogResult.None : f.GetType().Name == "MessageBoxForm" ? DialogResult.Yes : DialogResult.OK;
+                };
+                h.Run(() => { DropZoneHost.Drop(a, b); return true; }, Proc.Status(h));
+
+                Assert.Contains(h.Seen, s => s.Contains(DropZoneHost.Text("AskAddToQueue")));
+                Assert.Equal(new[] { "first", "a", "b" }, rows);
+                Assert.Equal(new[] { "a.pdf", "b.pdf", "first.pdf" }, files);
+                Assert.Empty(Directory.GetFiles(QueueForm.QueueFolder));
+                string merged = Path.Combine(h.Root, "proc", "first.pdf");
+                Assert.EndsWith("/FILES=first.pdf", Assert.Single(Proc.Runs(h)));
+                Assert.Equal(3, Regex.Matches(File.ReadAllText(merged), @"/Type\s*/Page\b(?!s)").Count);
+                var meta = Type.GetType("PdfNET.PdfDocument, PdfNET").GetMethod("GetMetadata").Invoke(null, new object[] { merged });
+                Assert.Equal("Title C", ((System.Collections.Generic.IDictionary<string, string>)meta)["Title"]);
+            }
+        }
+
+        [Theory]
+        [InlineData("AskChainForm", false)]
+        [InlineData("AskChainForm", true)]
+        [InlineData("DialogForm", false)]
+        [InlineData("FLaunchConfig", false)]
+        [InlineData("FLaunchConfig", true)]
+        public void QuestionsBeforeProcessingChooseTheChainOrCancelAndMonitoringResumes(string dialog, bool chooseSecondChain)
+        {
+            using (var h = new DropZoneHost())
+            {
+                Proc.Setup(h, "Stamp");
+                h.AddChain(Proc.Printer, "Archive", "Stamp");
+                foreach (string chain in new[] { "Stamping", "Archive" })
+                    Proc.Chain(chain, "monitor-folder", 1, "monitored-folder-path", Proc.Dir(h, "mon"), "ask-folder", dialog == "DialogForm" ? 1 : 0, "show-confirmation", 0);
+                Proc.Set(DropZoneHost.PrinterKey(Proc.Printer, "Plugins"), "Ask Chain", dialog == "AskChainForm" ? 1 : 0);
+                using (RegistryKey key = DropZoneHost.SettingsKey()) key.SetValue("ask-options", dialog == "FLaunchConfig" ? 1 : 0);
+                string doc = Proc.Pdf(h, "doc");
+                bool monitoring = false;
+                h.Answer = f =>
+                {
+                    if (!chooseSecondChain) return DialogResult.Cancel;
+                    Proc.Field<ComboBox>(f, "cbChains").SelectedIndex = 1;
+                    Proc.Click(f, f is AskChainForm ? "btOk" : "bOk");
+                    return DialogResult.OK;
+                };
+                h.Run(
+                    () => { DropZoneHost.Drop(doc); return true; },
+                    () => h.Seen.Count > 0 && (!chooseSecondChain || Proc.Runs(h).Length > 0),
+                    () => monitoring = Proc.Monitoring());
+
+                Assert.True(h.Seen.Count == 1 && h.Seen[0].StartsWith(dialog), string.Join("; ", h.Seen));
+                Assert.True(monitoring);
+                if (chooseSecondChain) Assert.Contains("/CHAIN=Chain2 ", Proc.Runs(h).Single());
+                else Assert.Empty(Proc.Runs(h));
+            }
+        }
+
+        [Fact]
+        public void MenusChooseThePrinterAndTheChainAndTheTogglesTakeEffectUntilExit()
+        {
+            using (var h = new DropZoneHost())
+            {
+                h.AddReadyPrinter("Second Printer");
+                Proc.Setup(h, "Stamp");
+                h.AddChain(Proc.Printer, "Archive", "Stamp");
+                Proc.Chain("Archive", "monitored-folder-path", Proc.Dir(h, "mon"));
+                bool monitoring = false;
+                string chain = null, printer = null;
+                h.Run(() =>
+                {
+                    Proc.Menu("mnuChains", "Archive");
+                    foreach (string toggle in new[] { "mnuAskChain", "mnuAskOptions", "mnuMonitorizeFolder", "mnuEnableFileQueue" }) Proc.Menu(toggle);
+                    monitoring = Proc.Monitoring();
+                    Proc.Menu("mnuPrinters", "Second Printer");
+                    printer = MyUtils.currentPrinter.Name;
+                    chain = MyUtils.currentPrinter.CurrentChain.Name;
+                    Proc.Menu("mnuShowDropZone");
+                    return MyUtils.dropZoneForm == null;
+                });
+
+                Assert.True(monitoring);
+                Assert.Equal("Second Printer", printer);
+                Assert.Equal("Stamping", chain);
+                using (RegistryKey key = DropZoneHost.PrinterKey(Proc.Printer, "Plugins"))
+                {
+                    Assert.Equal("Chain2", key.GetValue("Current chain"));
+                    Assert.Equal(1, key.GetValue("Ask Chain"));
+                }
+                using (RegistryKey key = DropZoneHost.SettingsKey())
+                    Assert.Equal(new object[] { "Second Printer", 1, 1, 0 }, new[] { "current-printer", "ask-options", "enable-file-queue", "show-drop-zone" }.Select(n => key.GetValue(n)));
+                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(MyUtils.regPath + @"\PDF Printer\Archive"))
+                    Assert.Equal(1, key.GetValue("monitor-folder"));
+            }
+        }
+    }
+}
