@@ -427,7 +427,7 @@ namespace eDocDropZone {
             if(MyUtils.currentPrinter == null) return;
             if(cbChains.SelectedIndex < 0) return;
             if(MyUtils.currentPrinter.CurrentChain == null) {
-                MyUtils.currentPrinter.CurrentChain = cbChains.SelectedItem as eDocChain;
+                return;
             }
 
 
@@ -440,11 +440,11 @@ namespace eDocDropZone {
 
         private void ClearAllControls() {
             cbChains.Items.Clear();
+            ShowChainPlugins(null);
             ClearPlugins();
             tbName.Text = "";
             tbDescription.Text = "";
             while(dgvAvailablePlugins.Rows.Count > 0) dgvAvailablePlugins.Rows.RemoveAt(0);
-            cbAskOptions.Checked = false;
             chkEnableAction.Checked = false;
             cmbEsfx.Items.Clear();
             chkEnableAction.Checked = false;
@@ -473,6 +473,7 @@ namespace eDocDropZone {
         private void cbEDocPrinters_SelectedIndexChanged(object sender , EventArgs e) {
             SaveDirty();
             SaveValues(false);
+            fromLoad = true;
             ClearAllControls();
             if(cbEDocPrinters.SelectedIndex >= 0) {
                 eDocPrinter crtPrinter = cbEDocPrinters.Items[cbEDocPrinters.SelectedIndex] as eDocPrinter;
@@ -503,7 +504,10 @@ namespace eDocDropZone {
                 ShowEsfx(crtPrinter);
                 LoadActionSettings(crtPrinter);
                 LoadSaveFileTab(crtPrinter);
+                cbAskChain.Checked = crtPrinter.AskChain;
+                chkEnablePlugins.Checked = crtPrinter.EnablePlugin;
             }
+            fromLoad = false;
             isDirty = false;
         }
 
@@ -671,6 +675,7 @@ namespace eDocDropZone {
                 tbArchiveFolder.Text = chain.ArchiveFolder;
                 tbArchiveFolder.Enabled = true;
                 bOutputPath.Enabled = true;
+                cbMonitorizeFolder.Enabled = true;
                 cbMonitorizeFolder.Checked = chain.MonitorFolder;
                 tbMonitorizedPath.Text = chain.MonitoredPath;
                 tbMonitorizedPath.Enabled = chain.MonitorFolder;
@@ -1377,7 +1382,7 @@ namespace eDocDropZone {
                 if(sfd.ShowDialog() == DialogResult.OK) {
                     try {
                         if(File.Exists(currentEsfx.FilePath)) {
-                            File.Copy(currentEsfx.FilePath , sfd.FileName);
+                            File.Copy(currentEsfx.FilePath , sfd.FileName , true);
                         }
                         System.Windows.Forms.MessageBox.Show(Properties.Resources.esfxExported);
                     }
