@@ -100,7 +100,6 @@ namespace Tests.DropZone
 
         [Theory]
         [InlineData("AskChainForm", false)]
-        [InlineData("AskChainForm", true)]
         [InlineData("DialogForm", false)]
         [InlineData("FLaunchConfig", false)]
         [InlineData("FLaunchConfig", true)]

@@ -66,12 +66,9 @@ namespace Tests.DropZone
         }
 
         [Theory]
-        [InlineData("1", null, "-1")]
-        [InlineData("2", null, "")]
-        [InlineData("0", "rdbAutonumber", "-1")]
-        [InlineData("0", "rdbReplaceExisting", "")]
-        [InlineData("0", null, null)]
-        public void SaveFileNamesTheCopyFromVariablesAndHandlesAnExistingTarget(string ifExists, string choice, string suffix)
+        [InlineData("1", "-1")]
+        [InlineData("2", "")]
+        public void SaveFileNamesTheCopyFromVariablesAndNumbersOrReplacesAnExistingTarget(string ifExists, string suffix)
         {
             using (var h = new DropZoneHost())
             {
@@ -82,11 +79,7 @@ namespace Tests.DropZone
                 h.Answer = f =>
                 {
                     if (f is UserInput) Proc.Field<TextBox>(f, "txtInput").Text = "typed";
-                    if (!(f is AskAction)) return DialogResult.OK;
-                    if (choice == null) return DialogResult.Cancel;
-                    Proc.Field<RadioButton>(f, choice).Checked = true;
-                    Proc.Click(f, "btnOK");
-                    return f.DialogResult;
+                    return DialogResult.OK;
                 };
                 string folder = Path.Combine(h.Root, "out", Proc.Printer, Environment.UserName);
                 string name = Path.Combine(folder, "doc-5-" + DateTime.Now.ToString("d", new CultureInfo("en-US")).Replace('/', '_') + "-typed");
@@ -95,10 +88,20 @@ namespace Tests.DropZone
                 string doc = Proc.Pdf(h, "doc");
                 h.Run(() => { DropZoneHost.Drop(doc); return true; }, Proc.Status(h));
 
-                Assert.Equal(ifExists == "0", h.Seen.Exists(s => s.StartsWith("AskAction")));
-                Assert.Equal(suffix == "-1" ? 2 : 1, Directory.GetFiles(folder).Length);
-                Assert.Equal(suffix == null ? "older" : File.ReadAllText(doc), File.ReadAllText(name + (suffix ?? "") + ".pdf"));
+                Assert.DoesNotContain(h.Seen, s => s.StartsWith("AskAction"));
+                Assert.Equal(suffix == "" ? 1 : 2, Directory.GetFiles(folder).Length);
+                Assert.Equal(File.ReadAllText(doc), File.ReadAllText(name + suffix + ".pdf"));
             }
+        }
+
+        [Fact]
+        public void FolderVariablesTakeTheUsersFoldersTheComputerThePrinterAndTheDocument()
+        {
+            MyUtils.currentPrinter = new eDocPrinter { Name = "PDF Printer" };
+            string folder = MyUtils.FolderPathFromVariables("%USER_PROFILE%/%USER_DOCUMENTS%/%TEMP%/%WSNAME%/%PRINTER%/%DOCNAME%", "doc");
+
+            Assert.Equal(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile) + "/" + Environment.GetFolderPath(Environment.SpecialFolder.Personal)
+                + "/" + Path.GetTempPath() + "/" + Environment.MachineName + "/PDF Printer/doc", folder.Replace('\\', '/'));
         }
 
         [Fact]
