@@ -862,9 +862,9 @@ namespace eDocDropZone
                         }
                     }
 
-                    if (currentPrinter.CurrentChain.AskFolder)
+                    if (chain.AskFolder)
                     {
-                        if (AskFolder() != DialogResult.OK) bImpactTime = false;
+                        if (AskFolder(chain) != DialogResult.OK) bImpactTime = false;
                     }
                 }
 
@@ -1682,22 +1682,22 @@ namespace eDocDropZone
         }
 
         /// <summary>
-        /// Lets the user choose the processing folder for the current chain, starting at the
-        /// existing folder when it exists. Returns None when there is no printer or chain.
+        /// Lets the user choose the processing folder for the chain, starting at the existing
+        /// folder when it exists. Returns None when there is no printer or chain.
         /// </summary>
-        public static DialogResult AskFolder()
+        public static DialogResult AskFolder(eDocChain chain)
         {
             if (currentPrinter == null) return DialogResult.None;
-            if (currentPrinter.CurrentChain == null) return DialogResult.None;
+            if (chain == null) return DialogResult.None;
             using (FolderBrowserDialog dialog = new FolderBrowserDialog())
             {
                 dialog.ShowNewFolderButton = true;
                 string sel = "";
-                if (currentPrinter.CurrentChain.ProcessingFolder.Trim().Length != 0)
+                if (chain.ProcessingFolder.Trim().Length != 0)
                 {
-                    if (Directory.Exists(currentPrinter.CurrentChain.ProcessingFolder))
+                    if (Directory.Exists(chain.ProcessingFolder))
                     {
-                        sel = currentPrinter.CurrentChain.ProcessingFolder;
+                        sel = chain.ProcessingFolder;
                     }
                 }
                 dialog.SelectedPath = sel;
@@ -1705,7 +1705,7 @@ namespace eDocDropZone
 
                 if (dialog.ShowDialog() == DialogResult.OK)
                 {
-                    currentPrinter.CurrentChain.ProcessingFolder = dialog.SelectedPath;
+                    chain.ProcessingFolder = dialog.SelectedPath;
                     return DialogResult.OK;
                 }
             }
