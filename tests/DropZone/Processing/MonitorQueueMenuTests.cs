@@ -135,6 +135,30 @@ namespace Tests.DropZone
         }
 
         [Fact]
+        public void AChainChosenWhenDroppingAsksForItsOwnProcessingFolder()
+        {
+            using (var h = new DropZoneHost())
+            {
+                Proc.Setup(h, "Stamp");
+                h.AddChain(Proc.Printer, "Archive", "Stamp");
+                Proc.Chain("Archive", "ask-folder", 1);
+                Proc.Set(DropZoneHost.PrinterKey(Proc.Printer, "Plugins"), "Ask Chain", 1);
+                string doc = Proc.Pdf(h, "doc");
+                h.Answer = f =>
+                {
+                    if (!(f is AskChainForm)) return DialogResult.Cancel;
+                    Proc.Field<ComboBox>(f, "cbChains").SelectedIndex = 1;
+                    Proc.Click(f, "btOk");
+                    return DialogResult.OK;
+                };
+                h.Run(() => { DropZoneHost.Drop(doc); return true; }, () => h.Seen.Count == 2);
+
+                Assert.StartsWith("DialogForm", h.Seen[1]);
+                Assert.Empty(Proc.Runs(h));
+            }
+        }
+
+        [Fact]
         public void MenusChooseThePrinterAndTheChainAndTheTogglesTakeEffectUntilExit()
         {
             using (var h = new DropZoneHost())
