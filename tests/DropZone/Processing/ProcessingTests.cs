@@ -68,14 +68,14 @@ namespace Tests.DropZone
         [Theory]
         [InlineData("1", "-1")]
         [InlineData("2", "")]
-        public void SaveFileNamesTheCopyFromVariablesAndNumbersOrReplacesAnExistingTarget(string ifExists, string suffix)
+        public void SaveFileOffersTheNameFromVariablesAndNumbersOrReplacesAnExistingTarget(string ifExists, string suffix)
         {
             using (var h = new DropZoneHost())
             {
                 Proc.Setup(h, "Stamp");
                 Proc.Action(actionTypeEx.actionSaveFile);
                 Proc.Set(DropZoneHost.PrinterKey(Proc.Printer, "Plugins"), "DestinationFolder", Path.Combine(h.Root, "out") + "\\%PRINTER%\\%NTUSER%",
-                    "Filename", "%DOCNAME%-%COUNTER%-%DATE%-%USER_INPUT%", "Counter", "5", "IfFileExistsAction", ifExists);
+                    "Filename", "%DOCNAME%-%COUNTER%-%DATE%-%USER_INPUT%", "Counter", "5", "IfFileExistsAction", ifExists, "UseDialog", "True");
                 h.Answer = f =>
                 {
                     if (f is UserInput) Proc.Field<TextBox>(f, "txtInput").Text = "typed";
@@ -88,7 +88,7 @@ namespace Tests.DropZone
                 string doc = Proc.Pdf(h, "doc");
                 h.Run(() => { DropZoneHost.Drop(doc); return true; }, Proc.Status(h));
 
-                Assert.DoesNotContain(h.Seen, s => s.StartsWith("AskAction"));
+                Assert.Equal(new[] { "UserInput", "DialogForm: Save As", "StatusForm" }, h.Seen.Select(s => s.Split(':')[0] == "DialogForm" ? s.Substring(0, 19) : s.Split(':')[0]));
                 Assert.Equal(suffix == "" ? 1 : 2, Directory.GetFiles(folder).Length);
                 Assert.Equal(File.ReadAllText(doc), File.ReadAllText(name + suffix + ".pdf"));
             }
