@@ -40,6 +40,8 @@ namespace Tests.DropZone
             Environment.SetEnvironmentVariable("PRINTERS_FILE", printersFile);
             Registry.CurrentUser.DeleteSubKeyTree(@"Software\MAY Computer", false);
             Registry.CurrentUser.DeleteSubKeyTree(@"SOFTWARE\GalviVel", false);
+            // The chains' default folders are under the home folder: each test starts without them.
+            try { Directory.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "eDocDropZone"), true); } catch { }
         }
 
         public void Dispose()
