@@ -97,9 +97,20 @@ namespace Tests.DropZone
         public static DialogResult PickFile(Form dialog, string path)
         {
             ComboBox name = All(dialog).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown);
-            name.Text = path;
-            // Accepted once this tick has ended, so that the dialog's own questions get answered.
-            dialog.BeginInvoke((Action)((Button)dialog.AcceptButton).PerformClick);
+            // Typed and accepted from a timer of its own until the dialog closes: Mono's dialog
+            // clears the name when it has listed its folder, and its questions need the timer free.
+            var accept = new Timer { Interval = 300 };
+            accept.Tick += (s, e) =>
+            {
+                if (!dialog.Visible)
+                {
+                    accept.Dispose();
+                    return;
+                }
+                name.Text = path;
+                ((Button)dialog.AcceptButton).PerformClick();
+            };
+            accept.Start();
             return DialogResult.None;
         }
 
