@@ -47,6 +47,9 @@ namespace Tests.DropZone
             {
                 if (!opened)
                 {
+                    // Mono's file dialogs open in the last folder used, which an earlier test may have deleted.
+                    typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig").GetMethod("SetValue")
+                        .Invoke(null, new object[] { "FileDialog", "LastFolder", host.Root });
                     // Clicked after this step: the dialog's loop must leave the host's timer free.
                     ToolStripItem item = DropZoneHost.MenuItem(DropZoneHost.OpenMenu(), "mnuConfig");
                     MyUtils.dropZoneForm.BeginInvoke((Action)item.PerformClick);
