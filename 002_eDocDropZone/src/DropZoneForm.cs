@@ -87,7 +87,6 @@ namespace eDocDropZone
                         {
                             if (ePrint.Name.ToLower() == e.PrinterName.ToLower())
                             {
-                                MyUtils.currentPrinter = ePrint;
                                 break;
                             }
                         }

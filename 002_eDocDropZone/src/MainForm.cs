@@ -124,7 +124,6 @@ namespace eDocDropZone
                         {
                             if (printerName.Name.ToLower() == e.PrinterName.ToLower())
                             {
-                                MyUtils.currentPrinter = printerName;
                                 break;
                             }
                         }
