@@ -164,34 +164,32 @@ namespace Tests.DropZone
             using (var h = new DropZoneHost())
             {
                 h.AddReadyPrinter("Second Printer");
+                h.AddChain("Second Printer", "Archive", "Stamp");
+                Proc.Set(Registry.CurrentUser.CreateSubKey(MyUtils.regPath + @"\Second Printer\Archive"), "monitored-folder-path", Proc.Dir(h, "mon"));
                 Proc.Setup(h, "Stamp");
-                h.AddChain(Proc.Printer, "Archive", "Stamp");
-                Proc.Chain("Archive", "monitored-folder-path", Proc.Dir(h, "mon"));
                 bool monitoring = false;
-                string chain = null, printer = null;
+                string[] chains = null;
                 h.Run(() =>
                 {
+                    Proc.Menu("mnuPrinters", "Second Printer");
+                    chains = MyUtils.currentPrinter.Chains.Select(c => c.Name).ToArray();
                     Proc.Menu("mnuChains", "Archive");
                     foreach (string toggle in new[] { "mnuAskChain", "mnuAskOptions", "mnuMonitorizeFolder", "mnuEnableFileQueue" }) Proc.Menu(toggle);
                     monitoring = Proc.Monitoring();
-                    Proc.Menu("mnuPrinters", "Second Printer");
-                    printer = MyUtils.currentPrinter.Name;
-                    chain = MyUtils.currentPrinter.CurrentChain.Name;
                     Proc.Menu("mnuShowDropZone");
                     return MyUtils.dropZoneForm == null;
                 });
 
                 Assert.True(monitoring);
-                Assert.Equal("Second Printer", printer);
-                Assert.Equal("Stamping", chain);
-                using (RegistryKey key = DropZoneHost.PrinterKey(Proc.Printer, "Plugins"))
+                Assert.Equal(new[] { "Stamping", "Archive" }, chains);
+                using (RegistryKey key = DropZoneHost.PrinterKey("Second Printer", "Plugins"))
                 {
                     Assert.Equal("Chain2", key.GetValue("Current chain"));
                     Assert.Equal(1, key.GetValue("Ask Chain"));
                 }
                 using (RegistryKey key = DropZoneHost.SettingsKey())
                     Assert.Equal(new object[] { "Second Printer", 1, 1, 0 }, new[] { "current-printer", "ask-options", "enable-file-queue", "show-drop-zone" }.Select(n => key.GetValue(n)));
-                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(MyUtils.regPath + @"\PDF Printer\Archive"))
+                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(MyUtils.regPath + @"\Second Printer\Archive"))
                     Assert.Equal(1, key.GetValue("monitor-folder"));
             }
         }
