@@ -110,7 +110,7 @@ namespace Tests.DropZone
                 Proc.Setup(h, "Stamp");
                 h.AddChain(Proc.Printer, "Archive", "Stamp");
                 foreach (string chain in new[] { "Stamping", "Archive" })
-                    Proc.Chain(chain, "monitor-folder", 1, "monitored-folder-path", Proc.Dir(h, "mon"), "ask-folder", dialog == "DialogForm" ? 1 : 0, "show-confirmation", 0);
+                    Proc.Chain(chain, "monitor-folder", 1, "monitored-folder-path", Proc.Dir(h, "mon"), "ask-folder", dialog == "DialogForm" || chain == "Archive" ? 1 : 0, "show-confirmation", 0);
                 Proc.Set(DropZoneHost.PrinterKey(Proc.Printer, "Plugins"), "Ask Chain", dialog == "AskChainForm" ? 1 : 0);
                 using (RegistryKey key = DropZoneHost.SettingsKey()) key.SetValue("ask-options", dialog == "FLaunchConfig" ? 1 : 0);
                 string doc = Proc.Pdf(h, "doc");
@@ -131,6 +131,8 @@ namespace Tests.DropZone
                 Assert.True(monitoring);
                 if (chooseSecondChain) Assert.Contains("/CHAIN=Chain2 ", Proc.Runs(h).Single());
                 else Assert.Empty(Proc.Runs(h));
+                using (RegistryKey key = DropZoneHost.PrinterKey(Proc.Printer, "Plugins"))
+                    Assert.Equal(dialog == "AskChainForm" ? 1 : 0, key.GetValue("Ask Chain"));
             }
         }
 
