@@ -351,7 +351,7 @@ namespace eDocDropZone {
         }
         #endregion
         private void SaveValues(bool bMsg) {
-            if(fromLoad) return;
+            if(fromLoad || !IsHandleCreated) return;
             bool bOldValue = cbLang.SelectedIndex != MyUtils.configParams.language;
             MyUtils.configParams.language = cbLang.SelectedIndex;
             if(bOldValue) {

@@ -173,10 +173,11 @@ namespace Tests.DropZone
                 string[] chains = null;
                 h.Run(() =>
                 {
+                    Proc.Menu("mnuAskOptions");
                     Proc.Menu("mnuPrinters", "Second Printer");
                     chains = MyUtils.currentPrinter.Chains.Select(c => c.Name).ToArray();
                     Proc.Menu("mnuChains", "Archive");
-                    foreach (string toggle in new[] { "mnuAskChain", "mnuAskOptions", "mnuMonitorizeFolder", "mnuEnableFileQueue" }) Proc.Menu(toggle);
+                    foreach (string toggle in new[] { "mnuAskChain", "mnuMonitorizeFolder", "mnuEnableFileQueue" }) Proc.Menu(toggle);
                     monitoring = Proc.Monitoring();
                     Proc.Menu("mnuShowDropZone");
                     return MyUtils.dropZoneForm == null;
