@@ -48,11 +48,5 @@ namespace StandIns
             }
             return printers;
         }
-
-        /// <summary>The installed printer of that name, in any case; null when there is none.</summary>
-        public static InstalledPrinter Find(string name)
-        {
-            return Read().Find(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase));
-        }
     }
 }

@@ -225,17 +225,23 @@ namespace Tests.DropZone
             List<Form> dialogs = Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList();
             foreach (Form f in dialogs.Where(answered.Add))
             {
-                string text = f.GetType().Name + ": " + f.Text;
-                // Mono's message box keeps its message in this field.
-                FieldInfo message = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                if (message != null) text += " | " + message.GetValue(f);
-                foreach (ListView list in f.Controls.OfType<ListView>())
-                    foreach (ListViewItem item in list.Items)
-                        text += " | " + string.Join(" ", item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(i => i.Text));
-                Seen.Add(text);
+                Seen.Add(Describe(f));
                 f.DialogResult = Answer(f);
             }
             return dialogs.Count > 0;
+        }
+
+        /// <summary>How a dialog is recorded in Seen: its type and title, its message, its list's rows.</summary>
+        internal static string Describe(Form f)
+        {
+            string text = f.GetType().Name + ": " + f.Text;
+            // Mono's message box keeps its message in this field.
+            FieldInfo message = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+            if (message != null) text += " | " + message.GetValue(f);
+            foreach (ListView list in f.Controls.OfType<ListView>())
+                foreach (ListViewItem item in list.Items)
+                    text += " | " + string.Join(" ", item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(i => i.Text));
+            return text;
         }
     }
 }

@@ -33,8 +33,7 @@ namespace Tests.DropZone
                 {
                     foreach (Form d in Application.OpenForms.Cast<Form>().Where(d => d.Modal && d.Visible && answered.Add(d)).ToList())
                     {
-                        FieldInfo message = d.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                        host.Seen.Add(d.GetType().Name + ": " + d.Text + (message != null ? " | " + message.GetValue(d) : ""));
+                        host.Seen.Add(DropZoneHost.Describe(d));
                         d.DialogResult = nested(d);
                     }
                 };
@@ -62,7 +61,7 @@ namespace Tests.DropZone
         /// <summary>A control of the dialog by its name.</summary>
         public static T Get<T>(this Form form, string name)
         {
-            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            return Proc.Field<T>(form, name);
         }
 
         /// <summary>Clicks a button, on its tab page as the user must.</summary>
