@@ -361,39 +361,7 @@ namespace eDocDropZone {
             }
 
             if(MyUtils.currentPrinter != null) {
-                if(MyUtils.currentPrinter.CurrentChain != null) {
-                    MyUtils.currentPrinter.CurrentChain.ProcessingFolder = tbProcessingFolder.Text;
-                    MyUtils.currentPrinter.CurrentChain.ArchiveFolder = tbArchiveFolder.Text;
-                    MyUtils.currentPrinter.CurrentChain.Description = tbDescription.Text;
-                    MyUtils.currentPrinter.CurrentChain.MonitorFolder = cbMonitorizeFolder.Checked;
-                    MyUtils.currentPrinter.CurrentChain.MonitoredPath = tbMonitorizedPath.Text;
-                    MyUtils.currentPrinter.CurrentChain.AskFolder = cbAskFolder.Checked;
-                    MyUtils.currentPrinter.CurrentChain.EnableConfirmationAfterProcessing = chkEnableConfirmationAfterProcessing.Checked;
-                    if(rbActionDelete.Checked) {
-                        MyUtils.currentPrinter.CurrentChain.ActionFile = ProccessedFileAction.delete;
-                    }
-                    else {
-                        if(rbActionKeep.Checked) {
-                            MyUtils.currentPrinter.CurrentChain.ActionFile = ProccessedFileAction.keep;
-                        }
-                        else {
-                            if(rbActionMove.Checked) {
-                                MyUtils.currentPrinter.CurrentChain.ActionFile = ProccessedFileAction.move;
-                            }
-                            else {
-                                MyUtils.currentPrinter.CurrentChain.ActionFile = ProccessedFileAction.keep;
-                            }
-                        }
-                    }
-                    MyUtils.currentPrinter.CurrentChain.AskFolder = cbAskFolder.Checked;
-                    MyUtils.currentPrinter.CurrentChain.EnableConfirmationAfterProcessing = chkEnableConfirmationAfterProcessing.Checked;
-                    MyUtils.currentPrinter.CurrentChain.Plugins.Clear();
-                    for(int index = 0;index < dgvChainPlugins.RowCount;index++) {
-                        eDocPlugin pl = dgvChainPlugins.Rows[index].Tag as eDocPlugin;
-                        MyUtils.currentPrinter.CurrentChain.AddPlugin(pl);
-                    }
-
-                }
+                SaveChainTabSettings(MyUtils.currentPrinter.CurrentChain);
             }
             MyUtils.SetAutoStart(cbAutostart.Checked);
             MyUtils.configParams.askOptions = cbAskOptions.Checked;
@@ -422,6 +390,36 @@ namespace eDocDropZone {
         }
         private void SaveChainTabSettings(eDocChain chain) {
             if(chain == null) return;
+            chain.ProcessingFolder = tbProcessingFolder.Text;
+            chain.ArchiveFolder = tbArchiveFolder.Text;
+            chain.Description = tbDescription.Text;
+            chain.MonitorFolder = cbMonitorizeFolder.Checked;
+            chain.MonitoredPath = tbMonitorizedPath.Text;
+            chain.AskFolder = cbAskFolder.Checked;
+            chain.EnableConfirmationAfterProcessing = chkEnableConfirmationAfterProcessing.Checked;
+            if(rbActionDelete.Checked) {
+                chain.ActionFile = ProccessedFileAction.delete;
+            }
+            else {
+                if(rbActionKeep.Checked) {
+                    chain.ActionFile = ProccessedFileAction.keep;
+                }
+                else {
+                    if(rbActionMove.Checked) {
+                        chain.ActionFile = ProccessedFileAction.move;
+                    }
+                    else {
+                        chain.ActionFile = ProccessedFileAction.keep;
+                    }
+                }
+            }
+            chain.AskFolder = cbAskFolder.Checked;
+            chain.EnableConfirmationAfterProcessing = chkEnableConfirmationAfterProcessing.Checked;
+            chain.Plugins.Clear();
+            for(int index = 0;index < dgvChainPlugins.RowCount;index++) {
+                eDocPlugin pl = dgvChainPlugins.Rows[index].Tag as eDocPlugin;
+                chain.AddPlugin(pl);
+            }
         }
         private void SaveSelectedCurrentChain() {
             if(MyUtils.currentPrinter == null) return;
@@ -552,6 +550,7 @@ namespace eDocDropZone {
             if(bFromCopy) return;
             if(fromLoad) return;
             SaveSelectedCurrentChain();
+            if(MyUtils.currentPrinter != null) SaveChainTabSettings(MyUtils.currentPrinter.CurrentChain);
 
             tbName.Text = "";
             tbDescription.Text = "";
@@ -1209,6 +1208,14 @@ namespace eDocDropZone {
         }
 
         private void dgvChainPlugins_CellClick(object sender , DataGridViewCellEventArgs e) {
+            EnableButtons(dgvChainPlugins);
+        }
+
+        private void dgvAvailablePlugins_SelectionChanged(object sender , EventArgs e) {
+            EnableButtons(dgvAvailablePlugins);
+        }
+
+        private void dgvChainPlugins_SelectionChanged(object sender , EventArgs e) {
             EnableButtons(dgvChainPlugins);
         }
 

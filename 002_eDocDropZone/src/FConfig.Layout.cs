@@ -419,6 +419,7 @@ namespace eDocDropZone {
             this.dgvAvailablePlugins.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.dgvAvailablePlugins.ShowEditingIcon = false;
             this.dgvAvailablePlugins.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvAvailablePlugins_CellClick);
+            this.dgvAvailablePlugins.SelectionChanged += new System.EventHandler(this.dgvAvailablePlugins_SelectionChanged);
             this.dgvAvailablePlugins.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvAvailablePlugins_CellDoubleClick);
             // 
             // dataGridViewTextBoxColumnName
@@ -472,6 +473,7 @@ namespace eDocDropZone {
             this.dgvChainPlugins.RowTemplate.Height = 24;
             this.dgvChainPlugins.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.dgvChainPlugins.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvChainPlugins_CellClick);
+            this.dgvChainPlugins.SelectionChanged += new System.EventHandler(this.dgvChainPlugins_SelectionChanged);
             this.dgvChainPlugins.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvChainPlugins_CellDoubleClick);
             // 
             // colPluginName

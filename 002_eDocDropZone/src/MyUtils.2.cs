@@ -418,20 +418,13 @@ namespace eDocDropZone
 
        
         /// <summary>
-        /// Builds an archive name that does not clash with earlier archives by counting files that
-        /// match name*ext. Example: report.pdf with report.pdf and report2.pdf present gives
-        /// report3.pdf. With no match the input path is returned unchanged.
+        /// Builds an archive name that does not clash with earlier archives by counting the files of
+        /// the path's folder that match name*ext. Example: report.pdf with report.pdf and
+        /// report2.pdf present gives report3.pdf. With no match the input path is returned unchanged.
         /// </summary>
         static String GetCounteredPath(String file)
         {
-            String rootDir = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\eDocDropZone\\Archive";
-            if (currentPrinter != null)
-            {
-                if (currentPrinter.CurrentChain != null)
-                {
-                    rootDir = currentPrinter.CurrentChain.ArchiveFolder;
-                }
-            }
+            String rootDir = Path.GetDirectoryName(file);
 
             String fileNameWithouthExt = Path.GetFileNameWithoutExtension(file);
             String fileExt = Path.GetExtension(file);
@@ -1616,7 +1609,9 @@ namespace eDocDropZone
             mainForm.ForceStopMonitorFolder();
             SetDropZoneVisible(false);
             queueForm.TopMost = true;
+            Application.AddMessageFilter(queueForm);
             queueForm.ShowDialog();
+            Application.RemoveMessageFilter(queueForm);
             SetDropZoneVisible(true);
             mainForm.StartStopMonitorFolder();
         }

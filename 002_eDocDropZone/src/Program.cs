@@ -6,9 +6,9 @@ using Microsoft.Win32;
 namespace eDocDropZone
 {
     /// <summary>
-    /// The start: loads the settings, the interface language and the virtual printers, then runs
-    /// the tray form with its drop zone until Exit, and saves the settings (the menu toggles change
-    /// them without saving).
+    /// The start: loads the settings, the interface language and the virtual printers (the first
+    /// one is current when none matches the stored name), then runs the tray form with its drop
+    /// zone until Exit, and saves the settings (the menu toggles change them without saving).
     /// </summary>
     public static class Program
     {
@@ -27,6 +27,14 @@ namespace eDocDropZone
             }
 
             MyUtils.ReadEDocPrintersInfo(true, true, true);
+            if (MyUtils.currentPrinter == null)
+            {
+                if (MyUtils.eDocPrinters.Count > 0)
+                {
+                    MyUtils.currentPrinter = MyUtils.eDocPrinters[0];
+                    MyUtils.configParams.currentPrinterReg = MyUtils.currentPrinter.Name;
+                }
+            }
             MyUtils.mainForm = new MainForm();
             MyUtils.SetShowDropZone();
             Application.Run(MyUtils.mainForm);

@@ -47,18 +47,40 @@ namespace Tests.DropZone
 
         [Theory]
         [InlineData(DropZoneHost.Driver, "AvailablePuginsError")]
-        [InlineData("Another Driver", "CannotDetect")]
-        public void StartWithAHarmlessMistakeShowsItsMessageAndGoesOn(string driver, string message)
+        [InlineData("Another Driver", "CannotDetect", "InvalidPrinters")]
+        public void StartWithAHarmlessMistakeShowsItsMessageAndGoesOn(string driver, params string[] messages)
         {
             using (var host = new DropZoneHost())
             {
                 host.AddPrinter("PDF Printer", driver);
-                using (RegistryKey key = DropZoneHost.SettingsKey()) key.SetValue("current-printer", "PDF Printer");
                 bool running = false;
                 host.Run(() => running = MyUtils.dropZoneForm.Visible);
 
-                Assert.Contains(host.Seen, s => s.Contains(DropZoneHost.Text(message)));
+                foreach (string message in messages) Assert.Contains(host.Seen, s => s.Contains(DropZoneHost.Text(message)));
                 Assert.True(running);
+            }
+        }
+
+        [Fact]
+        public void TheFirstStartMakesTheFirstPrinterCurrentAndSavesIt()
+        {
+            using (var host = new DropZoneHost())
+            {
+                host.AddReadyPrinter("First Printer");
+                host.AddReadyPrinter("Second Printer");
+                using (RegistryKey key = DropZoneHost.SettingsKey()) key.DeleteValue("current-printer");
+                string[] printers = null;
+                host.Run(() =>
+                {
+                    ContextMenuStrip menu = DropZoneHost.OpenMenu();
+                    printers = Items(DropZoneHost.MenuItem(menu, "mnuPrinters"));
+                    menu.Close();
+                    return true;
+                });
+
+                Assert.Empty(host.Seen);
+                Assert.Equal(new[] { "First Printer *", "Second Printer" }, printers);
+                using (RegistryKey key = DropZoneHost.SettingsKey()) Assert.Equal("First Printer", key.GetValue("current-printer"));
             }
         }
 

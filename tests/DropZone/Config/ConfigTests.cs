@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using eDocDropZone;
 using Microsoft.Win32;
@@ -173,6 +174,54 @@ namespace Tests.DropZone
                     Assert.Equal(1, key.GetValue("Ask Chain"));
                 }
                 Assert.Equal("Zip,Stamp,False,True", next);
+            }
+        }
+
+        [Fact]
+        public void E3_AMouseClickOnAPluginsRowEnablesAddForThatRow()
+        {
+            using (var host = new DropZoneHost())
+            {
+                host.AddReadyPrinter();
+                host.AddPlugin("PDF Printer", "Mail");
+                string added = null;
+                host.Run(ConfigHost.Configure(host, f =>
+                {
+                    DataGridView grid = f.Get<DataGridView>("dgvAvailablePlugins");
+                    ((TabControl)grid.Parent.Parent).SelectedTab = (TabPage)grid.Parent;
+                    Proc.Pump(0.3);
+                    System.Drawing.Rectangle cell = grid.GetCellDisplayRectangle(0, grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[0].Value == "Mail").Index, false);
+                    var at = (IntPtr)(((cell.Top + cell.Height / 2) << 16) | (cell.Left + cell.Width / 2));
+                    // The button's messages, as the mouse sends them to the grid's window.
+                    foreach (int message in new[] { 0x201, 0x202 })
+                        typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance)
+                            .Invoke(grid, new object[] { Message.Create(grid.Handle, message, (IntPtr)(message == 0x201 ? 1 : 0), at) });
+                    f.Press("bPluginAdd");
+                    added = J(f.Rows("dgvChainPlugins"));
+                }));
+
+                Assert.Equal("Stamp,Mail", added);
+            }
+        }
+
+        [Fact]
+        public void E4_AChainsDescriptionAndFoldersAreKeptWhenAnotherChainIsChosenBeforeOk()
+        {
+            using (var host = new DropZoneHost())
+            {
+                host.AddReadyPrinter();
+                host.AddChain("PDF Printer", "Archive", "Stamp");
+                string work = Path.Combine(host.Root, "work");
+                host.Run(ConfigHost.Configure(host, f =>
+                {
+                    f.Get<TextBox>("tbDescription").Text = "stamps";
+                    f.Get<TextBox>("tbProcessingFolder").Text = work;
+                    Select(f.Get<ComboBox>("cbChains"), "Archive");
+                    f.Press("bOk");
+                }));
+
+                using (RegistryKey key = DropZoneHost.PrinterKey("PDF Printer", "Plugins")) Assert.Equal("Stamping\tstamps\tStamp\t", key.GetValue("Chain1"));
+                using (RegistryKey key = ChainKey("Stamping")) Assert.Equal(work, key.GetValue("intermediate-path"));
             }
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using eDocDropZone;
@@ -95,6 +96,67 @@ namespace Tests.DropZone
                 Assert.Equal(3, Regex.Matches(File.ReadAllText(merged), @"/Type\s*/Page\b(?!s)").Count);
                 var meta = Type.GetType("PdfNET.PdfDocument, PdfNET").GetMethod("GetMetadata").Invoke(null, new object[] { merged });
                 Assert.Equal("Title C", ((System.Collections.Generic.IDictionary<string, string>)meta)["Title"]);
+            }
+        }
+
+        [Fact]
+        public void TheQueuesKeysDeleteTheSelectedFileAndRenameIt()
+        {
+            using (var h = new DropZoneHost())
+            {
+                Proc.Setup(h, "Stamp");
+                foreach (string f in Directory.Exists(QueueForm.QueueFolder) ? Directory.GetFiles(QueueForm.QueueFolder) : new string[0]) File.Delete(f);
+                string a = Proc.Pdf(h, "a"), b = Proc.Pdf(h, "b");
+                string[] rows = null;
+                bool editing = false;
+                // Keys are posted to the queue's own message loop, as the keyboard's reach it.
+                Type msg = typeof(Form).Assembly.GetType("System.Windows.Forms.Msg");
+                MethodInfo post = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("PostMessage", BindingFlags.NonPublic | BindingFlags.Static,
+                    null, new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null);
+                Action<Control, Keys> key = (c, k) => post.Invoke(null, new object[] { c.Handle, Enum.ToObject(msg, 0x100), (IntPtr)(int)k, IntPtr.Zero });
+                Action<QueueForm, int> select = (q, i) =>
+                {
+                    var grid = Proc.Field<DataGridView>(q, "gridFiles");
+                    grid.ClearSelection();
+                    grid.CurrentCell = grid.Rows[i].Cells[0];
+                    grid.Rows[i].Selected = true;
+                };
+                h.Answer = f =>
+                {
+                    var q = f as QueueForm;
+                    if (q == null) return DialogResult.Yes;
+                    var grid = Proc.Field<DataGridView>(q, "gridFiles");
+                    q.AddPaths(new[] { a, b }, false, 0);
+                    // Each key once the previous one has taken effect; the queue closes after F2 or 10 s.
+                    int stage = 0, ticks = 0;
+                    var timer = new System.Windows.Forms.Timer { Interval = 100 };
+                    timer.Tick += (s, e) =>
+                    {
+                        if (stage == 0) { select(q, 0); key(grid, Keys.Delete); stage = 1; }
+                        else if (stage == 1 && grid.Rows.Count == 1)
+                        {
+                            rows = grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value).ToArray();
+                            select(q, 0);
+                            key(grid, Keys.F2);
+                            stage = 2;
+                        }
+                        else if ((stage == 2 && grid.IsCurrentCellInEditMode) || ++ticks > 100)
+                        {
+                            editing = grid.IsCurrentCellInEditMode;
+                            grid.CancelEdit();
+                            timer.Dispose();
+                            q.Close();
+                        }
+                    };
+                    timer.Start();
+                    return DialogResult.None;
+                };
+                h.Run(() => { Proc.Menu("mnuShowFileQueue", later: true); return true; }, () => !MyUtils.queueForm.Visible);
+
+                Assert.Contains(h.Seen, s => s.Contains(DropZoneHost.Text("AskRemoveFileQueue")));
+                Assert.Equal(new[] { "b" }, rows);
+                Assert.Equal(new[] { "b.pdf" }, Directory.GetFiles(QueueForm.QueueFolder).Select(Path.GetFileName));
+                Assert.True(editing);
             }
         }
 

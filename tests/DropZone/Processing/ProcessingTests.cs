@@ -120,22 +120,39 @@ namespace Tests.DropZone
         }
 
         [Theory]
-        [InlineData(0, false, null)]
-        [InlineData(1, false, "doc2.pdf")]
-        [InlineData(2, true, null)]
-        public void TheProcessedCopyIsDeletedKeptOrArchivedUnderAFreeNumberedName(int action, bool kept, string archived)
+        [InlineData(0, false, null, "Stamping")]
+        [InlineData(1, false, "doc2.pdf", "Stamping")]
+        [InlineData(2, true, null, "Stamping")]
+        [InlineData(1, false, "doc2.pdf", "Archive")]
+        public void TheProcessedCopyIsDeletedKeptOrArchivedUnderAFreeNumberedName(int action, bool kept, string archived, string chain)
         {
             using (var h = new DropZoneHost())
             {
                 Proc.Setup(h, "Stamp");
-                Proc.Chain("Stamping", "action-proccessed-file", action);
-                File.WriteAllText(Path.Combine(h.Root, "archive", "doc.pdf"), "older");
+                string archive = Path.Combine(h.Root, "archive");
+                if (chain == "Archive")
+                {
+                    // Not the current chain: chosen when dropping, with an archive of its own.
+                    h.AddChain(Proc.Printer, chain, "Stamp");
+                    archive = Proc.Dir(h, "archive2");
+                    Proc.Chain(chain, "intermediate-path", Path.Combine(h.Root, "proc"), "archive-path", archive);
+                    Proc.Set(DropZoneHost.PrinterKey(Proc.Printer, "Plugins"), "Ask Chain", 1);
+                    h.Answer = f =>
+                    {
+                        if (!(f is AskChainForm)) return DialogResult.OK;
+                        Proc.Field<ComboBox>(f, "cbChains").SelectedIndex = 1;
+                        Proc.Click(f, "btOk");
+                        return DialogResult.OK;
+                    };
+                }
+                Proc.Chain(chain, "action-proccessed-file", action);
+                File.WriteAllText(Path.Combine(archive, "doc.pdf"), "older");
                 string doc = Proc.Pdf(h, "doc");
                 h.Run(() => { DropZoneHost.Drop(doc); return true; }, Proc.Status(h));
 
                 Assert.Equal(kept, File.Exists(Path.Combine(h.Root, "proc", "doc.pdf")));
-                Assert.Equal(new[] { "doc.pdf", archived }.Where(n => n != null), Directory.GetFiles(Path.Combine(h.Root, "archive")).Select(Path.GetFileName).OrderBy(n => n));
-                Assert.Equal("older", File.ReadAllText(Path.Combine(h.Root, "archive", "doc.pdf")));
+                Assert.Equal(new[] { "doc.pdf", archived }.Where(n => n != null), Directory.GetFiles(archive).Select(Path.GetFileName).OrderBy(n => n));
+                Assert.Equal("older", File.ReadAllText(Path.Combine(archive, "doc.pdf")));
                 Assert.True(File.Exists(doc));
             }
         }
