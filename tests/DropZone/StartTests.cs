@@ -47,12 +47,14 @@ namespace Tests.DropZone
 
         [Theory]
         [InlineData(DropZoneHost.Driver, "AvailablePuginsError")]
+        [InlineData(DropZoneHost.Driver, "InvalidChain", "AddChain")]
         [InlineData("Another Driver", "CannotDetect", "InvalidPrinters")]
         public void StartWithAHarmlessMistakeShowsItsMessageAndGoesOn(string driver, params string[] messages)
         {
             using (var host = new DropZoneHost())
             {
                 host.AddPrinter("PDF Printer", driver);
+                if (messages[0] == "InvalidChain") host.AddPlugin("PDF Printer", "Stamp");
                 bool running = false;
                 host.Run(() => running = MyUtils.dropZoneForm.Visible);
 
