@@ -64,9 +64,7 @@ namespace Tests.DropZone
                     q.AddPaths(new[] { c, a }, false, 0);
                     Action<int, string> click = (i, item) =>
                     {
-                        grid.ClearSelection();
-                        grid.CurrentCell = grid.Rows[i].Cells[0];
-                        grid.Rows[i].Selected = true;
+                        Proc.SelectRow(grid, i);
                         Proc.Field<ToolStripItem>(q, item).PerformClick();
                     };
                     click(2, "btnMoveUp");
@@ -114,13 +112,6 @@ namespace Tests.DropZone
                 MethodInfo post = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("PostMessage", BindingFlags.NonPublic | BindingFlags.Static,
                     null, new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null);
                 Action<Control, Keys> key = (c, k) => post.Invoke(null, new object[] { c.Handle, Enum.ToObject(msg, 0x100), (IntPtr)(int)k, IntPtr.Zero });
-                Action<QueueForm, int> select = (q, i) =>
-                {
-                    var grid = Proc.Field<DataGridView>(q, "gridFiles");
-                    grid.ClearSelection();
-                    grid.CurrentCell = grid.Rows[i].Cells[0];
-                    grid.Rows[i].Selected = true;
-                };
                 h.Answer = f =>
                 {
                     var q = f as QueueForm;
@@ -132,11 +123,11 @@ namespace Tests.DropZone
                     var timer = new System.Windows.Forms.Timer { Interval = 100 };
                     timer.Tick += (s, e) =>
                     {
-                        if (stage == 0) { select(q, 0); key(grid, Keys.Delete); stage = 1; }
+                        if (stage == 0) { Proc.SelectRow(grid, 0); key(grid, Keys.Delete); stage = 1; }
                         else if (stage == 1 && grid.Rows.Count == 1)
                         {
                             rows = grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value).ToArray();
-                            select(q, 0);
+                            Proc.SelectRow(grid, 0);
                             key(grid, Keys.F2);
                             stage = 2;
                         }

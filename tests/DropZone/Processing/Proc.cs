@@ -110,6 +110,14 @@ namespace Tests.DropZone
             return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(o);
         }
 
+        /// <summary>Makes a grid's row the only selected one, and the current one.</summary>
+        public static void SelectRow(DataGridView grid, int row)
+        {
+            grid.ClearSelection();
+            grid.CurrentCell = grid.Rows[row].Cells[0];
+            grid.Rows[row].Selected = true;
+        }
+
         public static void Click(Form f, string button)
         {
             Field<Button>(f, button).PerformClick();
