@@ -342,6 +342,7 @@ namespace eDocDropZone
             this.dgvAvailablePlugins.ShowEditingIcon = false;
             this.toolTipConfig.SetToolTip(this.dgvAvailablePlugins, resources.GetString("dgvAvailablePlugins.ToolTip"));
             this.dgvAvailablePlugins.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvAvailablePlugins_CellClick);
+            this.dgvAvailablePlugins.SelectionChanged += new System.EventHandler(this.dgvAvailablePlugins_SelectionChanged);
             this.dgvAvailablePlugins.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvAvailablePlugins_CellDoubleClick);
             // 
             // dataGridViewTextBoxColumn1
@@ -395,6 +396,7 @@ namespace eDocDropZone
             this.dgvChainPlugins.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.toolTipConfig.SetToolTip(this.dgvChainPlugins, resources.GetString("dgvChainPlugins.ToolTip"));
             this.dgvChainPlugins.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvChainPlugins_CellClick);
+            this.dgvChainPlugins.SelectionChanged += new System.EventHandler(this.dgvChainPlugins_SelectionChanged);
             this.dgvChainPlugins.CellContentClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvChainPlugins_CellContentClick);
             this.dgvChainPlugins.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvChainPlugins_CellDoubleClick);
             // 

@@ -1105,6 +1105,16 @@ namespace eDocDropZone
             EnableButtons(dgvChainPlugins);
         }
 
+        private void dgvAvailablePlugins_SelectionChanged(object sender, EventArgs e)
+        {
+            EnableButtons(dgvAvailablePlugins);
+        }
+
+        private void dgvChainPlugins_SelectionChanged(object sender, EventArgs e)
+        {
+            EnableButtons(dgvChainPlugins);
+        }
+
         /// <summary>
         /// The browser only starts at the current folder when that folder exists, otherwise it gets
         /// an empty starting path. The dirty flag is set even if the user cancels.

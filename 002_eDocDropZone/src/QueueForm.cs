@@ -645,16 +645,16 @@ namespace eDocDropZone
         }
 
         /// <summary>
-        /// Saves the name before the edit for CellEndEdit and points the current cell at the
-        /// selected row, so the edit and its rename apply to that row.
+        /// Saves the name of the edited row for CellEndEdit and points the current cell at the
+        /// selected row.
         /// </summary>
         private void gridFiles_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
         {
+            gridFiles.Tag = gridFiles.Rows[e.RowIndex].Cells[0].Value;
             if (gridFiles.GetSelectedCount() != 1)
             {
                 return;
             }
-            gridFiles.Tag = gridFiles.SelectedRows[0].Cells[0].Value;
             gridFiles.CurrentCell = gridFiles.SelectedRows[0].Cells[0];
         }
 

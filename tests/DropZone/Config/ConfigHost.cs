@@ -85,6 +85,23 @@ namespace Tests.DropZone
                 .Invoke(g, new object[] { new DataGridViewCellEventArgs(0, row) });
         }
 
+        /// <summary>Clicks a row of a grid with the mouse: the button's messages sent to the grid's window.</summary>
+        public static void MouseClickRow(this Form form, string grid, string name)
+        {
+            DataGridView g = form.Get<DataGridView>(grid);
+            for (Control c = g.Parent; c != null; c = c.Parent)
+                if (c is TabPage && ((TabControl)c.Parent).SelectedTab != c)
+                {
+                    ((TabControl)c.Parent).SelectedTab = (TabPage)c;
+                    Proc.Pump(0.3);
+                }
+            System.Drawing.Rectangle cell = g.GetCellDisplayRectangle(0, g.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[0].Value == name).Index, false);
+            var at = (IntPtr)(((cell.Top + cell.Height / 2) << 16) | (cell.Left + cell.Width / 2));
+            foreach (int message in new[] { 0x201, 0x202 })
+                typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(g, new object[] { Message.Create(g.Handle, message, (IntPtr)(message == 0x201 ? 1 : 0), at) });
+        }
+
         public static string[] Rows(this Form form, string grid)
         {
             return form.Get<DataGridView>(grid).Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value).ToArray();

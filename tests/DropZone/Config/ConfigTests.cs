@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using eDocDropZone;
 using Microsoft.Win32;
@@ -187,15 +186,7 @@ namespace Tests.DropZone
                 string added = null;
                 host.Run(ConfigHost.Configure(host, f =>
                 {
-                    DataGridView grid = f.Get<DataGridView>("dgvAvailablePlugins");
-                    ((TabControl)grid.Parent.Parent).SelectedTab = (TabPage)grid.Parent;
-                    Proc.Pump(0.3);
-                    System.Drawing.Rectangle cell = grid.GetCellDisplayRectangle(0, grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[0].Value == "Mail").Index, false);
-                    var at = (IntPtr)(((cell.Top + cell.Height / 2) << 16) | (cell.Left + cell.Width / 2));
-                    // The button's messages, as the mouse sends them to the grid's window.
-                    foreach (int message in new[] { 0x201, 0x202 })
-                        typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance)
-                            .Invoke(grid, new object[] { Message.Create(grid.Handle, message, (IntPtr)(message == 0x201 ? 1 : 0), at) });
+                    f.MouseClickRow("dgvAvailablePlugins", "Mail");
                     f.Press("bPluginAdd");
                     added = J(f.Rows("dgvChainPlugins"));
                 }));

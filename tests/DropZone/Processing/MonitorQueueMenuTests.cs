@@ -98,15 +98,14 @@ namespace Tests.DropZone
         }
 
         [Fact]
-        public void TheQueuesKeysDeleteTheSelectedFileAndRenameIt()
+        public void TheQueuesKeysDeleteTheSelectedFileAndRenameTheClickedOne()
         {
             using (var h = new DropZoneHost())
             {
                 Proc.Setup(h, "Stamp");
                 foreach (string f in Directory.Exists(QueueForm.QueueFolder) ? Directory.GetFiles(QueueForm.QueueFolder) : new string[0]) File.Delete(f);
-                string a = Proc.Pdf(h, "a"), b = Proc.Pdf(h, "b");
+                string[] queued = { Proc.Pdf(h, "one"), Proc.Pdf(h, "two"), Proc.Pdf(h, "three") };
                 string[] rows = null;
-                bool editing = false;
                 // Keys are posted to the queue's own message loop, as the keyboard's reach it.
                 Type msg = typeof(Form).Assembly.GetType("System.Windows.Forms.Msg");
                 MethodInfo post = typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("PostMessage", BindingFlags.NonPublic | BindingFlags.Static,
@@ -117,24 +116,28 @@ namespace Tests.DropZone
                     var q = f as QueueForm;
                     if (q == null) return DialogResult.Yes;
                     var grid = Proc.Field<DataGridView>(q, "gridFiles");
-                    q.AddPaths(new[] { a, b }, false, 0);
-                    // Each key once the previous one has taken effect; the queue closes after F2 or 10 s.
+                    q.AddPaths(queued, false, 0);
+                    // Each key once the previous one has taken effect; the queue closes after the rename or 10 s.
                     int stage = 0, ticks = 0;
                     var timer = new System.Windows.Forms.Timer { Interval = 100 };
                     timer.Tick += (s, e) =>
                     {
                         if (stage == 0) { Proc.SelectRow(grid, 0); key(grid, Keys.Delete); stage = 1; }
-                        else if (stage == 1 && grid.Rows.Count == 1)
+                        else if (stage == 1 && grid.Rows.Count == 2)
+                        {
+                            stage = 2;
+                            q.MouseClickRow("gridFiles", "two");
+                            key(grid, Keys.F2);
+                        }
+                        else if (stage == 2 && grid.IsCurrentCellInEditMode)
+                        {
+                            grid.EditingControl.Text = "renamed";
+                            key(grid.EditingControl, Keys.Enter);
+                            stage = 3;
+                        }
+                        else if ((stage == 3 && !grid.IsCurrentCellInEditMode) || ++ticks > 100)
                         {
                             rows = grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value).ToArray();
-                            Proc.SelectRow(grid, 0);
-                            key(grid, Keys.F2);
-                            stage = 2;
-                        }
-                        else if ((stage == 2 && grid.IsCurrentCellInEditMode) || ++ticks > 100)
-                        {
-                            editing = grid.IsCurrentCellInEditMode;
-                            grid.CancelEdit();
                             timer.Dispose();
                             q.Close();
                         }
@@ -145,9 +148,8 @@ namespace Tests.DropZone
                 h.Run(() => { Proc.Menu("mnuShowFileQueue", later: true); return true; }, () => !MyUtils.queueForm.Visible);
 
                 Assert.Contains(h.Seen, s => s.Contains(DropZoneHost.Text("AskRemoveFileQueue")));
-                Assert.Equal(new[] { "b" }, rows);
-                Assert.Equal(new[] { "b.pdf" }, Directory.GetFiles(QueueForm.QueueFolder).Select(Path.GetFileName));
-                Assert.True(editing);
+                Assert.Equal(new[] { "renamed", "three" }, rows);
+                Assert.Equal(new[] { "renamed.pdf", "three.pdf" }, Directory.GetFiles(QueueForm.QueueFolder).Select(Path.GetFileName).OrderBy(n => n));
             }
         }
 

@@ -60,6 +60,38 @@ namespace Tests.DropZone
         }
 
         [Fact]
+        public void LaunchOptionsAMouseClickOnAPluginsRowSetsAddForThatRow()
+        {
+            using (var host = new DropZoneHost())
+            {
+                host.AddReadyPrinter();
+                host.AddPlugin("PDF Printer", "Mail");
+                using (RegistryKey key = DropZoneHost.SettingsKey()) key.SetValue("ask-options", 1);
+                string pdf = Path.Combine(host.Root, "doc.pdf");
+                File.WriteAllText(pdf, "%PDF-1.4");
+                bool addForChained = true;
+                string[] chain = null;
+                host.Answer = f =>
+                {
+                    if (!(f is FLaunchConfig)) return DialogResult.OK;
+                    f.MouseClickRow("dgvAvailablePlugins", "Mail");
+                    f.MouseClickRow("dgvAvailablePlugins", "Stamp");
+                    addForChained = f.Get<Button>("bPluginAdd").Enabled;
+                    f.MouseClickRow("dgvAvailablePlugins", "Mail");
+                    f.Press("bPluginAdd");
+                    chain = f.Rows("dgvChainPlugins");
+                    return DialogResult.Cancel;
+                };
+                host.Run(
+                    () => { DropZoneHost.Drop(pdf); return true; },
+                    () => host.Seen.Any(s => s.StartsWith("FLaunchConfig")));
+
+                Assert.False(addForChained);
+                Assert.Equal(new[] { "Stamp", "Mail" }, chain);
+            }
+        }
+
+        [Fact]
         public void FileQueueListsTheQueuedFilesWithItsToolsStatusAndContextMenu()
         {
             using (var host = new DropZoneHost())
