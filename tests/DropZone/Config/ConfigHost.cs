@@ -68,10 +68,22 @@ namespace Tests.DropZone
         public static void Press(this Form form, string button)
         {
             Button b = form.Get<Button>(button);
-            for (Control c = b.Parent; c != null; c = c.Parent)
-                if (c is TabPage) ((TabControl)c.Parent).SelectedTab = (TabPage)c;
+            ShowTabs(b);
             if (!b.Enabled) throw new InvalidOperationException(button + " is disabled");
             b.PerformClick();
+        }
+
+        /// <summary>Selects the tab pages that hold the control; true when one was not selected.</summary>
+        private static bool ShowTabs(Control control)
+        {
+            bool switched = false;
+            for (Control c = control.Parent; c != null; c = c.Parent)
+                if (c is TabPage && ((TabControl)c.Parent).SelectedTab != c)
+                {
+                    ((TabControl)c.Parent).SelectedTab = (TabPage)c;
+                    switched = true;
+                }
+            return switched;
         }
 
         /// <summary>Clicks a row of a grid.</summary>
@@ -89,12 +101,7 @@ namespace Tests.DropZone
         public static void MouseClickRow(this Form form, string grid, string name)
         {
             DataGridView g = form.Get<DataGridView>(grid);
-            for (Control c = g.Parent; c != null; c = c.Parent)
-                if (c is TabPage && ((TabControl)c.Parent).SelectedTab != c)
-                {
-                    ((TabControl)c.Parent).SelectedTab = (TabPage)c;
-                    Proc.Pump(0.3);
-                }
+            if (ShowTabs(g)) Proc.Pump(0.3);
             System.Drawing.Rectangle cell = g.GetCellDisplayRectangle(0, g.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[0].Value == name).Index, false);
             var at = (IntPtr)(((cell.Top + cell.Height / 2) << 16) | (cell.Left + cell.Width / 2));
             foreach (int message in new[] { 0x201, 0x202 })
