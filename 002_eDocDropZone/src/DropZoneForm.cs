@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.IO;
+using System.Linq;
 using NETCommon;
 using Interop.eDocPort;
 using System.Xml;
@@ -51,7 +52,8 @@ namespace eDocDropZone
             string[] files1 = e.Files;
             if (files1.Length == 0) return;
 
-            MyUtils.dropFiles = files1;
+            // Files dropped again before the timer fires are added to those waiting.
+            MyUtils.dropFiles = MyUtils.dropFiles == null ? files1 : MyUtils.dropFiles.Concat(files1).ToArray();
             dropTimer.Start();
         }
 
@@ -87,11 +89,11 @@ namespace eDocDropZone
                         {
                             if (ePrint.Name.ToLower() == e.PrinterName.ToLower())
                             {
+                                fc.IndexSelectedPrinter = i;
                                 break;
                             }
                         }
                     }
-                    fc.IndexSelectedPrinter = i;
 
                     MyUtils.configParams.SaveReg();
                 }
@@ -226,8 +228,10 @@ namespace eDocDropZone
         {
             if (!MyUtils.infoDisplayed)
             {
-                AboutFrm af = new AboutFrm();
-                af.ShowDialog();
+                using (AboutFrm af = new AboutFrm())
+                {
+                    af.ShowDialog();
+                }
             }
         }
 
@@ -553,6 +557,7 @@ namespace eDocDropZone
                 string sEsfx = e.ClickedItem.Text;
                 if (!string.IsNullOrEmpty(sEsfx))
                 {
+                    string sPrevEsfx = MyUtils.currentPrinter.esfxList.CurrentEsfx;
                     MyUtils.currentPrinter.esfxList.CurrentEsfx = sEsfx;
                     MyUtils.currentPrinter.esfxList.WriteRegCurrentEsfx();
 
@@ -602,7 +607,13 @@ namespace eDocDropZone
                             }
                         }
                     }
-                    catch { }
+                    catch (Exception ex)
+                    {
+                        // Not applied: the previous template stays the current one.
+                        MyUtils.currentPrinter.esfxList.CurrentEsfx = sPrevEsfx;
+                        MyUtils.currentPrinter.esfxList.WriteRegCurrentEsfx();
+                        MessageBox.Show(ex.Message);
+                    }
                 }
             }
         }
@@ -671,7 +682,7 @@ namespace eDocDropZone
             mnuAskOptions.Checked = MyUtils.configParams.askOptions;
             mnuAskChain.Checked = MyUtils.currentPrinter.AskChain;
 
-            mnuChains.Enabled = MyUtils.currentPrinter.EnablePlugin;
+            mnuChains.Enabled = enable && MyUtils.currentPrinter.EnablePlugin;
 
             SetPrinters();
             ShowEsfx();

@@ -110,9 +110,8 @@ namespace eDocDropZone
             {
                 using (FConfig frm = new FConfig(true))
                 {
-                    // The index is incremented before the match test, so after a break it points
-                    // at the matched printer. With no match it ends at count - 1 (or -1 when the
-                    // list is empty).
+                    // The index is incremented before the match test, so at the match it points at
+                    // the matched printer, which is selected. With no match the selection stays.
                     int index = -1;
                     foreach (eDocPrinter printerName in MyUtils.eDocPrinters)
                     {
@@ -124,12 +123,12 @@ namespace eDocDropZone
                         {
                             if (printerName.Name.ToLower() == e.PrinterName.ToLower())
                             {
+                                frm.IndexSelectedPrinter = index;
                                 break;
                             }
                         }
                     }
 
-                    frm.IndexSelectedPrinter = index;
                     MyUtils.configParams.SaveReg();
                 }
             }
@@ -344,9 +343,7 @@ namespace eDocDropZone
                             ToolStripMenuItem item = new ToolStripMenuItem();
                             item.Text = chain.Name;
                             item.Tag = chain;
-                            // This needs CurrentChain to be non-null whenever the printer has
-                            // chains.
-                            if (chain.ID.ToLower() == MyUtils.currentPrinter.CurrentChain.ID.ToLower())
+                            if (MyUtils.currentPrinter.CurrentChain != null && chain.ID.ToLower() == MyUtils.currentPrinter.CurrentChain.ID.ToLower())
                             {
                                 item.Checked = true;
                             }
@@ -519,8 +516,10 @@ namespace eDocDropZone
         {
             if (!MyUtils.infoDisplayed)
             {
-                AboutFrm frm = new AboutFrm();
-                frm.ShowDialog();
+                using (AboutFrm frm = new AboutFrm())
+                {
+                    frm.ShowDialog();
+                }
             }
         }
 
@@ -556,6 +555,7 @@ namespace eDocDropZone
                 string esfx = e.ClickedItem.Text;
                 if (!string.IsNullOrEmpty(esfx))
                 {
+                    string previousEsfx = MyUtils.currentPrinter.esfxList.CurrentEsfx;
                     MyUtils.currentPrinter.esfxList.CurrentEsfx = esfx;
                     MyUtils.currentPrinter.esfxList.WriteRegCurrentEsfx();
                     try
@@ -613,8 +613,12 @@ namespace eDocDropZone
                             }
                         }
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        // Not applied: the previous template stays the current one.
+                        MyUtils.currentPrinter.esfxList.CurrentEsfx = previousEsfx;
+                        MyUtils.currentPrinter.esfxList.WriteRegCurrentEsfx();
+                        MessageBox.Show(ex.Message);
                     }
                 }
             }
@@ -684,10 +688,9 @@ namespace eDocDropZone
             mnuShowDropZone.Checked = MyUtils.configParams.showDropZone && canFocus;
             mnuEnableFileQueue.Checked = MyUtils.configParams.enableFileQueue;
             mnuAskOptions.Checked = MyUtils.configParams.askOptions;
-            mnuAskChain.Checked = MyUtils.currentPrinter.AskChain;
-            // This overrides the canFocus value assigned above: the chains menu depends only on
-            // EnablePlugin.
-            mnuChains.Enabled = MyUtils.currentPrinter.EnablePlugin;
+            mnuAskChain.Checked = MyUtils.currentPrinter != null && MyUtils.currentPrinter.AskChain;
+            // The chains menu also needs the current printer's EnablePlugin.
+            mnuChains.Enabled = canFocus && MyUtils.currentPrinter != null && MyUtils.currentPrinter.EnablePlugin;
 
             SetPrinters();
             SetEsfx();
@@ -703,8 +706,11 @@ namespace eDocDropZone
         }
         private void mnuAskChain_CheckedChanged(object sender, EventArgs e)
         {
-            MyUtils.currentPrinter.AskChain = mnuAskChain.Checked;
-            MyUtils.currentPrinter.WriteAskChain();
+            if (MyUtils.currentPrinter != null)
+            {
+                MyUtils.currentPrinter.AskChain = mnuAskChain.Checked;
+                MyUtils.currentPrinter.WriteAskChain();
+            }
         }
 
         private void MainForm_Load(object sender, EventArgs e)

@@ -129,6 +129,7 @@ namespace eDocDropZone
                     files.Add(file);
                 }
             }
+            dlg.Dispose();
 
             if (files.Count == 0)
             {
@@ -397,9 +398,9 @@ namespace eDocDropZone
         #region [ gridFiles ]
 
         /// <summary>
-        /// A form-wide key filter: Delete and Insert act like the toolbar buttons. F2 starts a
-        /// rename only when exactly one row is selected; otherwise the key goes on to the control
-        /// as usual.
+        /// A form-wide key filter: Delete (unless a name is being edited) and Insert act like the
+        /// toolbar buttons. F2 starts a rename only when exactly one row is selected; otherwise the
+        /// key goes on to the control as usual.
         /// </summary>
         public bool PreFilterMessage(ref Message m)
         {
@@ -408,7 +409,7 @@ namespace eDocDropZone
 
             if (m.Msg == WM_KEYDOWN)
             {
-                if ((int)m.WParam == (int)Keys.Delete)
+                if ((int)m.WParam == (int)Keys.Delete && !gridFiles.IsCurrentCellInEditMode)
                 {
                     btnDelete.PerformClick();
                     return true;
@@ -461,6 +462,7 @@ namespace eDocDropZone
                         paths.Add(path);
                     }
                     AddPaths(paths.ToArray(), false, 0);
+                    EnableButtons();
                 }
             }
         }

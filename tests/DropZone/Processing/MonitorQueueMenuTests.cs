@@ -131,11 +131,19 @@ namespace Tests.DropZone
                         }
                         else if (stage == 2 && grid.IsCurrentCellInEditMode)
                         {
-                            grid.EditingControl.Text = "renamed";
-                            key(grid.EditingControl, Keys.Enter);
+                            // Delete in the edit box deletes the letter after the caret.
+                            var box = (TextBox)grid.EditingControl;
+                            box.Text = "renamedX";
+                            box.Select(7, 0);
+                            key(box, Keys.Delete);
                             stage = 3;
                         }
-                        else if ((stage == 3 && !grid.IsCurrentCellInEditMode) || ++ticks > 100)
+                        else if (stage == 3 && grid.EditingControl?.Text == "renamed")
+                        {
+                            key(grid.EditingControl, Keys.Enter);
+                            stage = 4;
+                        }
+                        else if ((stage == 4 && !grid.IsCurrentCellInEditMode) || ++ticks > 100)
                         {
                             rows = grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value).ToArray();
                             timer.Dispose();
@@ -147,7 +155,7 @@ namespace Tests.DropZone
                 };
                 h.Run(() => { Proc.Menu("mnuShowFileQueue", later: true); return true; }, () => !MyUtils.queueForm.Visible);
 
-                Assert.Contains(h.Seen, s => s.Contains(DropZoneHost.Text("AskRemoveFileQueue")));
+                Assert.Single(h.Seen, s => s.Contains(DropZoneHost.Text("AskRemoveFileQueue")));
                 Assert.Equal(new[] { "renamed", "three" }, rows);
                 Assert.Equal(new[] { "renamed.pdf", "three.pdf" }, Directory.GetFiles(QueueForm.QueueFolder).Select(Path.GetFileName).OrderBy(n => n));
             }
@@ -212,6 +220,38 @@ namespace Tests.DropZone
 
                 Assert.StartsWith("DialogForm", h.Seen[1]);
                 Assert.Empty(Proc.Runs(h));
+            }
+        }
+
+        /// <summary>The tray's menu (MainForm's) opens and its Ask-for-the-chain toggle works without a printer, and with the stored chain not listed.</summary>
+        [Theory]
+        [InlineData("Another Driver", new string[0])]
+        [InlineData(DropZoneHost.Driver, new[] { "Stamping" })]
+        public void TheTrayMenuOpensWithoutAPrinterOrACurrentChain(string driver, string[] listed)
+        {
+            using (var h = new DropZoneHost())
+            {
+                h.AddPrinter(Proc.Printer, driver);
+                Proc.Plugin(h, "Stamp");
+                h.AddChain(Proc.Printer, "Stamping", "Stamp");
+                h.AddChain(Proc.Printer, "Archive", "Stamp");
+                // One delete-processed setting only: the current chain, the second, is not listed.
+                Proc.Set(DropZoneHost.PrinterKey(Proc.Printer, "Plugins"), "Current chain", "Chain2", "Delete processed", "0");
+                string[] chains = null;
+                h.Run(() =>
+                {
+                    var tray = Proc.Field<ContextMenuStrip>(MyUtils.mainForm, "ctxTray");
+                    for (int i = 0; i < 2; i++)
+                    {
+                        tray.Show(new System.Drawing.Point(5, 5));
+                        chains = ((ToolStripMenuItem)tray.Items["mnuChains"]).DropDownItems.Cast<ToolStripItem>().Select(c => c.Text).ToArray();
+                        tray.Items["mnuAskChain"].PerformClick();
+                        tray.Close();
+                    }
+                    return true;
+                });
+
+                Assert.Equal(listed, chains);
             }
         }
 
