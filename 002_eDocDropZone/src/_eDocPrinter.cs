@@ -182,7 +182,7 @@ namespace eDocDropZone
 
       /// <summary>
       /// Builds one '0' or '1' per named chain in list order, e.g. three chains with only the
-      /// second deleting processed files give "010"; ReadChainsInfo reads char i-1 for ChainI.
+      /// second deleting processed files give "010"; ReadChainsInfo reads them in the same order.
       /// </summary>
       string GetDeletedProccessed()
       {
@@ -271,9 +271,20 @@ namespace eDocDropZone
          {
             curChainID = CurrentChain.ID;
          }
+         // Chains read past a gap in the stored numbering keep IDs beyond the count, and a chain
+         // made since (numbered count + 1) may share one: those are renumbered as after deletions.
+         bool renumber = this.HasDeletedChains;
+         List<string> freeIDs = new List<string>();
+         for (int i = 1; i <= Chains.Count; i++)
+            freeIDs.Add("Chain" + i.ToString());
+         foreach (eDocChain xChain in Chains)
+         {
+            if (xChain != null && xChain.Name.Length > 0 && !freeIDs.Remove(xChain.ID))
+               renumber = true;
+         }
          // Renumbering must come before chains are written, since each chain's value is stored
          // under its ID.
-         if (this.HasDeletedChains)
+         if (renumber)
          {
             for (int i = 1; i <= Chains.Count; i++)
             {
@@ -512,18 +523,19 @@ namespace eDocDropZone
                xChain.Name = chainExpression;
                xChain.Description = chainDescr;
                xChain.DelProc = false;
-               // A chain is added to Chains only when the delete-processed string has a character
-               // for its position; e.g. with "01" Chain3 is read but not added.
-               if (i <= deleteProcessed.Length)
+               // The delete-processed string has one character per named chain in list order (see
+               // GetDeletedProccessed), so a chain's character is at the count of chains added
+               // before it; a chain without one keeps its processed files.
+               if (Chains.Count < deleteProcessed.Length)
                {
-                  char delProc = deleteProcessed[i - 1];
+                  char delProc = deleteProcessed[Chains.Count];
                   if (delProc == '1')
                   {
                      xChain.DelProc = true;
                   }
-                  //add chain to printer chains
-                  Chains.Add(xChain);
-               }               
+               }
+               //add chain to printer chains
+               Chains.Add(xChain);
                xChain.LoadRegChain();
             }
             // Without a stored current chain the first loaded chain becomes current, and that
@@ -563,7 +575,7 @@ namespace eDocDropZone
          string strFolder = this.PrinterInstallFolder.TrimEnd('\\');
          strFolder += "\\Plugins";
          DirectoryInfo diFolder = new DirectoryInfo(strFolder);
-         if (diFolder == null)
+         if (!diFolder.Exists)
             return;
 
 
@@ -648,7 +660,7 @@ namespace eDocDropZone
 
       /// <summary>
       /// The chain and plugin lists are new lists that hold the same chain and plugin objects; only
-      /// CurrentChain is cloned, and a null CurrentChain makes the call throw.
+      /// CurrentChain is cloned, and a printer without one gives a copy without one.
       /// </summary>
       public object Clone()
       {
@@ -656,7 +668,7 @@ namespace eDocDropZone
          xCopy.AskChain = this.AskChain;
          xCopy.AvailablePlugins = new List<eDocPlugin>(this.AvailablePlugins);
          xCopy.Chains = new List<eDocChain>(this.Chains);
-         xCopy.CurrentChain = (eDocChain)this.CurrentChain.Clone();
+         xCopy.CurrentChain = this.CurrentChain == null ? null : (eDocChain)this.CurrentChain.Clone();
          xCopy.esfxList = (ESFXList)this.esfxList.Clone();
          xCopy.EnablePlugin = this.EnablePlugin;
          xCopy.HasDeletedChains = this.HasDeletedChains;

@@ -214,7 +214,7 @@ namespace eDocDropZone
     public class SaveAsSettings : ICloneable
     {
         public string destinationFolder = "%USER_DOCUMENTS%";
-        public string filename = "%USER_DOCUMENTS%";
+        public string filename = "%DOCNAME%";
         public bool useDialog = false;
         public bool rememberSelectedFolder = false;
         public int counterStart = 0;

@@ -156,6 +156,43 @@ namespace Tests.DropZone
             }
         }
 
+        /// <summary>PDF Printer's Stamping stored as Chain2 and Archive as Chain3, Chain1 empty; only Archive deletes processed files.</summary>
+        internal static void StoreChainsWithAGap()
+        {
+            using (RegistryKey key = DropZoneHost.PrinterKey("PDF Printer", "Plugins"))
+            {
+                key.SetValue("ChainCount", 3);
+                key.SetValue("Chain1", "");
+                key.SetValue("Chain2", "Stamping\t\tStamp\t");
+                key.SetValue("Chain3", "Archive\t\tStamp\t");
+                key.SetValue("Delete processed", "01");
+                key.SetValue("Current chain", "Chain2");
+            }
+        }
+
+        [Fact]
+        public void ChainsStoredWithAGapInTheirNumberingAreAllListed()
+        {
+            using (var host = new DropZoneHost())
+            {
+                host.AddReadyPrinter();
+                StoreChainsWithAGap();
+                string[] chains = null;
+                bool[] deleting = null;
+                host.Run(() =>
+                {
+                    ContextMenuStrip menu = DropZoneHost.OpenMenu();
+                    chains = Items(DropZoneHost.MenuItem(menu, "mnuChains"));
+                    menu.Close();
+                    deleting = MyUtils.currentPrinter.Chains.Select(c => c.DelProc).ToArray();
+                    return true;
+                });
+
+                Assert.Equal(new[] { "Stamping *", "Archive" }, chains);
+                Assert.Equal(new[] { false, true }, deleting);
+            }
+        }
+
         /// <summary>A submenu's items, the checked ones marked with " *".</summary>
         private static string[] Items(ToolStripMenuItem menu)
         {

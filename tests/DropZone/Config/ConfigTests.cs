@@ -420,5 +420,27 @@ namespace Tests.DropZone
                         Assert.Equal(new object[] { 1, 0 }, new[] { key.GetValue("ask-folder"), key.GetValue("action-proccessed-file") });
             }
         }
+
+        [Fact]
+        public void ChainsStoredWithAGapInTheirNumberingAreCopiedAndSavedWholeBesideAPrinterWithoutPluginsFolder()
+        {
+            using (var host = new DropZoneHost())
+            {
+                host.AddReadyPrinter();
+                Directory.Delete(Path.Combine(host.AddPrinter("Bare Printer"), "Plugins"));
+                StartTests.StoreChainsWithAGap();
+                string next = null;
+                host.Run(ConfigHost.Configure(host, f =>
+                {
+                    f.Press("bChainCopy");
+                    f.Press("bOk");
+                }));
+                host.Run(ConfigHost.Configure(host, f => next = J(f.Items("cbChains"))));
+
+                Assert.Equal("Stamping,Archive,Copy of Stamping", next);
+                using (RegistryKey key = DropZoneHost.PrinterKey("PDF Printer", "Plugins"))
+                    Assert.Equal(new object[] { 3, "010", "Chain3" }, new[] { "ChainCount", "Delete processed", "Current chain" }.Select(v => key.GetValue(v)));
+            }
+        }
     }
 }
