@@ -104,8 +104,10 @@ namespace eDocDropZone
         void dropTimer_Tick(object sender, EventArgs e)
         {
             dropTimer.Stop();
-            MyUtils.ProcessFiles(MyUtils.dropFiles, false, this.Handle, false, false);
+            // Taken before processing, so files dropped meanwhile wait for the next tick.
+            string[] files = MyUtils.dropFiles;
             MyUtils.dropFiles = null;
+            MyUtils.ProcessFiles(files, false, this.Handle, false, false);
         }
 
         /// <summary>
