@@ -200,9 +200,9 @@ namespace NETCommon.DataAccessLayer
         public virtual T[] Find( string[] columnNames, object[] columnValues, bool and, ConsumeCallback cb )
         {
             string commandText = RawSelectCommand;
-            // The command type comes from the Select setting even though the text is built here,
-            // so it has to be Text for the built where clause to run.
-            CommandType commandType = GetCommandType( DbOperation.Select );
+            // The text is built here from RawSelectCommand, so it runs as Text whatever the Select
+            // operation uses, as in GetObjectByID.
+            CommandType commandType = CommandType.Text;
 
             // The value count must equal the name count unless the values are empty; an empty
             // values array with names will fail later when indexed.

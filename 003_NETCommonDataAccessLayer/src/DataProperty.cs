@@ -74,7 +74,7 @@ namespace NETCommon.DataAccessLayer
         #region Public Properties
 
         public string Name { get { return this.name; } }
-        public DataPropertyType Type { get { return this.type; } }
+        public DataPropertyType Type { get { return this.type; } internal set { this.type = value; } }
 
         public object Value { get { return this.value; } set { this.value = value; } }
         public bool HasValue { get { return this.value != null; } }

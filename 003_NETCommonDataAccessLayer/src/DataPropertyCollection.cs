@@ -5,7 +5,7 @@ namespace NETCommon.DataAccessLayer
 {
     /// <summary>
     /// Holds at most one property per name. Adding a name that already exists overwrites the stored
-    /// value instead of adding a duplicate entry.
+    /// type and value instead of adding a duplicate entry.
     /// </summary>
     public class DataPropertyCollection : XmlDataObjectCollection<DataProperty>
     {
@@ -45,15 +45,18 @@ namespace NETCommon.DataAccessLayer
         {
             if( item == null ) throw new ArgumentNullException( "item" );
             if( Contains( item.Name ) )
+            {
+                this[ item.Name ].Type = item.Type;
                 this[ item.Name ].Value = item.Value;
+            }
             else
                 base.Add( item );
         }
 
         /// <summary>
         /// The lookup is a linear, case-sensitive search by name that returns null when nothing
-        /// matches. The setter goes through Add, so it updates the value of the existing entry
-        /// rather than replacing the object.
+        /// matches. The setter goes through Add, so it updates the type and value of the existing
+        /// entry rather than replacing the object.
         /// </summary>
         public virtual DataProperty this[ string name ]
         {

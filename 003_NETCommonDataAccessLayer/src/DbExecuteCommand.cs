@@ -9,16 +9,18 @@ using System.Threading;
 namespace NETCommon.DataAccessLayer
 {
     /// <summary>
-    /// Wraps one connection and runs text or stored-procedure commands on it, retrying a failed SQL
-    /// Server call once. Disposing it also closes and disposes the connection, so the caller gives
-    /// up ownership.
+    /// Wraps one connection and runs text or stored-procedure commands on it, retrying a SQL Server
+    /// call once when it was chosen as a deadlock victim (error 1205) outside a transaction: after
+    /// any other error statements may already have taken effect, and inside a transaction the
+    /// server has rolled it back. Disposing it also closes and disposes the connection, so the
+    /// caller gives up ownership.
     /// </summary>
     public class DbExecuteCommand : IDisposable
     {
         private DbConnection connection;
 
         /// <summary>
-        /// Milliseconds to wait before the single retry after a SqlException. The default of zero
+        /// Milliseconds to wait before the single retry after a deadlock. The default of zero
         /// retries at once.
         /// </summary>
         public static int DeadlockResubmitAfter
@@ -124,8 +126,10 @@ namespace NETCommon.DataAccessLayer
             {
                 return new DbReader(cmd.ExecuteReader(commandBehavior));
             }
-            catch (SqlException)
+            catch (SqlException ex)
             {
+                if (ex.Number != 1205 || this.tran != null)
+                    throw;
                 Thread.Sleep(DeadlockResubmitAfter);
                 cmd = PrepareCommand(commandText, commandType, paramNames, paramValues);
                 return new DbReader(cmd.ExecuteReader(commandBehavior));
@@ -149,8 +153,10 @@ namespace NETCommon.DataAccessLayer
             {
                 return cmd.ExecuteScalar();
             }
-            catch (SqlException)
+            catch (SqlException ex)
             {
+                if (ex.Number != 1205 || this.tran != null)
+                    throw;
                 Thread.Sleep(DeadlockResubmitAfter);
                 cmd = PrepareCommand(commandText, commandType, paramNames, paramValues);
                 return cmd.ExecuteScalar();
@@ -174,8 +180,10 @@ namespace NETCommon.DataAccessLayer
             {
                 return cmd.ExecuteNonQuery();
             }
-            catch (System.Data.SqlClient.SqlException)
+            catch (System.Data.SqlClient.SqlException ex)
             {
+                if (ex.Number != 1205 || this.tran != null)
+                    throw;
                 Thread.Sleep(DeadlockResubmitAfter);
                 cmd = PrepareCommand(commandText, commandType, paramNames, paramValues);
                 return cmd.ExecuteNonQuery();
@@ -189,7 +197,7 @@ namespace NETCommon.DataAccessLayer
 
         /// <summary>
         /// Splits a script on lines that are just "GO", ignoring case and surrounding whitespace,
-        /// and runs each piece in order. A "GO" at the very start or two in a row add an empty
+        /// and runs each piece in order. A "GO" at the very start or two in a row add no empty
         /// batch.
         /// </summary>
         public void ExecuteBatch(string commandText)
@@ -204,13 +212,14 @@ namespace NETCommon.DataAccessLayer
                     line = line.Trim().Trim(new char[] { '\n', '\r' }).Trim();
                     if (line.ToLower() == "go")
                     {
-                        batches.Add(batch);
+                        if (!string.IsNullOrEmpty(batch.Trim()))
+                            batches.Add(batch);
                         batch = "";
                     }
                     else
                         batch += line + "\r\n";
                 }
-                if (!string.IsNullOrEmpty(batch))
+                if (!string.IsNullOrEmpty(batch.Trim()))
                     batches.Add(batch);
             }
             foreach (string strBatch in batches)

@@ -114,7 +114,7 @@ namespace NETCommon.DataAccessLayer {
             using (ElementRW r = new ElementRW(writer,
                 writeElement ? "PropertyDictionary" : "")) {
                 foreach (KeyValuePair<string, string> p in dict) {
-                    r.WriteString(p.Key, p.Value.ToString());
+                    r.WriteString(p.Key, p.Value);
                 }
             }
         }

@@ -30,8 +30,8 @@ namespace NETCommon.DataAccessLayer {
                 return str != "";
             }
 
-            if (value == "^*" && str == "") {
-                return true;
+            if (value == "^*") {
+                return str == "";
             }
 
             if (value.IndexOf('*') >= 0) {

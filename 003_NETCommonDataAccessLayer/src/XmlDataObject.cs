@@ -22,9 +22,12 @@ namespace NETCommon.DataAccessLayer {
 
         public virtual void ToFile(string filePath) {
             XmlWriter writer = XmlWriter.Create(filePath, CreateXmlSettings(ConformanceLevel.Document, false));
-            WriteToXml(writer, true);
-            writer.Flush();
-            writer.Close();
+            try {
+                WriteToXml(writer, true);
+                writer.Flush();
+            } finally {
+                writer.Close();
+            }
         }
 
         public virtual void FromXml(string xml) {

@@ -125,11 +125,11 @@ namespace NETCommon.DataAccessLayer {
         }
 
         bool ICollection.IsSynchronized {
-            get { return true; }
+            get { return false; }
         }
 
         object ICollection.SyncRoot {
-            get { return null; }
+            get { return this; }
         }
 
         #endregion
@@ -149,6 +149,7 @@ namespace NETCommon.DataAccessLayer {
             if (readOnly) {
                 throw new InvalidOperationException("The collection is read only");
             }
+            if (savedData != null) savedData.Insert(index < Count ? savedData.IndexOf(dataObjects[index]) : savedData.Count, item);
             dataObjects.Insert(index, item);
             FireInsert(index);
         }
@@ -157,6 +158,7 @@ namespace NETCommon.DataAccessLayer {
             if (readOnly) {
                 throw new InvalidOperationException("The collection is read only");
             }
+            if (savedData != null) savedData.Remove(dataObjects[index]);
             dataObjects.RemoveAt(index);
             FireRemove(index);
         }
@@ -165,9 +167,13 @@ namespace NETCommon.DataAccessLayer {
             get {
                 return dataObjects[index];
             }
-            // The setter ignores readOnly and raises no ListChanged event.
             set {
+                if (readOnly) {
+                    throw new InvalidOperationException("The collection is read only");
+                }
+                if (savedData != null) savedData[savedData.IndexOf(dataObjects[index])] = value;
                 dataObjects[index] = value;
+                FireListChanged(ListChangedType.ItemChanged, index);
             }
         }
 
@@ -179,6 +185,7 @@ namespace NETCommon.DataAccessLayer {
             if (readOnly) {
                 throw new InvalidOperationException("The collection is read only");
             }
+            if (savedData != null) savedData.Add(item);
             dataObjects.Add(item);
             FireAdd();
         }
@@ -193,6 +200,7 @@ namespace NETCommon.DataAccessLayer {
         /// grids may need a Reset to show the whole range.
         /// </summary>
         public void AddRange(T[] items) {
+            if (savedData != null) savedData.AddRange(items);
             dataObjects.AddRange(items);
             FireAdd();
         }
@@ -201,6 +209,7 @@ namespace NETCommon.DataAccessLayer {
             if (readOnly) {
                 throw new InvalidOperationException("The collection is read only");
             }
+            if (savedData != null) savedData.Clear();
             dataObjects.Clear();
             FireListChanged(ListChangedType.Reset, 0);
         }
@@ -222,7 +231,7 @@ namespace NETCommon.DataAccessLayer {
         }
 
         /// <summary>
-        /// FireRemove runs even when the item was not found and passes index -1.
+        /// FireRemove runs only when the item was found and removed.
         /// </summary>
         public virtual bool Remove(T item) {
             if (readOnly) {
@@ -230,7 +239,8 @@ namespace NETCommon.DataAccessLayer {
             }
             int index = dataObjects.IndexOf(item);
             bool ret = dataObjects.Remove(item);
-            FireRemove(index);
+            if (ret && savedData != null) savedData.Remove(item);
+            if (ret) FireRemove(index);
             return ret;
         }
 
@@ -311,14 +321,14 @@ namespace NETCommon.DataAccessLayer {
         }
 
         /// <summary>
-        /// Sorts the list in place once. Items added later are not kept in order, and no
-        /// ListChanged event is raised here.
+        /// Sorts the list in place once and raises Reset. Items added later are not kept in order.
         /// </summary>
         public void ApplySort(PropertyDescriptor property, ListSortDirection direction) {
             sortProperty = property;
             this.direction = direction;
             isSorted = true;
             Sort(property, direction);
+            FireListChanged(ListChangedType.Reset, 0);
         }
 
         public int Find(PropertyDescriptor property, object key) {
@@ -385,8 +395,8 @@ namespace NETCommon.DataAccessLayer {
         }
 
         /// <summary>
-        /// While a filter is active, items added to or removed from the filtered list are lost
-        /// here, because the snapshot replaces the list.
+        /// Items added to or removed from the filtered list are kept here, because the changes are
+        /// made to the snapshot too.
         /// </summary>
         private void RestoreData() {
             if (savedData != null) {

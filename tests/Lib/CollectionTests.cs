@@ -1,7 +1,10 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.Xml;
+using NETCommon.DataAccessLayer;
 using Xunit;
 
 namespace Tests.Lib
@@ -28,8 +31,38 @@ namespace Tests.Lib
             list.Remove(people[2]);
             list.RemoveAt(0);
             people.Remove(People.P(9, "none"));
-            Assert.Equal(new[] { "ItemAdded 4", "ItemAdded 1", "ItemDeleted 2", "ItemDeleted 0", "ItemDeleted -1" }, events);
-            Assert.Equal(new[] { 6, 3, 4, 5 }, people.Select(p => p.Id));
+            list[1] = People.P(7, "Eve");
+            Assert.Equal(new[] { "ItemAdded 4", "ItemAdded 1", "ItemDeleted 2", "ItemDeleted 0", "ItemChanged 1" }, events);
+            Assert.Equal(new[] { 6, 7, 4, 5 }, people.Select(p => p.Id));
+
+            IList readOnly = new ReadOnlyPeople(people.ToArray());
+            Assert.Throws<InvalidOperationException>(() => readOnly[0] = People.P(8, "Fay"));
+            Assert.Equal(6, ((Person)readOnly[0]).Id);
+        }
+
+        private class ReadOnlyPeople : XmlDataObjectCollection<Person>
+        {
+            public ReadOnlyPeople(Person[] items) : base(items, true) { }
+            public override void ReadFromXml(XmlElement el) { }
+            public override void WriteToXml(XmlWriter writer, bool writeElement) { }
+        }
+
+        [Fact]
+        public void Filter_KeepsChangesMadeWhileFiltering()
+        {
+            People people = Sample();
+            people.Filter = "Name=a";
+            people.Add(People.P(5, "Cy"));
+            people.Insert(1, People.P(6, "Dee"));
+            people.RemoveAt(0);
+            people.Remove(people[1]);
+            people[0] = People.P(7, "Eve", 9);
+            Assert.Equal(new[] { 7, 5 }, people.Select(p => p.Id));
+
+            people.Filter = "Score>1";
+            Assert.Equal(new[] { 7, 3 }, people.Select(p => p.Id));
+            people.RemoveFilter();
+            Assert.Equal(new[] { 7, 3, 4, 5 }, people.Select(p => p.Id));
         }
 
         [Theory]
@@ -62,9 +95,12 @@ namespace Tests.Lib
         public void ApplySort_OrdersByPropertyWithNullsFirst()
         {
             People people = Sample();
+            List<ListChangedType> events = new List<ListChangedType>();
+            people.ListChanged += (s, e) => events.Add(e.ListChangedType);
             PropertyDescriptorCollection props = TypeDescriptor.GetProperties(typeof(Person));
             people.ApplySort(props["Name"], ListSortDirection.Ascending);
             Assert.Equal(new[] { 4, 2, 1, 3 }, people.Select(p => p.Id));
+            Assert.Equal(ListChangedType.Reset, Assert.Single(events));
             Assert.True(people.IsSorted);
 
             people.ApplySort(props["Score"], ListSortDirection.Descending);

@@ -68,7 +68,7 @@ namespace Tests.Lib
         {
             using (DbExecuteCommand cmd = db.Manager.CreateDbExecuteCommand())
             {
-                cmd.ExecuteBatch("insert into T(Id) values(1)\r\n  go  \ninsert into T(Id) values(2)\nGO\ninsert into T(Id) values(3)");
+                cmd.ExecuteBatch("GO\ninsert into T(Id) values(1)\r\n  go  \ninsert into T(Id) values(2)\nGO\n\ngo\ninsert into T(Id) values(3)");
                 Assert.Equal(6L, Convert.ToInt64(cmd.ExecuteScalar("select sum(Id) from T")));
             }
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Linq;
 using NETCommon.DataAccessLayer;
 using Xunit;
@@ -61,6 +62,21 @@ namespace Tests.Lib
             Assert.Null(people.FindFirst(new[] { "Name" }, new object[] { "Zed" }));
 
             Assert.Throws<ArgumentException>(() => people.Find(new[] { "Name", "Score" }, new object[] { "Ann" }));
+        }
+
+        private class ProcPersonManager : PersonManager
+        {
+            public ProcPersonManager(DbConnectionManager cm) : base(cm) { }
+            protected override CommandType GetCommandType(DbOperation operation)
+            {
+                return operation == DbOperation.Select ? CommandType.StoredProcedure : CommandType.Text;
+            }
+        }
+
+        [Fact]
+        public void Find_RunsItsBuiltTextWhenSelectIsAProcedure()
+        {
+            Assert.Equal(new[] { 2, 3 }, new ProcPersonManager(db.Manager).Find(new[] { "Score" }, new object[] { 2 }).Select(p => p.Id));
         }
 
         [Fact]

@@ -1,4 +1,6 @@
 using System;
+using System.Data.Common;
+using System.Data.SqlServerCe;
 using System.IO;
 using System.Threading;
 using NETCommon.DataAccessLayer;
@@ -70,7 +72,7 @@ namespace Tests.Lib
         {
             Task report = scheduler.GetByDescription("report");
             Assert.False(report.IsRunning());
-            Assert.Throws<ArgumentNullException>(() => report.Finished());
+            Assert.Throws<InvalidOperationException>(() => report.Finished());
 
             report.Started();
             Assert.True(scheduler.GetByDescription("report").IsRunning());
@@ -80,6 +82,45 @@ namespace Tests.Lib
             Assert.False(report.IsRunning());
             Assert.NotNull(scheduler.GetByDescription("report").LastRun);
             Assert.Throws<InvalidOperationException>(() => new Task().IsRunning());
+
+            // A flag that cannot be set is reported, and the task is not taken as started.
+            db.Exec("drop table TaskScheduler");
+            Assert.ThrowsAny<DbException>(() => report.Started());
+        }
+
+        /// <summary>Holds each thread's second command (a start's update) until two threads got there.</summary>
+        private class GatedConnection : SqlCeConnection
+        {
+            private readonly Barrier gate = new Barrier(2);
+            private readonly ThreadLocal<int> reads = new ThreadLocal<int>();
+            public GatedConnection(string connectionString) : base(connectionString) { }
+            public override string ConnectionString
+            {
+                get { if (++reads.Value == 2) gate.SignalAndWait(5000); return base.ConnectionString; }
+                set { base.ConnectionString = value; }
+            }
+        }
+
+        [Fact]
+        public void Started_LetsOneOfTwoConcurrentStartersWin()
+        {
+            // As the scheduler loop and ExecuteNow may: both find the due task idle, then both set it running.
+            TaskScheduler gated = new TaskScheduler(new DbConnectionManager(
+                new GatedConnection(db.Manager.GetConnection(false).ConnectionString), ConnectionType.SQLServerCompact));
+            int started = 0;
+            Thread[] starters = new Thread[2];
+            for (int i = 0; i < starters.Length; i++)
+            {
+                Task report = scheduler.GetByDescription("report");
+                report.TaskScheduler = gated;
+                starters[i] = new Thread(() => {
+                    try { report.Started(); Interlocked.Increment(ref started); }
+                    catch (InvalidOperationException) { }
+                });
+                starters[i].Start();
+            }
+            foreach (Thread t in starters) t.Join();
+            Assert.Equal(1, started);
         }
 
         [Fact]

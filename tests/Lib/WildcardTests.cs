@@ -9,6 +9,7 @@ namespace Tests.Lib
         [InlineData("abc", "*", true)]
         [InlineData("", "*", false)]
         [InlineData("", "^*", true)]
+        [InlineData("^abc", "^*", false)]
         [InlineData("ABC", "ab*", true)]
         [InlineData("xabc", "ab*", false)]
         [InlineData("abc", "a?c*", true)]

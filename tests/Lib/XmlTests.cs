@@ -90,6 +90,11 @@ namespace Tests.Lib
             Assert.Null(c["a"]);
             Assert.False(c.Contains("C"));
             Assert.Equal(new DataProperty("A", 9m), a);
+
+            // A value of another type under an existing name takes that type along.
+            c.Add(new DataProperty("A", 1234.5m));
+            Assert.Equal(new object[] { DataPropertyType.Numeric, "1,234.50" }, new object[] { a.Type, a.ToString() });
+            Assert.Contains("<Value>1234.5</Value>", c.ToXml(ConformanceLevel.Document, true));
             Assert.Throws<ArgumentNullException>(() => c.Add(null));
         }
 

@@ -205,7 +205,7 @@ namespace NETCommon.DataAccessLayer.Tasks
             }
         }
 
-        private void SetRunning(bool running)
+        internal void SetRunning(bool running)
         {
             if (this.TaskScheduler == null)
                 throw new InvalidOperationException();
@@ -215,8 +215,13 @@ namespace NETCommon.DataAccessLayer.Tasks
                 try
                 {
                     if (running)
-                        cmd.ExecuteNonQuery("update TaskScheduler set IsRunning=@IsRunning where TaskID=@TaskID",
-                            new string[] { "@IsRunning", "@TaskID" }, new object[] { running, TaskID });
+                    {
+                        // Only an idle row is marked, so of two callers that both found the task
+                        // idle one starts it and the other gets the error.
+                        if (cmd.ExecuteNonQuery("update TaskScheduler set IsRunning=@IsRunning where TaskID=@TaskID and IsRunning<>@IsRunning",
+                            new string[] { "@IsRunning", "@TaskID" }, new object[] { running, TaskID }) == 0)
+                            throw new InvalidOperationException("The task already running");
+                    }
                     else
                     {
                         // Finishing stamps the last run time, both in this object and in the row,
@@ -229,17 +234,18 @@ namespace NETCommon.DataAccessLayer.Tasks
                 }
                 catch
                 {
-                    // Failures are rolled back and not rethrown, so callers cannot tell whether
-                    // the flag changed.
+                    // Failures are rolled back and rethrown, so a task whose flag did not change
+                    // is not taken as started or finished.
                     cmd.RollbackTransaction();
+                    throw;
                 }
                 finally { cmd.EndTransaction(); }
             }
         }
 
         /// <summary>
-        /// The check and the update run in separate transactions, so two callers can both see the
-        /// task as idle and both start it.
+        /// The check and the update run in separate transactions; the update marks only an idle
+        /// row, so when two callers both see the task as idle only one of them starts it.
         /// </summary>
         public void Started()
         {
@@ -251,7 +257,7 @@ namespace NETCommon.DataAccessLayer.Tasks
         public void Finished()
         {
             if (!this.IsRunning())
-                throw new ArgumentNullException("The task was not started");
+                throw new InvalidOperationException("The task was not started");
             SetRunning(false);
         }
 

@@ -161,7 +161,8 @@ namespace NETCommon.DataAccessLayer.Tasks
 
         /// <summary>
         /// Runs on a thread-pool thread. Handler exceptions are swallowed, and the task is always
-        /// marked finished afterwards, which clears its running flag and sets its last run.
+        /// marked finished afterwards, which clears its running flag and sets its last run. That
+        /// skips Finished's check, which takes a failed flag query for a task that is not running.
         /// </summary>
         private void Trigger(object data)
         {
@@ -177,7 +178,7 @@ namespace NETCommon.DataAccessLayer.Tasks
             }
             finally
             {
-                try { task.Finished(); }
+                try { task.SetRunning(false); }
                 catch { }
             }
         }
