@@ -164,8 +164,16 @@ namespace eDocDropZone
             if (!processingMonitor)
             {
                 processingMonitor = true;
-                ProcessMonitorizedFolder();
-                processingMonitor = false;
+                // An error in the pass leaves the timer stopped, as the pass's early returns do,
+                // but not the guard, so StartStopMonitorFolder resumes monitoring.
+                try
+                {
+                    ProcessMonitorizedFolder();
+                }
+                finally
+                {
+                    processingMonitor = false;
+                }
             }
         }
         public void ForceStopMonitorFolder()

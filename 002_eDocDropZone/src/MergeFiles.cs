@@ -61,8 +61,14 @@ namespace eDocDropZone
                 
                 // The output is named after the first input and placed in the temp folder. For
                 // example, "a.pdf" and "b.pdf" merge to "<temp>\a.pdf", so merging the same first
-                // file twice overwrites the earlier result.
+                // file twice overwrites the earlier result. An input at that path is never
+                // deleted or overwritten: the name then takes the first "(n)" that no input has,
+                // e.g. "<temp>\a(1).pdf".
                 outPath = System.IO.Path.GetTempPath() + titleName + ".pdf";
+                for (int n = 1; paths.Exists(p => string.Equals(Path.GetFullPath(p), Path.GetFullPath(outPath), System.StringComparison.OrdinalIgnoreCase)); n++)
+                {
+                    outPath = System.IO.Path.GetTempPath() + titleName + "(" + n.ToString() + ").pdf";
+                }
 
                 // Deletes if exists (it should not, but...)
                 if (File.Exists(outPath))

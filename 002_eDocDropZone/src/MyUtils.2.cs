@@ -103,7 +103,7 @@ namespace eDocDropZone
             tmp = tmp.Replace("%TEMP%", Path.GetTempPath());
             
             tmp = tmp.Replace("%DATE%", ReplaceInvalidChars(sDate, true));
-            tmp = tmp.Replace("%TIME%", ReplaceInvalidChars(sTime, true));
+            tmp = tmp.Replace("%TIME%", ReplaceInvalidChars(sTime, false));
             tmp = tmp.Replace("%WSNAME%", ReplaceInvalidChars(sCompName, true));
             tmp = tmp.Replace("%NTUSER%", ReplaceInvalidChars(sUserName, true));
             // currentPrinter must be set before this is called.
@@ -322,7 +322,7 @@ namespace eDocDropZone
                             {
                                 Application.DoEvents();
                                 waitMS -= 10;
-                                if (waitMS == 0)
+                                if (waitMS <= 0)
                                 {
                                     break;
                                 }
@@ -334,10 +334,10 @@ namespace eDocDropZone
                         waitMS = 0;
                     }
 
-                    // waitMS reaches zero only when the wait loop ran out or waiting threw; the
-                    // plugin is then killed and reported as timed out, and its exit code is never
-                    // read.
-                    if (waitMS == 0)
+                    // waitMS reaches zero or less only when the timeout ran out (a timeout of 0
+                    // gives none) or waiting threw; the plugin is then killed and reported as timed
+                    // out, and its exit code is never read.
+                    if (waitMS <= 0)
                     {
                         try
                         {
@@ -510,6 +510,7 @@ namespace eDocDropZone
                     if (f.ShowDialog() == DialogResult.OK)
                     {
                         chain = f.selChain;
+                        f.Dispose();
                         if (chain != null)
                         {
                             currentPrinter.CurrentChain = chain;
@@ -523,6 +524,7 @@ namespace eDocDropZone
                     }
                     else
                     {
+                        f.Dispose();
                         return false;
                     }
                 }
@@ -795,6 +797,8 @@ namespace eDocDropZone
 
             if (!HasChains(showPluginsErr)) return false;
             if (!HasChainPlugins(showPluginsErr)) return false;
+            // The checks may have set the current chain (chosen in their dialogs).
+            chain = currentPrinter.CurrentChain;
 			
 			// Folder monitoring is stopped here and restarted at the end of this method, so every
 			// early return after this point must restart it, as the cancel of the chain dialog
@@ -844,12 +848,18 @@ namespace eDocDropZone
                         f.TopMost = true;
                         if (f.ShowDialog() == DialogResult.OK)
                         {
-                            if (f.selChain == null) return false;
+                            f.Dispose();
+                            if (f.selChain == null)
+                            {
+                                mainForm.StartStopMonitorFolder();
+                                return false;
+                            }
 
                             chain = f.selChain;
                         }
                         else
                         {
+                            f.Dispose();
                             mainForm.StartStopMonitorFolder();
                             return false;
                         }
@@ -865,7 +875,7 @@ namespace eDocDropZone
                 if (bImpactTime)
                 {
                     mainForm.SetBusy(true);
-                    dropZoneForm.SetBusy(true);
+                    if (dropZoneForm != null) dropZoneForm.SetBusy(true);
 
                     // Each file is copied into the chain's processing folder under a unique name,
                     // and only the copy is passed to plugins, the save action and the archive
@@ -1135,7 +1145,7 @@ namespace eDocDropZone
             // Busy state and monitoring are restored on every path that reached processing,
             // including after an exception.
             mainForm.SetBusy(false);
-            dropZoneForm.SetBusy(false);
+            if (dropZoneForm != null) dropZoneForm.SetBusy(false);
 			
 			mainForm.StartStopMonitorFolder();
             return bOk;
@@ -1754,6 +1764,7 @@ namespace eDocDropZone
             }
 
             SaveRegCoords("Settings", launchConfigForm.Left, launchConfigForm.Top);
+            launchConfigForm.Dispose();
             return res;
         }
 

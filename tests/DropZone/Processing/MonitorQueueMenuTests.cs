@@ -49,6 +49,27 @@ namespace Tests.DropZone
         }
 
         [Fact]
+        public void WithTheDropZoneHiddenTheMonitoredFolderIsProcessedPassAfterPass()
+        {
+            using (var h = new DropZoneHost())
+            {
+                Proc.Setup(h, "Stamp");
+                string mon = Proc.Dir(h, "mon");
+                Proc.Chain("Stamping", "monitor-folder", 1, "monitored-folder-path", mon, "show-confirmation", 0);
+                using (RegistryKey key = DropZoneHost.SettingsKey()) key.SetValue("show-drop-zone", 0);
+                string doc = Proc.Pdf(h, "doc");
+                h.Run(
+                    () => { File.Copy(doc, Path.Combine(mon, "a.pdf")); return true; },
+                    () => !File.Exists(Path.Combine(mon, "a.pdf")),
+                    () => { File.Copy(doc, Path.Combine(mon, "b.pdf")); return true; },
+                    () => !File.Exists(Path.Combine(mon, "b.pdf")));
+
+                Assert.Empty(h.Seen);
+                Assert.Equal(new[] { "a.pdf", "b.pdf" }, Proc.Runs(h).Select(r => r.Substring(r.LastIndexOf('=') + 1)));
+            }
+        }
+
+        [Fact]
         public void QueuedFilesAreArrangedThenMergedIntoOneDocumentThatRunsThroughTheChain()
         {
             using (var h = new DropZoneHost())
@@ -94,6 +115,32 @@ namespace Tests.DropZone
                 Assert.Equal(3, Regex.Matches(File.ReadAllText(merged), @"/Type\s*/Page\b(?!s)").Count);
                 var meta = Type.GetType("PdfNET.PdfDocument, PdfNET").GetMethod("GetMetadata").Invoke(null, new object[] { merged });
                 Assert.Equal("Title C", ((System.Collections.Generic.IDictionary<string, string>)meta)["Title"]);
+            }
+        }
+
+        [Fact]
+        public void AMergeWhoseFirstFileIsInTheTempFolderKeepsItAndWritesTheMergedDocumentBesideIt()
+        {
+            using (var h = new DropZoneHost())
+            {
+                string first = Path.Combine(Path.GetTempPath(), Path.GetFileName(h.Root) + ".pdf"), merged = null;
+                File.Copy(Proc.Pdf(h, "a"), first);
+                try
+                {
+                    var merge = new MergeFiles();
+                    merge.AddFile(first);
+                    merge.AddFile(Proc.Pdf(h, "b"));
+                    merged = merge.Merge();
+
+                    Assert.Equal(File.ReadAllText(Proc.Pdf(h, "a")), File.ReadAllText(first));
+                    Assert.Equal(Path.GetDirectoryName(first), Path.GetDirectoryName(merged));
+                    Assert.Equal(2, Regex.Matches(File.ReadAllText(merged), @"/Type\s*/Page\b(?!s)").Count);
+                }
+                finally
+                {
+                    File.Delete(first);
+                    if (merged != "" && merged != first) File.Delete(merged);
+                }
             }
         }
 
@@ -188,6 +235,29 @@ namespace Tests.DropZone
                 else Assert.Empty(Proc.Runs(h));
                 using (RegistryKey key = DropZoneHost.PrinterKey(Proc.Printer, "Plugins"))
                     Assert.Equal(dialog == "AskChainForm" ? 1 : 0, key.GetValue("Ask Chain"));
+            }
+        }
+
+        [Fact]
+        public void WithNoCurrentChainTheChainPickedWhenDroppingProcessesTheFile()
+        {
+            using (var h = new DropZoneHost())
+            {
+                Proc.Setup(h, "Stamp");
+                h.AddChain(Proc.Printer, "Archive", "Stamp");
+                string doc = Proc.Pdf(h, "doc");
+                h.Answer = f =>
+                {
+                    if (!(f is AskChainForm)) return DialogResult.OK;
+                    Proc.Field<ComboBox>(f, "cbChains").SelectedIndex = 1;
+                    Proc.Click(f, "btOk");
+                    return DialogResult.OK;
+                };
+                // No current chain, as the configuration leaves it when the current chain is deleted.
+                h.Run(() => { MyUtils.currentPrinter.CurrentChain = null; DropZoneHost.Drop(doc); return true; }, () => h.Seen.Count > 0 && Proc.Runs(h).Length > 0);
+
+                Assert.StartsWith("AskChainForm", h.Seen[0]);
+                Assert.Contains("/CHAIN=Chain2 ", Proc.Runs(h).Single());
             }
         }
 

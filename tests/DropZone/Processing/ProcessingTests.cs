@@ -105,6 +105,16 @@ namespace Tests.DropZone
         }
 
         [Fact]
+        public void TheFolderTimeVariableIsOneFolderWithoutTheTimesColon()
+        {
+            MyUtils.currentPrinter = new eDocPrinter { Name = "PDF Printer" };
+            string before = DateTime.Now.ToShortTimeString();
+            string folder = MyUtils.FolderPathFromVariables("out/%TIME%", "doc");
+
+            Assert.Contains(folder, new[] { before, DateTime.Now.ToShortTimeString() }.Select(t => "out\\" + t.Replace(':', '_')));
+        }
+
+        [Fact]
         public void RunProcessGetsTheProcessedCopyAndThePrinterInItsCommandLine()
         {
             using (var h = new DropZoneHost())
