@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Windows.Forms;
 using PdfNET;
 
 namespace eDocDropZone
@@ -32,8 +33,8 @@ namespace eDocDropZone
             if (paths.Count == 0)
                 return "";
 
-            // Any failure returns an empty string, the same as empty input, so callers can't tell
-            // the two apart.
+            // Any failure is shown and returns an empty string, as empty input does; callers tell
+            // the two apart by the paths count.
             try
             {
                 PdfMerge merge = new PdfMerge();
@@ -84,8 +85,9 @@ namespace eDocDropZone
                 merge.Process(outPath);
                 returnPdf = outPath;
             }
-            catch
+            catch (System.Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
             return returnPdf;
         }

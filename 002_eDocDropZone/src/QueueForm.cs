@@ -279,6 +279,11 @@ namespace eDocDropZone
                 outputFilePaths.Add(outputFilePath);
                 MyUtils.ProcessFiles(outputFilePaths.ToArray(), false, Handle, true, true);
             }
+            else if (mergeFiles.paths.Count > 0)
+            {
+                // The merge failed: the queue keeps its files.
+                return;
+            }
             ClearQueue();
             Close();
         }

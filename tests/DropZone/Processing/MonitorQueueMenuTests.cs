@@ -119,6 +119,30 @@ namespace Tests.DropZone
         }
 
         [Fact]
+        public void AQueueWhoseMergeFailsSaysSoAndKeepsItsFiles()
+        {
+            using (var h = new DropZoneHost())
+            {
+                Proc.Setup(h, "Stamp");
+                using (RegistryKey key = DropZoneHost.SettingsKey()) key.SetValue("enable-file-queue", 1);
+                foreach (string f in Directory.Exists(QueueForm.QueueFolder) ? Directory.GetFiles(QueueForm.QueueFolder) : new string[0]) File.Delete(f);
+                string broken = Path.Combine(h.Root, "broken.pdf");
+                File.WriteAllText(broken, "not a PDF");
+                h.Answer = f =>
+                {
+                    // The queue clicks Process; it is closed once the merge's error has been shown.
+                    if (f is QueueForm) f.BeginInvoke((Action)(() => Proc.Field<ToolStripItem>(f, "btnProcess").PerformClick()));
+                    else if (h.Seen.Count(s => s.StartsWith("MessageBoxForm")) == 2) MyUtils.queueForm.BeginInvoke((Action)MyUtils.queueForm.Close);
+                    return f is QueueForm ? DialogResult.None : f.GetType().Name == "MessageBoxForm" ? DialogResult.Yes : DialogResult.OK;
+                };
+                h.Run(() => { DropZoneHost.Drop(broken, Proc.Pdf(h, "a")); return true; }, () => h.Seen.Exists(s => s.StartsWith("QueueForm")) && !MyUtils.queueForm.Visible);
+
+                Assert.Empty(Proc.Runs(h));
+                Assert.Equal(new[] { "a.pdf", "broken.pdf" }, Directory.GetFiles(QueueForm.QueueFolder).Select(Path.GetFileName).OrderBy(n => n));
+            }
+        }
+
+        [Fact]
         public void AMergeWhoseFirstFileIsInTheTempFolderKeepsItAndWritesTheMergedDocumentBesideIt()
         {
             using (var h = new DropZoneHost())
