@@ -365,8 +365,10 @@ namespace eDocDropZone {
             }
             MyUtils.SetAutoStart(cbAutostart.Checked);
             MyUtils.configParams.askOptions = cbAskOptions.Checked;
-            MyUtils.currentPrinter.AskChain = cbAskChain.Checked;
-            MyUtils.currentPrinter.EnablePlugin = chkEnablePlugins.Checked;
+            if(MyUtils.currentPrinter != null) {
+                MyUtils.currentPrinter.AskChain = cbAskChain.Checked;
+                MyUtils.currentPrinter.EnablePlugin = chkEnablePlugins.Checked;
+            }
             if(MyUtils.queueForm != null)
                 MyUtils.queueForm.SetTitle(MyUtils.configParams.currentPrinterReg);
 
@@ -374,7 +376,8 @@ namespace eDocDropZone {
             SaveActionSettings(MyUtils.currentPrinter);
             SaveSaveFileTab(MyUtils.currentPrinter);
             SaveEsfx(MyUtils.currentPrinter);
-            MyUtils.currentPrinter.WriteValues();
+            if(MyUtils.currentPrinter != null)
+                MyUtils.currentPrinter.WriteValues();
         }
         private void bOk_Click(object sender , EventArgs e) {
             SaveAll(true);
@@ -595,6 +598,18 @@ namespace eDocDropZone {
             }
             return s;
         }
+        // The lowest ChainN that no listed chain has. The item count plus one can be taken: after a
+        // chain before the last is deleted, or when a stored ChainN value is empty.
+        private string GetChainID() {
+            int id = 1;
+            for(int i = 0;i < cbChains.Items.Count;i++) {
+                if(((eDocChain)cbChains.Items[i]).ID.ToLower() == ("Chain" + id.ToString()).ToLower()) {
+                    id++;
+                    i = -1;
+                }
+            }
+            return "Chain" + id.ToString();
+        }
         private void ClearChainProcessingSettings() {
             tbPrinter.Text = "";
             tbChain.Text = "";
@@ -709,13 +724,14 @@ namespace eDocDropZone {
             }
         }
         private void bChainNew_Click(object sender , EventArgs e) {
+            if(MyUtils.currentPrinter == null) return;
             SaveSelectedCurrentChain();
 
             eDocChain newCh = new eDocChain();
             newCh.Name = GetChainName(Properties.Resources.ChainNameDefault);
             newCh.Description = "";
             newCh.DelProc = false;
-            newCh.ID = "Chain" + (cbChains.Items.Count + 1).ToString();
+            newCh.ID = GetChainID();
 
             newCh.Printer = MyUtils.currentPrinter;
 
@@ -955,14 +971,14 @@ namespace eDocDropZone {
                 sParams += " /PARENTHWND=" + Handle.ToString();
                 sParams += " /LANG=" + MyUtils.configParams.GetLanguageID();
                 sParams += " /NAME=" + QuoteArgument(plugin.Name);
-                sParams += " /CHAIN=" + QuoteArgument(cbChains.SelectedItem.ToString());
+                sParams += " /CHAIN=" + QuoteArgument(Convert.ToString(cbChains.SelectedItem));
                 sParams += " /PRINTER=" + QuoteArgument(sPrinterName);
                 si.Arguments = sParams;
                 try {
                     try {
                         UseWaitCursor = true;
                         Application.DoEvents();
-                        Process p = Process.Start(si);
+                        using(Process p = Process.Start(si)) { }
                     }
                     catch(Exception ex) {
                         MessageBox.Show(ex.Message , Properties.Resources.pluginTitle);
@@ -1269,9 +1285,11 @@ namespace eDocDropZone {
                 }
                 LoadPrinters();
             }
-            catch {
+            catch(Exception ex) {
+                MessageBox.Show(ex.Message , Properties.Resources.pluginTitle);
             }
             finally {
+                fromLoad = false;
                 Cursor = Cursors.Default;
             }
         }
@@ -1367,11 +1385,14 @@ namespace eDocDropZone {
                                 File.Copy(fd.FileName , copyPath);
                                 fileImported = copyPath;
                             }
-                            catch { }
+                            catch(Exception ex) {
+                                System.Windows.Forms.MessageBox.Show(ex.Message);
+                            }
                         }
                         MyUtils.currentPrinter.esfxList.ReloadEsfxFiles(fileImported);
                         ShowEsfx(MyUtils.currentPrinter);
-                        System.Windows.Forms.MessageBox.Show(Properties.Resources.esfxImported);
+                        if(fileImported.Length > 0)
+                            System.Windows.Forms.MessageBox.Show(Properties.Resources.esfxImported);
                     }
                     catch { }
                 }
@@ -1675,7 +1696,8 @@ namespace eDocDropZone {
         }
 
         private void chkEnablePlugins_CheckedChanged(object sender , EventArgs e) {
-            MyUtils.currentPrinter.EnablePlugin = chkEnablePlugins.Checked;
+            if(MyUtils.currentPrinter != null)
+                MyUtils.currentPrinter.EnablePlugin = chkEnablePlugins.Checked;
             isDirty = true;
         }
 

@@ -350,12 +350,14 @@ namespace eDocDropZone
             isDirty = true;
         }
         /// <summary>
-        /// Loads the selected chain into every control and makes it the printer's current chain.
-        /// With no selection, the folder controls are cleared and disabled. The dirty flag is reset
-        /// at the end, because filling the controls fires their change handlers.
+        /// Saves pending edits into the chain shown until now, then loads the selected chain into
+        /// every control and makes it the printer's current chain. With no selection, the folder
+        /// controls are cleared and disabled. The dirty flag is reset at the end, because filling
+        /// the controls fires their change handlers.
         /// </summary>
         private void cbChains_SelectedIndexChanged(object sender, EventArgs e)
         {
+            if (isDirty && !fromLoad) SaveValues();
             tbName.Text = "";
             tbDescription.Text = "";
             while (dgvChainPlugins.Rows.Count > 0)
@@ -459,6 +461,23 @@ namespace eDocDropZone
             }
             return testName;
         }
+        /// <summary>
+        /// Returns the lowest "ChainN" that no listed chain has. The item count plus one can be
+        /// taken once a chain before the last is gone: with Chain2 and Chain3 left, it is "Chain3".
+        /// </summary>
+        private string GetChainID()
+        {
+            int id = 1;
+            for (int i = 0; i < cbChains.Items.Count; i++)
+            {
+                if (((eDocChain)cbChains.Items[i]).ID.ToLower() == ("Chain" + id.ToString()).ToLower())
+                {
+                    id++;
+                    i = -1;
+                }
+            }
+            return "Chain" + id.ToString();
+        }
         private void ShowPlugins()
         {
             if (!(cbChains.SelectedIndex < 0))
@@ -505,9 +524,8 @@ namespace eDocDropZone
             chain.Name = GetChainName(eDocDropZone.Properties.Resources.ChainNameDefault);
             chain.Description = "";
             chain.DelProc = false;
-            // The ID comes from the item count before the add. With 3 chains, the new one gets
-            // "Chain4".
-            chain.ID = "Chain" + (cbChains.Items.Count + 1).ToString();
+            // With Chain1 to Chain3 listed, the new one gets "Chain4".
+            chain.ID = GetChainID();
             int index = cbChains.Items.Add(chain);
             cbChains.SelectedIndex = index;
             tbName.Text = chain.Name;
@@ -847,8 +865,8 @@ namespace eDocDropZone
             if (plugin == null) return;
             if (!plugin.HasUI) return;
 
-            // This needs both a printer and a chain to be selected. The chain's SelectedItem is
-            // read a few lines below.
+            // This needs a printer to be selected. With no chain selected, the chain is passed
+            // empty.
             String strPrinter = cbEDocPrinters.SelectedItem.ToString();
 
             if (plugin.PluginType == pluginType.exe)
@@ -861,13 +879,13 @@ namespace eDocDropZone
                 procArgsConfig += " /PARENTHWND=" + this.Handle.ToString();
                 procArgsConfig += " /LANG=" + MyUtils.configParams.GetLanguageID();
                 procArgsConfig += " /NAME=\"" + QuoteArgument(plugin.Name) + "\"";
-                procArgsConfig += " /CHAIN=\"" + QuoteArgument(cbChains.SelectedItem.ToString()) + "\"";
+                procArgsConfig += " /CHAIN=\"" + QuoteArgument(Convert.ToString(cbChains.SelectedItem)) + "\"";
                 procArgsConfig += " /PRINTER=\"" + QuoteArgument(strPrinter) + "\"";
                 procStartIOPluginConfig.Arguments = procArgsConfig;
 
                 try
                 {
-                    Process.Start(procStartIOPluginConfig);
+                    using (Process.Start(procStartIOPluginConfig)) { }
                 }
                 catch (Exception exception)
                 {
@@ -903,7 +921,7 @@ namespace eDocDropZone
             {
                 chain.Plugins.Add(ch);
             }
-            chain.ID = "Chain" + (cbChains.Items.Count + 1).ToString();
+            chain.ID = GetChainID();
             int index = cbChains.Items.Add(chain);
             cbChains.SelectedIndex = index;
             tbName.Text = chain.Name;
@@ -1206,7 +1224,8 @@ namespace eDocDropZone
 
         /// <summary>
         /// Clears the cached plugin list, reads the printer information again, and reloads the
-        /// printer list. Any exception is swallowed, and the cursor is restored in every case.
+        /// printer list. An exception is shown, and the cursor and fromLoad are restored in every
+        /// case.
         /// </summary>
         private void btnRefreshPlugins_Click(object sender, EventArgs e)
         {
@@ -1227,11 +1246,13 @@ namespace eDocDropZone
 
                 LoadPrinters();
             }
-            catch
+            catch (Exception exception)
             {
+                MessageBox.Show(exception.Message, eDocDropZone.Properties.Resources.pluginTitle);
             }
             finally
             {
+                fromLoad = false;
                 this.Cursor = Cursors.Default;
             }
         }

@@ -420,5 +420,44 @@ namespace Tests.DropZone
                         Assert.Equal(new object[] { 1, 0 }, new[] { key.GetValue("ask-folder"), key.GetValue("action-proccessed-file") });
             }
         }
+
+        [Fact]
+        public void APluginIsConfiguredWhenThePrinterHasNoChain()
+        {
+            using (var host = new DropZoneHost())
+            {
+                host.AddPrinter("PDF Printer");
+                string log = host.AddPlugin("PDF Printer", "Stamp");
+                File.AppendAllText(Path.Combine(host.Root, "PDF Printer", "Plugins", "Stamp.ini"), "HasUI=yes\n");
+                host.Run(ConfigHost.Configure(host, f =>
+                {
+                    f.ClickRow("dgvAvailablePlugins", "Stamp");
+                    f.Press("bPluginConfigure");
+                }), () => File.Exists(log));
+
+                Assert.Matches("^/Config /PARENTHWND=[0-9]+ /LANG=EN /NAME=Stamp /CHAIN= /PRINTER=PDF Printer$", File.ReadAllText(log).Trim());
+            }
+        }
+
+        [Fact]
+        public void ANewChainTakesAFreeIdAndKeepsTheChainStoredAfterAnEmptyOne()
+        {
+            using (var host = new DropZoneHost())
+            {
+                host.AddReadyPrinter();
+                host.AddChain("PDF Printer", "Gone");
+                host.AddChain("PDF Printer", "Archive", "Stamp");
+                using (RegistryKey key = DropZoneHost.PrinterKey("PDF Printer", "Plugins")) key.SetValue("Chain2", "");
+                string next = null;
+                host.Run(ConfigHost.Configure(host, f =>
+                {
+                    f.Press("bChainNew");
+                    f.Press("bOk");
+                }));
+                host.Run(ConfigHost.Configure(host, f => next = J(f.Items("cbChains"))));
+
+                Assert.Equal("Stamping,New chain,Archive", next);
+            }
+        }
     }
 }

@@ -92,6 +92,63 @@ namespace Tests.DropZone
         }
 
         [Fact]
+        public void LaunchOptionsKeepAChainsEditsWhenAnotherIsChosenAndGiveANewChainAFreeId()
+        {
+            using (var host = new DropZoneHost())
+            {
+                string log = host.AddReadyPrinter();
+                host.AddChain("PDF Printer", "Gone");
+                host.AddChain("PDF Printer", "Archive", "Stamp");
+                using (RegistryKey key = DropZoneHost.PrinterKey("PDF Printer", "Plugins")) key.SetValue("Chain2", "");
+                using (RegistryKey key = DropZoneHost.SettingsKey()) key.SetValue("ask-options", 1);
+                string pdf = Path.Combine(host.Root, "doc.pdf"), work = Path.Combine(host.Root, "work");
+                File.WriteAllText(pdf, "%PDF-1.4");
+                host.Answer = f =>
+                {
+                    if (!(f is FLaunchConfig)) return DialogResult.OK;
+                    var chains = f.Get<ComboBox>("cbChains");
+                    f.Get<TextBox>("tbIntermediateFolder").Text = work;
+                    f.Get<RadioButton>("rbActionMove").Checked = true;
+                    chains.SelectedIndex = 1;
+                    f.Press("bChainNew");
+                    chains.SelectedIndex = 1;
+                    f.Press("bOk");
+                    return f.DialogResult;
+                };
+                host.Run(() => { DropZoneHost.Drop(pdf); return true; }, () => File.Exists(log));
+
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(MyUtils.regPath + @"\PDF Printer\Stamping"))
+                    Assert.Equal(new object[] { work, (int)ProccessedFileAction.move }, new[] { key.GetValue("intermediate-path"), key.GetValue("action-proccessed-file") });
+                using (RegistryKey key = DropZoneHost.PrinterKey("PDF Printer", "Plugins"))
+                    Assert.Equal(new object[] { "New chain\t\t", "Archive\t\tStamp\t" }, new[] { key.GetValue("Chain2"), key.GetValue("Chain3") });
+            }
+        }
+
+        [Fact]
+        public void LaunchOptionsConfigureAPluginWhenEveryChainIsDeleted()
+        {
+            using (var host = new DropZoneHost())
+            {
+                string log = host.AddReadyPrinter();
+                File.AppendAllText(Path.Combine(host.Root, "PDF Printer", "Plugins", "Stamp.ini"), "HasUI=yes\n");
+                using (RegistryKey key = DropZoneHost.SettingsKey()) key.SetValue("ask-options", 1);
+                string pdf = Path.Combine(host.Root, "doc.pdf");
+                File.WriteAllText(pdf, "%PDF-1.4");
+                host.Answer = f =>
+                {
+                    if (!(f is FLaunchConfig)) return DialogResult.OK;
+                    f.Press("bChainDelete");
+                    f.MouseClickRow("dgvAvailablePlugins", "Stamp");
+                    f.Press("bPluginConfigure");
+                    return DialogResult.Cancel;
+                };
+                host.Run(() => { DropZoneHost.Drop(pdf); return true; }, () => File.Exists(log));
+
+                Assert.Matches("^/Config /PARENTHWND=[0-9]+ /LANG=EN /NAME=Stamp /CHAIN= /PRINTER=PDF Printer$", File.ReadAllText(log).Trim());
+            }
+        }
+
+        [Fact]
         public void FileQueueListsTheQueuedFilesWithItsToolsStatusAndContextMenu()
         {
             using (var host = new DropZoneHost())
