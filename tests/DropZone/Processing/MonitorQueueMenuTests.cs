@@ -317,10 +317,10 @@ namespace Tests.DropZone
             }
         }
 
-        /// <summary>The tray's menu (MainForm's) opens and its Ask-for-the-chain toggle works without a printer, and with the stored chain not listed.</summary>
+        /// <summary>The tray's menu (MainForm's) opens and its Ask-for-the-chain toggle works without a printer, and without a current chain.</summary>
         [Theory]
         [InlineData("Another Driver", new string[0])]
-        [InlineData(DropZoneHost.Driver, new[] { "Stamping" })]
+        [InlineData(DropZoneHost.Driver, new[] { "Stamping", "Archive" })]
         public void TheTrayMenuOpensWithoutAPrinterOrACurrentChain(string driver, string[] listed)
         {
             using (var h = new DropZoneHost())
@@ -329,11 +329,11 @@ namespace Tests.DropZone
                 Proc.Plugin(h, "Stamp");
                 h.AddChain(Proc.Printer, "Stamping", "Stamp");
                 h.AddChain(Proc.Printer, "Archive", "Stamp");
-                // One delete-processed setting only: the current chain, the second, is not listed.
-                Proc.Set(DropZoneHost.PrinterKey(Proc.Printer, "Plugins"), "Current chain", "Chain2", "Delete processed", "0");
                 string[] chains = null;
                 h.Run(() =>
                 {
+                    // The stored current chain is one that no chain has (deleted by another program).
+                    Proc.Set(DropZoneHost.PrinterKey(Proc.Printer, "Plugins"), "Current chain", "Chain9");
                     var tray = Proc.Field<ContextMenuStrip>(MyUtils.mainForm, "ctxTray");
                     for (int i = 0; i < 2; i++)
                     {
