@@ -230,9 +230,8 @@ namespace eDocDropZone
                 }
             }
 
-            // This line runs outside the null check on currentPrinter above, so a current printer
-            // must exist here.
-            MyUtils.currentPrinter.AskChain = cbAskChain.Checked;
+            if (MyUtils.currentPrinter != null)
+                MyUtils.currentPrinter.AskChain = cbAskChain.Checked;
             if (MyUtils.queueForm != null)
             {
                 MyUtils.queueForm.SetTitle(MyUtils.configParams.currentPrinterReg);
