@@ -598,18 +598,6 @@ namespace eDocDropZone {
             }
             return s;
         }
-        // The lowest ChainN that no listed chain has. The item count plus one can be taken: after a
-        // chain before the last is deleted, or when a stored ChainN value is empty.
-        private string GetChainID() {
-            int id = 1;
-            for(int i = 0;i < cbChains.Items.Count;i++) {
-                if(((eDocChain)cbChains.Items[i]).ID.ToLower() == ("Chain" + id.ToString()).ToLower()) {
-                    id++;
-                    i = -1;
-                }
-            }
-            return "Chain" + id.ToString();
-        }
         private void ClearChainProcessingSettings() {
             tbPrinter.Text = "";
             tbChain.Text = "";
@@ -731,7 +719,7 @@ namespace eDocDropZone {
             newCh.Name = GetChainName(Properties.Resources.ChainNameDefault);
             newCh.Description = "";
             newCh.DelProc = false;
-            newCh.ID = GetChainID();
+            newCh.ID = MyUtils.GetFreeChainID(cbChains.Items);
 
             newCh.Printer = MyUtils.currentPrinter;
 

@@ -460,23 +460,6 @@ namespace eDocDropZone
             }
             return testName;
         }
-        /// <summary>
-        /// Returns the lowest "ChainN" that no listed chain has. The item count plus one can be
-        /// taken once a chain before the last is gone: with Chain2 and Chain3 left, it is "Chain3".
-        /// </summary>
-        private string GetChainID()
-        {
-            int id = 1;
-            for (int i = 0; i < cbChains.Items.Count; i++)
-            {
-                if (((eDocChain)cbChains.Items[i]).ID.ToLower() == ("Chain" + id.ToString()).ToLower())
-                {
-                    id++;
-                    i = -1;
-                }
-            }
-            return "Chain" + id.ToString();
-        }
         private void ShowPlugins()
         {
             if (!(cbChains.SelectedIndex < 0))
@@ -524,7 +507,7 @@ namespace eDocDropZone
             chain.Description = "";
             chain.DelProc = false;
             // With Chain1 to Chain3 listed, the new one gets "Chain4".
-            chain.ID = GetChainID();
+            chain.ID = MyUtils.GetFreeChainID(cbChains.Items);
             int index = cbChains.Items.Add(chain);
             cbChains.SelectedIndex = index;
             tbName.Text = chain.Name;
@@ -920,7 +903,7 @@ namespace eDocDropZone
             {
                 chain.Plugins.Add(ch);
             }
-            chain.ID = GetChainID();
+            chain.ID = MyUtils.GetFreeChainID(cbChains.Items);
             int index = cbChains.Items.Add(chain);
             cbChains.SelectedIndex = index;
             tbName.Text = chain.Name;

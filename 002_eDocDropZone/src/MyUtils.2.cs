@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Management;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
@@ -848,14 +849,13 @@ namespace eDocDropZone
                         f.TopMost = true;
                         if (f.ShowDialog() == DialogResult.OK)
                         {
+                            chain = f.selChain;
                             f.Dispose();
-                            if (f.selChain == null)
+                            if (chain == null)
                             {
                                 mainForm.StartStopMonitorFolder();
                                 return false;
                             }
-
-                            chain = f.selChain;
                         }
                         else
                         {
@@ -1336,6 +1336,18 @@ namespace eDocDropZone
 
 
 
+
+        /// <summary>
+        /// The lowest "ChainN" that no chain in the list has. The count plus one can be taken: after
+        /// a chain before the last is deleted, or when a stored ChainN value is empty.
+        /// </summary>
+        public static string GetFreeChainID(System.Collections.IEnumerable chains)
+        {
+            int id = 1;
+            while (chains.Cast<eDocChain>().Any(c => c.ID.ToLower() == ("Chain" + id.ToString()).ToLower()))
+                id++;
+            return "Chain" + id.ToString();
+        }
 
         /// <summary>
         /// Reads the stored chain id and selects that chain on the current printer; returns null
