@@ -190,13 +190,12 @@ namespace ApplyEsfxAndChain
                 {
                     foreach (System.Management.ManagementObject printer in printersCollection)
                     {
-                        object pName = printer.GetPropertyValue("Name");
                         // Driver names are compared without regard to case. If any printer has no
                         // DriverName, the exception ends the whole scan and returns only the
                         // printers found so far.
                         if (printer.GetPropertyValue("DriverName").ToString().ToLower() == driverName.ToLower())
                         {
-                            out_printerNames.Add(pName.ToString());
+                            out_printerNames.Add(printer.GetPropertyValue("Name").ToString());
                         }
                     }
                 }
