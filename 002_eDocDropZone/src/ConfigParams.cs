@@ -54,7 +54,7 @@ namespace eDocDropZone
                         mainKey.SetValue("show-drop-zone", (showDropZone ? 1 : 0));
                         mainKey.SetValue("enable-file-queue", (enableFileQueue ? 1 : 0));
                         mainKey.SetValue("ask-options", (askOptions ? 1 : 0));
-                        mainKey.SetValue("lang", (int) language);
+                        mainKey.SetValue("lang", language);
                     }
                     mainKey.Close();
                 }
@@ -88,9 +88,7 @@ namespace eDocDropZone
                 // count.
                 if (MyUtils.configParams.language < MyUtils.languages.Count)
                 {
-                    string lngName = "en-US";
-                    lngName = MyUtils.languages[MyUtils.configParams.language].Culture.Name;
-                    lngId = lngName.Substring(0, 2).ToUpper();
+                    lngId = MyUtils.languages[MyUtils.configParams.language].Culture.Name.Substring(0, 2).ToUpper();
                 }
             }
 

@@ -200,7 +200,7 @@ namespace eDocDropZone
 
         static CultureInfo[] GetInstalledCultures()
         {
-            List<CultureInfo> li = new List<CultureInfo>();
+            List<CultureInfo> cultures = new List<CultureInfo>();
 
             string[] folders = Directory.GetDirectories(Folders.GetEntryAssemblyFolder());
             foreach (string f in folders)
@@ -211,19 +211,19 @@ namespace eDocDropZone
                 {
                     continue;
                 }
-                int li2 = f.LastIndexOf('\\');
-                if (li2<=0)
+                int lastSeparator = f.LastIndexOf('\\');
+                if (lastSeparator<=0)
                 {
                     continue;
                 }
 
 
-                String s = f.Substring(li2 + 1);
+                String s = f.Substring(lastSeparator + 1);
 
                 try
                 {
                     CultureInfo cInfoTmp = new CultureInfo(s);
-                    li.Add(cInfoTmp);
+                    cultures.Add(cInfoTmp);
 
                 }
                 catch
@@ -234,7 +234,7 @@ namespace eDocDropZone
             }
 
 
-            return li.ToArray();
+            return cultures.ToArray();
         }
 
 
@@ -828,15 +828,15 @@ namespace eDocDropZone
             {
 
 
-                // bImpactTime stays true unless the launch options or folder dialog are cancelled;
+                // bProcess stays true unless the launch options or folder dialog are cancelled;
                 // when it is false no file is processed but the method still reports success.
-                bool bImpactTime = true;
+                bool bProcess = true;
                 if (configParams.askOptions)
                 {
 
                     if (ShowLaunchConfig() != DialogResult.OK)
                     {
-                        bImpactTime = false;
+                        bProcess = false;
                     }
                     chain = currentPrinter.CurrentChain;
                 }
@@ -867,12 +867,12 @@ namespace eDocDropZone
 
                     if (chain.AskFolder)
                     {
-                        if (AskFolder(chain) != DialogResult.OK) bImpactTime = false;
+                        if (AskFolder(chain) != DialogResult.OK) bProcess = false;
                     }
                 }
 
 
-                if (bImpactTime)
+                if (bProcess)
                 {
                     mainForm.SetBusy(true);
                     if (dropZoneForm != null) dropZoneForm.SetBusy(true);
@@ -916,15 +916,12 @@ namespace eDocDropZone
                         Interop.eDocPort.ActionPage epp = null;
                         try
                         {
-                            String KeyPrinterconfig = regPathEDoc + "\\" + currentPrinter.Name + "\\Action";
-
                             // The port object is created here; if creation fails
                             // the exception is swallowed below and only the save, view or run
                             // action is skipped for this file.
                             epc = new Interop.eDocPort.Port();
 
 
-                            epp = null;
                             if (epc != null)
                             {
                                 epp = epc.GetActionPage(currentPrinter.Name);
@@ -1235,8 +1232,7 @@ namespace eDocDropZone
             {
                 if (bShowMessage)
                 {
-                    String tmpMsg = Resources.InvalidEDocDriver;
-                    MessageBox.Show(new ForeWnd(), tmpMsg, Resources.pluginTitle);
+                    MessageBox.Show(new ForeWnd(), Resources.InvalidEDocDriver, Resources.pluginTitle);
                 }
             }
             else
@@ -1246,8 +1242,7 @@ namespace eDocDropZone
                 {
                     if (bShowMessage)
                     {
-                        String tmpMsg = Resources.CannotDetect;
-                        MessageBox.Show(new ForeWnd(), tmpMsg, Resources.pluginTitle);
+                        MessageBox.Show(new ForeWnd(), Resources.CannotDetect, Resources.pluginTitle);
                     }
                 }
                 else
@@ -1327,9 +1322,9 @@ namespace eDocDropZone
         public static void GetEDocPrintersOptions()
         {
 
-            foreach (eDocPrinter edopTmp in eDocPrinters)
+            foreach (eDocPrinter printer in eDocPrinters)
             {
-                edopTmp.Load();
+                printer.Load();
             }
         }
 
@@ -1411,10 +1406,9 @@ namespace eDocDropZone
 
         static bool IsEDocPrintPro(string prn)
         {
-            string path = prn;
             // Backslashes and single quotes are escaped because the name is placed inside a WQL
             // string literal.
-            string safePath = path == null ? path : path.Replace("\\", "\\\\").Replace("'", "\\'");
+            string safePath = prn == null ? prn : prn.Replace("\\", "\\\\").Replace("'", "\\'");
             string query = string.Format("SELECT * from Win32_Printer WHERE Name LIKE '%{0}'", safePath);
             try
             {
@@ -1801,23 +1795,23 @@ namespace eDocDropZone
             if (!configDisplayed)
             {
                 mainForm.ForceStopMonitorFolder();
-                using (FConfig i = new FConfig(isConfig))
+                using (FConfig configForm = new FConfig(isConfig))
                 {
 
                     SetDropZoneVisible(false);
                     if (x == 0 && y == 0)
                     {
-                        i.StartPosition = FormStartPosition.CenterScreen;
+                        configForm.StartPosition = FormStartPosition.CenterScreen;
                     }
                     else
                     {
-                        i.StartPosition = FormStartPosition.Manual;
-                        i.Left = x;
-                        i.Top = y;
+                        configForm.StartPosition = FormStartPosition.Manual;
+                        configForm.Left = x;
+                        configForm.Top = y;
                     }
-                    i.ShowDialog();
+                    configForm.ShowDialog();
                     SetDropZoneVisible(true);
-                    SaveRegCoords("Settings", i.Left, i.Top);
+                    SaveRegCoords("Settings", configForm.Left, configForm.Top);
                     configDisplayed = false;
 
                     mainForm.StartStopMonitorFolder();
@@ -1893,10 +1887,10 @@ namespace eDocDropZone
         public static int GetIntValue(RegistryKey k, string keyName, int iniValue)
         {
 
-            int autoStart = iniValue;
+            int res = iniValue;
             try
             {
-                autoStart = (int)k.GetValue(keyName, autoStart);
+                res = (int)k.GetValue(keyName, res);
 
             }
             catch
@@ -1904,7 +1898,7 @@ namespace eDocDropZone
             }
 
 
-            return autoStart;
+            return res;
 
         }
 

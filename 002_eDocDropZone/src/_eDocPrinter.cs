@@ -143,25 +143,25 @@ namespace eDocDropZone
          if (AvailablePlugins == null)
             ReadAvailablePlugins();
 
-         Boolean hasAvailablePlugins = false;
+         Boolean noAvailablePlugins = false;
          if (AvailablePlugins == null)
          {
-            hasAvailablePlugins = true;
+            noAvailablePlugins = true;
          }
          else
          {
             if (AvailablePlugins.Count == 0)
             {
-               hasAvailablePlugins = true;
+               noAvailablePlugins = true;
             }
          }
          // Non-short-circuit &, but both sides are plain bools, so the result equals &&.
-         if (hasAvailablePlugins & showMessage)
+         if (noAvailablePlugins & showMessage)
          {
             MessageBox.Show(new ForeWnd() , eDocDropZone.Properties.Resources.AvailablePuginsError,
                   eDocDropZone.Properties.Resources.pluginTitle);
          }
-         return !hasAvailablePlugins;
+         return !noAvailablePlugins;
       }
 
       public override string ToString()
@@ -415,10 +415,10 @@ namespace eDocDropZone
 
 
          int count = 0;
-         int curChain = 0;
-         string chainExpression = "";
+         int value = 0;
+         string chainName = "";
          string chainDescr = "";
-         string curChainPath = "";
+         string storedCurrentChain = "";
 
          string regKey = MyUtils.regPathEDoc + "\\" + this.Name + "\\Plugins";
         
@@ -432,16 +432,16 @@ namespace eDocDropZone
             try
             {
                // Read under the name the writers store it with.
-               curChain = (int)key.GetValue("Ask Chain", 0);
-               this.AskChain = (curChain == 0) ? false : true;
+               value = (int)key.GetValue("Ask Chain", 0);
+               this.AskChain = (value == 0) ? false : true;
             }
             catch { }
 
             try
             {
                // EnablePlugin defaults to on when the value is missing.
-               curChain = (int)key.GetValue("EnablePlugin", 1);
-               this.EnablePlugin = (curChain == 0) ? false : true;
+               value = (int)key.GetValue("EnablePlugin", 1);
+               this.EnablePlugin = (value == 0) ? false : true;
             }
             catch { }
 
@@ -454,49 +454,49 @@ namespace eDocDropZone
             try
             {
                // The default is an int, so a missing value makes the string cast throw and leaves
-               // curChainPath as "".
-               curChainPath = (string)key.GetValue("Current chain", 0);
+               // storedCurrentChain as "".
+               storedCurrentChain = (string)key.GetValue("Current chain", 0);
             }
             catch { }
 
 
             for (int i = 1; i <= count; i++)
             {
-               chainExpression = "";
+               chainName = "";
                string curChainId = "";
-               string temp;
+               string chainValue;
                curChainId = "Chain" + i.ToString();
                try
                {
-                  temp = (string)key.GetValue(curChainId, "");
+                  chainValue = (string)key.GetValue(curChainId, "");
                }
                catch
                {
                   continue;
                }
-               if (temp.Length == 0)
+               if (chainValue.Length == 0)
                {
                   continue;
                }
                //create chain
                eDocChain xChain = new eDocChain();
-               string[] ss = temp.Split('\t');
+               string[] tokens = chainValue.Split('\t');
                //if chain has no plugin => bypass
-               if (ss.Length <= 1)
+               if (tokens.Length <= 1)
                   continue;
 
-               if (ss.Length > 1)
+               if (tokens.Length > 1)
                {
-                  chainExpression = ss[0];
-                  chainDescr = ss[1];
+                  chainName = tokens[0];
+                  chainDescr = tokens[1];
                }
-               if (chainExpression == "")
+               if (chainName == "")
                   continue;
 
 
-               for (int j = 2; j < ss.Length; j++)
+               for (int j = 2; j < tokens.Length; j++)
                {
-                  string pluginName = ss[j];
+                  string pluginName = tokens[j];
                   if (pluginName.Length == 0)
                      continue;
 
@@ -504,7 +504,7 @@ namespace eDocDropZone
                   eDocPlugin xPlugin = new eDocPlugin();
                   xPlugin.Printer = this.Name;
                   xPlugin.eDocPrn = this;
-                  xPlugin.Chain = chainExpression;
+                  xPlugin.Chain = chainName;
 
                   
                   xPlugin.Name = pluginName;
@@ -515,12 +515,12 @@ namespace eDocDropZone
                }
                xChain.ID = curChainId;
                // IDs are compared ignoring case, so "chain2" in the registry still matches Chain2.
-               if (curChainPath.ToLower() == curChainId.ToLower())
+               if (storedCurrentChain.ToLower() == curChainId.ToLower())
                {
                   this.CurrentChain = xChain;
                }
                xChain.Printer = this;
-               xChain.Name = chainExpression;
+               xChain.Name = chainName;
                xChain.Description = chainDescr;
                xChain.DelProc = false;
                // The delete-processed string has one character per named chain in list order (see

@@ -214,17 +214,17 @@ namespace eDocDropZone
         {
             if (Printer == null) return false;
 
-            bool hasPugins = false;
+            bool noPlugins = false;
             if (Plugins.Count == 0)
             {
-                hasPugins = true;
+                noPlugins = true;
             }
             else
             {
                 return true;
             }
 
-            if (hasPugins)
+            if (noPlugins)
             {
                 if (Printer.AvailablePlugins.Count > 0)
                 {
@@ -282,10 +282,10 @@ namespace eDocDropZone
         {
             Plugins.Clear();
             int countChains = 0;
-            string printerName = "";
+            string chainEntryName = "";
             string chainName = "";
-            string index = MyUtils.regPathEDoc + @"\" + Printer.Name + @"\" + "Plugins";
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(index))
+            string regKey = MyUtils.regPathEDoc + @"\" + Printer.Name + @"\" + "Plugins";
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(regKey))
             {
                 try
                 {
@@ -307,29 +307,29 @@ namespace eDocDropZone
 
                 for (int i = 1; i <= countChains; i++)
                 {
-                    printerName = "";
-                    string currentChain = "";
-                    string key_chain = "";
+                    chainEntryName = "";
+                    string chainValue = "";
+                    string chainID = "";
 
-                    key_chain = "Chain" + i.ToString();
+                    chainID = "Chain" + i.ToString();
                     try
                     {
-                        currentChain = (string)key.GetValue(key_chain, "");
+                        chainValue = (string)key.GetValue(chainID, "");
                     }
                     catch { }
 
-                    if (currentChain.Length == 0) continue;
+                    if (chainValue.Length == 0) continue;
 
-                    string[] tokens = currentChain.Split('\t');
+                    string[] tokens = chainValue.Split('\t');
                     if (tokens.Length <= 1) continue;
                     if (tokens.Length > 1)
                     {
-                        printerName = tokens[0];
+                        chainEntryName = tokens[0];
                         chainName = tokens[1];
                     }
 
-                    if (printerName == "") continue;
-                    if (printerName.ToLower() != name.ToLower()) continue;
+                    if (chainEntryName == "") continue;
+                    if (chainEntryName.ToLower() != name.ToLower()) continue;
                     for (int k = 2; k < tokens.Length; k++)
                     {
                         string plugin = tokens[k];
@@ -337,7 +337,7 @@ namespace eDocDropZone
                         eDocPlugin newPlugin = new eDocPlugin();
                         newPlugin.Printer = this.Name;
                         newPlugin.eDocPrn = Printer;
-                        newPlugin.Chain = printerName;
+                        newPlugin.Chain = chainEntryName;
                         newPlugin.Name = plugin;
                         if (newPlugin.LoadFromIni(Printer))
                         {
@@ -370,10 +370,10 @@ namespace eDocDropZone
 
             #endregion check ok
 
-            string index = MyUtils.regPath + @"\" + Printer.ToString() + @"\" + this.Name;
+            string regKey = MyUtils.regPath + @"\" + Printer.ToString() + @"\" + this.Name;
             try
             {
-                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(index))
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(regKey))
                 {
                     MonitoredPath = MyUtils.GetStringValue(key, "monitored-folder-path", "");
                     MonitorFolder = MyUtils.GetBoolValue(key, "monitor-folder", false);
@@ -381,9 +381,8 @@ namespace eDocDropZone
                     // rather than passed through the setters.
                     archiveFolder = MyUtils.GetStringValue(key, "archive-path", "");
                     processingFolder = MyUtils.GetStringValue(key, "intermediate-path", "");
-                    // Without a stored value the action defaults to 2, while a new chain starts
-                    // with keep.
-                    int value = MyUtils.GetIntValue(key, "action-proccessed-file", 2);
+                    // Without a stored value the action defaults to keep, as a new chain starts.
+                    int value = MyUtils.GetIntValue(key, "action-proccessed-file", (int)ProccessedFileAction.keep);
                     try
                     {
                         ActionFile = (ProccessedFileAction)value;
@@ -424,10 +423,10 @@ namespace eDocDropZone
 
             #endregion check ok
 
-            string index = MyUtils.regPath + @"\" + Printer.ToString() + @"\" + this.Name;
+            string regKey = MyUtils.regPath + @"\" + Printer.ToString() + @"\" + this.Name;
             try
             {
-                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(index))
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(regKey))
                 {
                     if (key != null)
                     {
@@ -468,10 +467,10 @@ namespace eDocDropZone
 
             #endregion check ok
 
-            string index = MyUtils.regPath + @"\" + Printer.ToString() + @"\" + this.Name;
+            string regKey = MyUtils.regPath + @"\" + Printer.ToString() + @"\" + this.Name;
             try
             {
-                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(index))
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(regKey))
                 {
                     if (key != null)
                     {

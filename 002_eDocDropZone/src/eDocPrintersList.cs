@@ -51,7 +51,7 @@ namespace eDocDropZone
                         // Settings are loaded into the page before its properties are read.
                         actPage.ReadSettings();
                         bEnableAction = actPage.actionEnabled;
-                        actionType = GetActionType(printerName, (actionTypes)actPage.actionType);
+                        actionType = GetActionType(printerName, actPage.actionType);
                         sProcess = actPage.processPath;
                         sCommandLine = actPage.commandLine;
                     }
@@ -64,7 +64,7 @@ namespace eDocDropZone
         /// Moves a text action type from the Plugins key into an int under the Action key. It is
         /// read once and deleted, so later calls use the stored int.
         /// </summary>
-        private actionTypeEx GetActionType(string printerName, actionTypes actionTypes)
+        private actionTypeEx GetActionType(string printerName, actionTypes pageActionType)
         {
             string sActionType = null;
             actionTypeEx actionRes = actionType;
@@ -79,7 +79,7 @@ namespace eDocDropZone
                     // the int in the Action key is used instead.
                     if (key.GetValue("ActionType", null) != null)
                     {
-                        sActionType = (string)key.GetValue("ActionType", actionTypes.ToString());
+                        sActionType = (string)key.GetValue("ActionType", pageActionType.ToString());
                         key.DeleteValue("ActionType");
                     }
                     key.Close();
