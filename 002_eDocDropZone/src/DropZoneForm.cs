@@ -49,11 +49,11 @@ namespace eDocDropZone
 
         void handler_Drop(object sender, DragDropHandlerEventArgs e)
         {
-            string[] files1 = e.Files;
-            if (files1.Length == 0) return;
+            string[] files = e.Files;
+            if (files.Length == 0) return;
 
             // Files dropped again before the timer fires are added to those waiting.
-            MyUtils.dropFiles = MyUtils.dropFiles == null ? files1 : MyUtils.dropFiles.Concat(files1).ToArray();
+            MyUtils.dropFiles = MyUtils.dropFiles == null ? files : MyUtils.dropFiles.Concat(files).ToArray();
             dropTimer.Start();
         }
 
@@ -261,7 +261,7 @@ namespace eDocDropZone
                 port = new Port();
                 if (port != null)
                 {
-                    LayoutPage lp = (LayoutPage)port.GetLayoutPage(MyUtils.currentPrinter.Name);
+                    LayoutPage lp = port.GetLayoutPage(MyUtils.currentPrinter.Name);
 
                     if (lp != null)
                     {
@@ -507,7 +507,7 @@ namespace eDocDropZone
                         if (!bType)
                         {
                             XmlAttribute xa = doc.CreateAttribute("Type");
-                            xa.Value = ((acsInfo.actionType == actionTypeEx.actionInfo || acsInfo.actionType == actionTypeEx.actionViewer) ? (int)acsInfo.actionType : 0).ToString();
+                            xa.Value = ((acsInfo.actionType == actionTypeEx.actionInfo || acsInfo.actionType == actionTypeEx.actionViewer) ? (int)acsInfo.actionType : (int)actionTypeEx.actionProcess).ToString();
                             xn.Attributes.Append(xa);
                         }
 
@@ -581,7 +581,6 @@ namespace eDocDropZone
 
                                 ChainsManager chainMan = port.GetChainsManager(MyUtils.currentPrinter.Name);
                                 chainMan.ReadSettings();
-                                string scurrchain = chainMan.currentChain;
 
                                 port.ApplyXmlString(data);
 

@@ -56,8 +56,7 @@ namespace eDocDropZone {
             if(cmbEsfx.SelectedIndex < 0)
                 printer.esfxList.CurrentEsfx = "";
             else {
-                string fileName = ((ESFXFile)cmbEsfx.SelectedItem).FileName;
-                MyUtils.currentPrinter.esfxList.CurrentEsfx = fileName;
+                MyUtils.currentPrinter.esfxList.CurrentEsfx = ((ESFXFile)cmbEsfx.SelectedItem).FileName;
             }
         }
         private void SaveSaveFileTab(eDocPrinter printer) {
@@ -352,9 +351,9 @@ namespace eDocDropZone {
         #endregion
         private void SaveValues(bool bMsg) {
             if(fromLoad || !IsHandleCreated) return;
-            bool bOldValue = cbLang.SelectedIndex != MyUtils.configParams.language;
+            bool bLangChanged = cbLang.SelectedIndex != MyUtils.configParams.language;
             MyUtils.configParams.language = cbLang.SelectedIndex;
-            if(bOldValue) {
+            if(bLangChanged) {
                 if(bMsg) {
                     NETCommon.UI.Utils.AppMessageBox.DisplayMessage( Properties.Resources.AskChangeLang);
                 }
@@ -449,7 +448,7 @@ namespace eDocDropZone {
             chkEnableAction.Checked = false;
             cmbEsfx.Items.Clear();
             chkEnableAction.Checked = false;
-            cmbActionType.SelectedIndex = 1;
+            cmbActionType.SelectedIndex = (int)actionTypeEx.actionViewer;
             txtProcess.Text = "";
             txtCommandline.Text = "";
             rdbUseDialog.Checked = true;
@@ -753,7 +752,7 @@ namespace eDocDropZone {
             int row = SelectedIndex(dgvAvailablePlugins);
             if(row >= 0) {
                 eDocPlugin plugin = dgvAvailablePlugins.Rows[row].Tag as eDocPlugin;
-                int ind = AddPlugin(dgvChainPlugins , plugin);
+                AddPlugin(dgvChainPlugins , plugin);
                 EnableButtons(dgvAvailablePlugins);
                 dgvChainPlugins.Focus();
             }
@@ -1018,7 +1017,6 @@ namespace eDocDropZone {
         private void bChainDelete_Click(object sender , EventArgs e) {
             int index = cbChains.SelectedIndex;
             if(index >= 0) {
-                eDocChain ch = (eDocChain)(cbChains.SelectedItem);
                 if(cbChains.Items.Count >= 1) {
                     cbChains.Items.RemoveAt(index);
                 }
@@ -1293,7 +1291,7 @@ namespace eDocDropZone {
             cbLang.Items.Clear();
             if(MyUtils.languages != null) {
                 foreach(Language lang in MyUtils.languages) {
-                    int ind = cbLang.Items.Add(lang);
+                    cbLang.Items.Add(lang);
                 }
                 if(cbLang.Items.Count > 0 && MyUtils.configParams.language < cbLang.Items.Count) {
                     if(MyUtils.configParams.language != -1) {
@@ -1553,7 +1551,7 @@ namespace eDocDropZone {
 
         private void EnableActionTypeFields() {
             if(cmbActionType.SelectedIndex < 0) cmbActionType.SelectedIndex = 0;
-            bool b = cmbActionType.SelectedIndex == 0;
+            bool b = cmbActionType.SelectedIndex == (int)actionTypeEx.actionProcess;
             lblProcess.Enabled = b;
             txtProcess.Enabled = b;
             btnBrowseProcess.Enabled = b;

@@ -552,7 +552,7 @@ namespace eDocDropZone
             resources.ApplyResources(this.tbIntermediateFolder, "tbIntermediateFolder");
             this.tbIntermediateFolder.Name = "tbIntermediateFolder";
             this.toolTipConfig.SetToolTip(this.tbIntermediateFolder, resources.GetString("tbIntermediateFolder.ToolTip"));
-            this.tbIntermediateFolder.TextChanged += new System.EventHandler(this.tbMonitorizedPath_TextChanged);
+            this.tbIntermediateFolder.TextChanged += new System.EventHandler(this.tbIntermediateFolder_TextChanged);
             // 
             // FLaunchConfig
             // 
@@ -568,8 +568,8 @@ namespace eDocDropZone
             this.MinimizeBox = false;
             this.Name = "FLaunchConfig";
             this.toolTipConfig.SetToolTip(this, resources.GetString("$this.ToolTip"));
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FConfig_FormClosing);
-            this.Load += new System.EventHandler(this.FConfig_Load);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FLaunchConfig_FormClosing);
+            this.Load += new System.EventHandler(this.FLaunchConfig_Load);
             this.tabConfig.ResumeLayout(false);
             this.tabPrinters.ResumeLayout(false);
             this.tabPrinters.PerformLayout();

@@ -36,7 +36,7 @@ namespace eDocDropZone
         /// case. If no printer matches, the first one is used and its name is recorded. fromLoad is
         /// held during this so the selection handler does not save half-loaded values.
         /// </summary>
-        private void FConfig_Load(object sender, EventArgs e)
+        private void FLaunchConfig_Load(object sender, EventArgs e)
         {
             // TopMost is set only for the first second, until displayTimer turns it off. This
             // brings the dialog to the front without keeping it above other windows.
@@ -370,9 +370,9 @@ namespace eDocDropZone
                 tbName.Text = chain.Name;
                 tbDescription.Text = chain.Description;
 
-                foreach (eDocPlugin d in chain.Plugins)
+                foreach (eDocPlugin plugin in chain.Plugins)
                 {
-                    AddPlugin(dgvChainPlugins, d);
+                    AddPlugin(dgvChainPlugins, plugin);
                 }
                 tbPrinter.Text = chain.Printer.Name;
                 tbChain.Text = chain.Name;
@@ -470,9 +470,9 @@ namespace eDocDropZone
                     dgvChainPlugins.Rows.RemoveAt(0);
                 }
                 eDocChain chain = (eDocChain)cbChains.SelectedItem;
-                foreach (eDocPlugin d in chain.Plugins)
+                foreach (eDocPlugin plugin in chain.Plugins)
                 {
-                    AddPlugin(dgvChainPlugins, d);
+                    AddPlugin(dgvChainPlugins, plugin);
                 }
             }
         }
@@ -562,7 +562,7 @@ namespace eDocDropZone
             if (selectedIndex >= 0)
             {
                 eDocPlugin plugin = (eDocPlugin)dgvAvailablePlugins.Rows[selectedIndex].Tag;
-                int index = AddPlugin(dgvChainPlugins, plugin);
+                AddPlugin(dgvChainPlugins, plugin);
                 EnableButtons(dgvAvailablePlugins);
                 dgvChainPlugins.Focus();
             }
@@ -899,9 +899,9 @@ namespace eDocDropZone
             chain.Description = oldChain.Description;
             chain.DelProc = oldChain.DelProc;
 
-            foreach (eDocPlugin ch in oldChain.Plugins)
+            foreach (eDocPlugin plugin in oldChain.Plugins)
             {
-                chain.Plugins.Add(ch);
+                chain.Plugins.Add(plugin);
             }
             chain.ID = MyUtils.GetFreeChainID(cbChains.Items);
             int index = cbChains.Items.Add(chain);
@@ -929,7 +929,6 @@ namespace eDocDropZone
             int index = cbChains.SelectedIndex;
             if (!(index < 0))
             {
-                eDocChain chain = (eDocChain)cbChains.SelectedItem;
                 if (!(cbChains.Items.Count < 1))
                 {
                     cbChains.Items.RemoveAt(index);
@@ -1038,7 +1037,7 @@ namespace eDocDropZone
         /// Saves the window position and shows the drop zone again, whichever way the dialog
         /// closes.
         /// </summary>
-        private void FConfig_FormClosing(object sender, FormClosingEventArgs e)
+        private void FLaunchConfig_FormClosing(object sender, FormClosingEventArgs e)
         {
             MyUtils.SaveRegCoords("Settings", this.Left, this.Top);
             MyUtils.configDisplayed = false;
@@ -1060,7 +1059,7 @@ namespace eDocDropZone
             isDirty = true;
         }
 
-        private void tbMonitorizedPath_TextChanged(object sender, EventArgs e)
+        private void tbIntermediateFolder_TextChanged(object sender, EventArgs e)
         {
             isDirty = true;
         }

@@ -113,7 +113,7 @@ namespace eDocDropZone
                     // The index is incremented before the match test, so at the match it points at
                     // the matched printer, which is selected. With no match the selection stays.
                     int index = -1;
-                    foreach (eDocPrinter printerName in MyUtils.eDocPrinters)
+                    foreach (eDocPrinter printer in MyUtils.eDocPrinters)
                     {
                         index++;
 
@@ -121,7 +121,7 @@ namespace eDocDropZone
                         // currentPrinter is left unchanged.
                         if (MyUtils.configParams.currentPrinterReg.Length > 0)
                         {
-                            if (printerName.Name.ToLower() == e.PrinterName.ToLower())
+                            if (printer.Name.ToLower() == e.PrinterName.ToLower())
                             {
                                 frm.IndexSelectedPrinter = index;
                                 break;
@@ -223,11 +223,11 @@ namespace eDocDropZone
                 {
                     // The current printer's layout page holds the template folder. An empty
                     // string is returned when the port or page is unavailable.
-                    LayoutPage page1 = port.GetLayoutPage(MyUtils.currentPrinter.Name);
-                    if (page1 != null)
+                    LayoutPage page = port.GetLayoutPage(MyUtils.currentPrinter.Name);
+                    if (page != null)
                     {
-                        page1.ReadSettings();
-                        folder = page1.esfFolder;
+                        page.ReadSettings();
+                        folder = page.esfFolder;
                     }
                 }
             }
@@ -367,8 +367,7 @@ namespace eDocDropZone
         /// </summary>
         private void UpdateIcon()
         {
-            string s = Properties.Resources.pluginTitle;
-            this.trayIcon.Text = s;
+            this.trayIcon.Text = Properties.Resources.pluginTitle;
         }
         /// <summary>
         /// Exits the application.
@@ -443,7 +442,7 @@ namespace eDocDropZone
         }
         List<string> GetFiles(string folder)
         {
-            List<string> folders = new List<string>();
+            List<string> files = new List<string>();
             // Files are kept when their extension matches any entry in PluginExtensions,
             // case-insensitively; the entries are listed without the leading dot.
             foreach (string file in Directory.GetFiles(folder))
@@ -452,12 +451,12 @@ namespace eDocDropZone
                 {
                     if (("." + ext.ToLower()) == Path.GetExtension(file).ToLower())
                     {
-                        folders.Add(file);
+                        files.Add(file);
                         break;
                     }
                 }
             }
-            return folders;
+            return files;
 
         }
         /// <summary>
@@ -666,9 +665,9 @@ namespace eDocDropZone
             if (ctxMenuIsOpening) return;
             ctxMenuIsOpening = true;
 
-            // canFocus is true when the queue form cannot take focus. While the queue form can,
+            // enable is true when the queue form cannot take focus. While the queue form can,
             // most menu items are disabled.
-            bool canFocus = !MyUtils.queueForm.CanFocus;
+            bool enable = !MyUtils.queueForm.CanFocus;
 
             eDocChain cChain = MyUtils.GetCurrentChain();
             if (cChain != null)
@@ -684,21 +683,21 @@ namespace eDocDropZone
                 }
             }
 
-            mnuChains.Enabled = canFocus;
-            mnuAskChain.Enabled = canFocus;
-            mnuAskOptions.Enabled = canFocus;
-            mnuMonitorizeFolder.Enabled = canFocus;
-            mnuEnableFileQueue.Enabled = canFocus && MyUtils.HasAvailablePlugins(false);
-            mnuShowDropZone.Enabled = canFocus;
-            mnuShowFileQueue.Enabled = canFocus;
-            mnuConfig.Enabled = canFocus;
-            mnuInfo.Enabled = canFocus;
-            mnuShowDropZone.Checked = MyUtils.configParams.showDropZone && canFocus;
+            mnuChains.Enabled = enable;
+            mnuAskChain.Enabled = enable;
+            mnuAskOptions.Enabled = enable;
+            mnuMonitorizeFolder.Enabled = enable;
+            mnuEnableFileQueue.Enabled = enable && MyUtils.HasAvailablePlugins(false);
+            mnuShowDropZone.Enabled = enable;
+            mnuShowFileQueue.Enabled = enable;
+            mnuConfig.Enabled = enable;
+            mnuInfo.Enabled = enable;
+            mnuShowDropZone.Checked = MyUtils.configParams.showDropZone && enable;
             mnuEnableFileQueue.Checked = MyUtils.configParams.enableFileQueue;
             mnuAskOptions.Checked = MyUtils.configParams.askOptions;
             mnuAskChain.Checked = MyUtils.currentPrinter != null && MyUtils.currentPrinter.AskChain;
             // The chains menu also needs the current printer's EnablePlugin.
-            mnuChains.Enabled = canFocus && MyUtils.currentPrinter != null && MyUtils.currentPrinter.EnablePlugin;
+            mnuChains.Enabled = enable && MyUtils.currentPrinter != null && MyUtils.currentPrinter.EnablePlugin;
 
             SetPrinters();
             SetEsfx();
@@ -743,8 +742,8 @@ namespace eDocDropZone
             }
             else
             {
-                // Each check runs only if the previous one passed; the true argument presumably
-                // lets them report problems.
+                // Each check runs only if the previous one passed; the true argument lets them
+                // show their messages.
                 if (MyUtils.currentPrinter.HasAvailablePlugins(true))
                 {
                     if (MyUtils.HasChains(true))
@@ -816,7 +815,7 @@ namespace eDocDropZone
     // trayIcon
     // 
     this.trayIcon.ContextMenuStrip = this.ctxTray;
-    this.trayIcon.Form = (System.Windows.Forms.Form) (null);
+    this.trayIcon.Form = null;
     this.trayIcon.Icon = ((System.Drawing.Icon) (resources.GetObject("trayIcon.Icon")));
     this.trayIcon.Text = "eDoc DropZone";
     this.trayIcon.DoubleClick += new System.EventHandler(this.trayIcon_DoubleClick);

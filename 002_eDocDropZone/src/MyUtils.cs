@@ -250,7 +250,7 @@ namespace eDocDropZone
         {
             if (printer != null)
             {
-                int iDidx = -1;
+                int currentIndex = -1;
                 if (printer.Chains != null)
                 {
                     int idx = -1;
@@ -265,7 +265,7 @@ namespace eDocDropZone
                                 // IDs are compared case-insensitively, so "ABC" matches "abc".
                                 if (c.ID.ToLower() == printer.CurrentChain.ID.ToLower())
                                 {
-                                    iDidx = idx;
+                                    currentIndex = idx;
                                 }
                             }
                         }
@@ -275,9 +275,9 @@ namespace eDocDropZone
                     {
                         // A match at the first item falls into the else branch, which also selects
                         // index 0.
-                        if (iDidx > 0)
+                        if (currentIndex > 0)
                         {
-                            cbChains.SelectedIndex = iDidx;
+                            cbChains.SelectedIndex = currentIndex;
                         }
                         else
                         {

@@ -34,51 +34,51 @@ namespace eDocDropZone
             EnableButtons();
             // Each button's enabled state is copied to the matching context menu item, and each
             // menu click calls its button, so the button handlers hold all the logic.
-            btnInsert.EnabledChanged += delegate (Object e, EventArgs k)
+            btnInsert.EnabledChanged += delegate (Object sender, EventArgs e)
             {
                 mnuInsert.Enabled = btnInsert.Enabled;
             };
-            btnDelete.EnabledChanged += delegate (Object e, EventArgs k)
+            btnDelete.EnabledChanged += delegate (Object sender, EventArgs e)
             {
                 mnuRemove.Enabled = btnDelete.Enabled;
             };
-            btnMoveDown.EnabledChanged += delegate (Object e, EventArgs k)
+            btnMoveDown.EnabledChanged += delegate (Object sender, EventArgs e)
             {
                 mnuMoveDown.Enabled = btnMoveDown.Enabled;
             };
-            btnMoveUp.EnabledChanged += delegate (Object e, EventArgs k)
+            btnMoveUp.EnabledChanged += delegate (Object sender, EventArgs e)
             {
                 mnuMoveUp.Enabled = btnMoveUp.Enabled;
             };
-            btnView.EnabledChanged += delegate (Object e, EventArgs k)
+            btnView.EnabledChanged += delegate (Object sender, EventArgs e)
             {
                 mnuView.Enabled = btnView.Enabled;
             };
-            btnProcess.EnabledChanged += delegate (Object e, EventArgs k)
+            btnProcess.EnabledChanged += delegate (Object sender, EventArgs e)
             {
                 mnuProcessQueue.Enabled = btnProcess.Enabled;
             };
-            mnuInsert.Click += delegate (Object e, EventArgs k)
+            mnuInsert.Click += delegate (Object sender, EventArgs e)
             {
                 btnInsert.PerformClick();
             };
-            mnuRemove.Click += delegate (Object e, EventArgs k)
+            mnuRemove.Click += delegate (Object sender, EventArgs e)
             {
                 btnDelete.PerformClick();
             };
-            mnuMoveUp.Click += delegate (Object e, EventArgs k)
+            mnuMoveUp.Click += delegate (Object sender, EventArgs e)
             {
                 btnMoveUp.PerformClick();
             };
-            mnuMoveDown.Click += delegate (Object e, EventArgs k)
+            mnuMoveDown.Click += delegate (Object sender, EventArgs e)
             {
                 btnMoveDown.PerformClick();
             };
-            mnuView.Click += delegate (Object e, EventArgs k)
+            mnuView.Click += delegate (Object sender, EventArgs e)
             {
                 btnView.PerformClick();
             };
-            mnuProcessQueue.Click += delegate (Object e, EventArgs k)
+            mnuProcessQueue.Click += delegate (Object sender, EventArgs e)
             {
                 btnProcess.PerformClick();
             };
@@ -86,10 +86,10 @@ namespace eDocDropZone
             // The queue is rebuilt from the files already in the queue folder, so a queue left
             // from an earlier run shows up again. Each row holds the file name without its
             // extension.
-            var directoryPaths = Directory.GetFiles(queueFolder);
-            foreach (var directoryPath in directoryPaths)
+            var filePaths = Directory.GetFiles(queueFolder);
+            foreach (var filePath in filePaths)
             {
-                gridFiles.Rows.Add(new Object[] { Path.GetFileNameWithoutExtension(directoryPath) });
+                gridFiles.Rows.Add(new Object[] { Path.GetFileNameWithoutExtension(filePath) });
             }
         }
         #endregion [ constructor ]
@@ -265,8 +265,8 @@ namespace eDocDropZone
 
         /// <summary>
         /// The merge output goes on to the processing chain only when Merge returns a path that is
-        /// not empty. The queue is cleared and the form hidden either way, so a failed merge still
-        /// deletes the queued files.
+        /// not empty. When a merge of queued files fails, the queue keeps its files; otherwise the
+        /// queue is cleared and the form hidden.
         /// </summary>
         private void ProcessQueueFiles(
             MergeFiles mergeFiles)
@@ -463,8 +463,7 @@ namespace eDocDropZone
                     var paths = new List<string>();
                     foreach (var item in (System.Collections.IEnumerable)files)
                     {
-                        string path = item.ToString();
-                        paths.Add(path);
+                        paths.Add(item.ToString());
                     }
                     AddPaths(paths.ToArray(), false, 0);
                     EnableButtons();
