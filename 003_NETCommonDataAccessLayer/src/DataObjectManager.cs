@@ -63,8 +63,7 @@ namespace NETCommon.DataAccessLayer
 
             using( DbExecuteCommand dExec = CreateDbExecute() )
             {
-                int result = dExec.ExecuteNonQuery( commandText, commandType, paramNames, paramVals );
-                return result;
+                return dExec.ExecuteNonQuery( commandText, commandType, paramNames, paramVals );
             }
         }
 
@@ -94,8 +93,7 @@ namespace NETCommon.DataAccessLayer
 
             using( DbExecuteCommand dExec = CreateDbExecute() )
             {
-                int result = dExec.ExecuteNonQuery( commandText, commandType, paramNames, paramVals );
-                return result;
+                return dExec.ExecuteNonQuery( commandText, commandType, paramNames, paramVals );
             }
         }
 
@@ -125,8 +123,7 @@ namespace NETCommon.DataAccessLayer
 
             using( DbExecuteCommand dExec = CreateDbExecute() )
             {
-                int result = dExec.ExecuteNonQuery( commandText, commandType, paramNames, paramVals );
-                return result;
+                return dExec.ExecuteNonQuery( commandText, commandType, paramNames, paramVals );
             }
         }
 
@@ -164,8 +161,7 @@ namespace NETCommon.DataAccessLayer
             {
                 using( DbReader dRead = dExec.ExecuteReader( commandText, commandType, CommandBehavior.Default, paramNames, paramVals ) )
                 {
-                    T[] ret = ConsumeResult( dRead );
-                    return ret;
+                    return ConsumeResult( dRead );
                 }
             }
         }
@@ -238,8 +234,7 @@ namespace NETCommon.DataAccessLayer
             {
                 using( DbReader dRead = dExec.ExecuteReader( commandText, commandType, CommandBehavior.Default, paramNames, paramVals ) )
                 {
-                    T[] ret = ConsumeResult( dRead, cb );
-                    return ret;
+                    return ConsumeResult( dRead, cb );
                 }
             }
         }
