@@ -292,7 +292,7 @@ namespace NETCommon.DataAccessLayer
 
             using( DbExecuteCommand dExec = CreateDbExecute() )
             {
-                dExec.ExecuteNonQuery( s, (string[])null, (object[])null );
+                dExec.ExecuteNonQuery( s, null, null );
             }
         }
 

@@ -249,7 +249,7 @@ namespace NETCommon.DataAccessLayer {
         #region IEnumerable<T> Members
 
         public IEnumerator<T> GetEnumerator() {
-            return (IEnumerator<T>)dataObjects.GetEnumerator();
+            return dataObjects.GetEnumerator();
         }
 
         #endregion
@@ -257,7 +257,7 @@ namespace NETCommon.DataAccessLayer {
         #region IEnumerable Members
 
         IEnumerator IEnumerable.GetEnumerator() {
-            return (IEnumerator)dataObjects.GetEnumerator();
+            return dataObjects.GetEnumerator();
         }
 
         #endregion
