@@ -32,8 +32,8 @@ namespace NETCommon.DataAccessLayer
             ReadFromXml(e);
         }
 
-        public DbConnectionConfig(string sqlCeDatabasa)
-            : this(ConnectionType.SQLServerCompact, "", sqlCeDatabasa, true, "", "")
+        public DbConnectionConfig(string sqlCeDatabase)
+            : this(ConnectionType.SQLServerCompact, "", sqlCeDatabase, true, "", "")
         {
         }
 
