@@ -1,4 +1,4 @@
-// Stand-in for the PDF library "PdfNET" (namespace PdfNET) that 002_eDocDropZone's MergeFiles calls:
+// Stand-in for the PDF library "PdfNET" (namespace PdfNET) that eDocDropZone's MergeFiles calls:
 // only the members it calls, each handing the work on to PDFsharp 6.2.4.
 using System.Collections.Generic;
 using PdfSharp.Pdf.IO;
