@@ -20,6 +20,9 @@ namespace NETCommon.DataAccessLayer {
             return xmlBuffer.ToString();
         }
 
+        /// <summary>
+        /// Any existing file at filePath is replaced, and it always gets an XML declaration.
+        /// </summary>
         public virtual void ToFile(string filePath) {
             XmlWriter writer = XmlWriter.Create(filePath, CreateXmlSettings(ConformanceLevel.Document, false));
             try {
@@ -38,9 +41,6 @@ namespace NETCommon.DataAccessLayer {
             ReadFromXml(doc.DocumentElement);
         }
 
-        /// <summary>
-        /// Any existing file at filePath is replaced, and it always gets an XML declaration.
-        /// </summary>
         public virtual void FromFile(string filePath) {
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
