@@ -17,6 +17,11 @@ namespace eDocDropZone
         /// folder + "\\" + name + ".pdf".
         /// </summary>
         private static string queueFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + @"\eDocDropZone\Queue";
+        /// <summary>
+        /// True while StartEdit begins an edit: only F2 and the Rename menu edit a name, as the
+        /// grid's EditMode says; an edit that a click begins is cancelled.
+        /// </summary>
+        private bool startingEdit;
         #endregion [ members ]
 
         #region [ properties ]
@@ -437,7 +442,9 @@ namespace eDocDropZone
         {
             if (gridFiles.GetSelectedCount() == 1)
             {
+                startingEdit = true;
                 gridFiles.BeginEdit(true);
+                startingEdit = false;
                 return true;
             }
             else
@@ -651,11 +658,16 @@ namespace eDocDropZone
         }
 
         /// <summary>
-        /// Saves the name of the edited row for CellEndEdit and points the current cell at the
-        /// selected row.
+        /// Cancels an edit that StartEdit did not begin; otherwise saves the name of the edited
+        /// row for CellEndEdit and points the current cell at the selected row.
         /// </summary>
         private void gridFiles_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
         {
+            if (!startingEdit)
+            {
+                e.Cancel = true;
+                return;
+            }
             gridFiles.Tag = gridFiles.Rows[e.RowIndex].Cells[0].Value;
             if (gridFiles.GetSelectedCount() != 1)
             {

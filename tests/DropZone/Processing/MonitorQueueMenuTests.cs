@@ -193,7 +193,8 @@ namespace Tests.DropZone
                     var timer = new System.Windows.Forms.Timer { Interval = 100 };
                     timer.Tick += (s, e) =>
                     {
-                        if (stage == 0) { Proc.SelectRow(grid, 0); key(grid, Keys.Delete); stage = 1; }
+                        // A click on the current row starts no edit, so Delete still removes it.
+                        if (stage == 0) { Proc.SelectRow(grid, 0); q.MouseClickRow("gridFiles", "one"); key(grid, Keys.Delete); stage = 1; }
                         else if (stage == 1 && grid.Rows.Count == 2)
                         {
                             stage = 2;
